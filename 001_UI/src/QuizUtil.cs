@@ -1,0 +1,9 @@
+public class QuizUtil
+{
+    /// <summary>
+    /// Currently does nothing.
+    /// </summary>
+    public static void OnJoinQuizOnce()
+    {
+    }
+}
