@@ -18,6 +18,13 @@ public enum AD_BUTTON {
     GALLERY,
 }
 
+/// <summary>
+/// The old name of CITY_TYPE. NEWER is a firm placed in no city, written CITY_TYPE.NONE elsewhere.
+/// </summary>
+public static class CITY_TRADE_TYPE {
+    public const CITY_TYPE NEWER = CITY_TYPE.NONE;
+}
+
 public enum CITY_TYPE {
     NONE,
     BEI_JING,
@@ -29,6 +36,11 @@ public enum CITY_TYPE {
     /// MAX is 6, one past CHENG_DU. A city added before MAX keeps MAX past the last city.
     /// </summary>
     MAX,
+    /// <summary>
+    /// Not cities: OLD_CITY marks old zones still locked, WIP a map slot with no city data.
+    /// </summary>
+    OLD_CITY,
+    WIP,
 }
 
 public enum COIN_IN {
@@ -61,6 +73,16 @@ public enum FLY_DIRECTION {
     DOWN,
 }
 
+public enum FadeInType {
+    None,
+    ScaleIn,
+    UpIn,
+    DownIn,
+    LeftIn,
+    RightIn,
+    AlphaIn,
+}
+
 public enum FadeOutType {
     None,
     ScaleOut,
@@ -69,6 +91,15 @@ public enum FadeOutType {
     LeftOut,
     RightOut,
     AlphaOut,
+}
+
+/// <summary>
+/// How a window fits the screen: FullScreen fills it, Center centres the window at its own size.
+/// </summary>
+public enum FitScreen {
+    None,
+    FullScreen,
+    Center,
 }
 
 public enum GUIDE_ID {

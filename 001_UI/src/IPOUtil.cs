@@ -62,7 +62,7 @@ public class IPOUtil
         Message.Send(MsgType.LOBBY_IPO_RESET, null);
     }
 
-    public static float CalNextRate(bool withAdMulti)
+    public static float CalNextRate(bool withAdMulti = true)
     {
         BigInteger delta = FetchIpoReputation(GameModel.instHack.ipoRounds, withAdMulti);
         if (GameModel.instHack.bIpoReputation <= 0)

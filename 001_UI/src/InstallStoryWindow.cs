@@ -1,3 +1,4 @@
+using FairyGUI;
 using UI.Lobby;
 using UnityEngine;
 

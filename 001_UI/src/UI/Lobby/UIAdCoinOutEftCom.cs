@@ -178,7 +178,7 @@ namespace UI.Lobby
 			// OnPlayEnd recycles this component after the 2-second effect, so a caller must not
 			// hold on to it after Play.
 			wrp.Play(prefab,
-			         OnPlayEnd, _durShing);
+			         OnPlayEnd, _durShing, Vector2.one);
 
 			var go = wrp.FetchNativeObject();
 			var fixer = go.GetComponentInChildren<ParticleEndPosFixer>();

@@ -44,7 +44,7 @@ namespace UI.Lobby {
         }
 
         /* 添加一个金币 */
-        public void AppendCoinBlock(bool isDiamond)
+        public void AppendCoinBlock(bool isDiamond = false)
         {
             comMoneyBlock.AppendBlock(_curCnt, isDiamond);
             _curCnt++;

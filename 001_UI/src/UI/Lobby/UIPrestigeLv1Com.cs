@@ -31,5 +31,21 @@ namespace UI.Lobby
 			tlFadeOut = this.GetTransition("tlFadeOut");
 			tlFadeIn = this.GetTransition("tlFadeIn");
 		}
+
+		/// <summary>
+		/// Played by UIPrestigeCom right after this badge replaces the old one.
+		/// </summary>
+		public void FadeIn()
+		{
+			tlFadeIn.Play();
+		}
+
+		/// <summary>
+		/// The old badge fades out and is then disposed, while its replacement fades in.
+		/// </summary>
+		public void FadeOut2Dispose()
+		{
+			tlFadeOut.Play(Dispose);
+		}
 	}
 }

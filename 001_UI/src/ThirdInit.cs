@@ -1,0 +1,19 @@
+/// <summary>
+/// Starts the third-party SDKs once the lobby is up; the stand-in SDKs are ready at once.
+/// </summary>
+public class ThirdInit
+{
+    private static readonly ThirdInit _inst = new ThirdInit();
+
+    private ThirdInit() { }
+
+    public static ThirdInit inst
+    {
+        get { return _inst; }
+    }
+
+    public void Init(DelegateDef.calleeVoid onOver)
+    {
+        onOver?.Invoke();
+    }
+}

@@ -1,0 +1,8 @@
+namespace ThirdSdk
+{
+    public class IapPriceDetailInfo
+    {
+        public decimal Price { get; set; }
+        public string Currency { get; set; }
+    }
+}

@@ -1,0 +1,394 @@
+// Stand-in for FairyGUI's tweening (GTween, GTweener, TweenValue, EaseType) and Transition.
+// Both run on the Stage frame hook with Time.deltaTime; transitions only keep time (duration, labels,
+// hooks), they animate nothing.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Xml.Linq;
+using UnityEngine;
+
+namespace FairyGUI
+{
+    public enum EaseType
+    {
+        Linear,
+        SineIn, SineOut, SineInOut,
+        QuadIn, QuadOut, QuadInOut,
+        CubicIn, CubicOut, CubicInOut,
+        QuartIn, QuartOut, QuartInOut,
+        QuintIn, QuintOut, QuintInOut,
+        ExpoIn, ExpoOut, ExpoInOut,
+        CircIn, CircOut, CircInOut,
+        ElasticIn, ElasticOut, ElasticInOut,
+        BackIn, BackOut, BackInOut,
+        BounceIn, BounceOut, BounceInOut,
+        Custom
+    }
+
+    /// <summary>Easing curves: progress 0..1 for a time within a duration.</summary>
+    internal static class EaseManager
+    {
+        const float PI = (float)Math.PI;
+        const float BACK = 1.70158f;
+
+        public static float Evaluate(EaseType ease, float time, float duration)
+        {
+            float t = duration <= 0 ? 1 : Mathf.Clamp01(time / duration);
+            switch (ease)
+            {
+                case EaseType.SineIn: return 1 - Mathf.Cos(t * PI / 2);
+                case EaseType.SineOut: return Mathf.Sin(t * PI / 2);
+                case EaseType.SineInOut: return -(Mathf.Cos(PI * t) - 1) / 2;
+                case EaseType.QuadIn: return t * t;
+                case EaseType.QuadOut: return 1 - (1 - t) * (1 - t);
+                case EaseType.QuadInOut: return InOut(t, 2);
+                case EaseType.CubicIn: return t * t * t;
+                case EaseType.CubicOut: return 1 - Mathf.Pow(1 - t, 3);
+                case EaseType.CubicInOut: return InOut(t, 3);
+                case EaseType.QuartIn: return Mathf.Pow(t, 4);
+                case EaseType.QuartOut: return 1 - Mathf.Pow(1 - t, 4);
+                case EaseType.QuartInOut: return InOut(t, 4);
+                case EaseType.QuintIn: return Mathf.Pow(t, 5);
+                case EaseType.QuintOut: return 1 - Mathf.Pow(1 - t, 5);
+                case EaseType.QuintInOut: return InOut(t, 5);
+                case EaseType.ExpoIn: return t == 0 ? 0 : Mathf.Pow(2, 10 * t - 10);
+                case EaseType.ExpoOut: return t == 1 ? 1 : 1 - Mathf.Pow(2, -10 * t);
+                case EaseType.ExpoInOut:
+                    if (t == 0 || t == 1) return t;
+                    return t < 0.5f ? Mathf.Pow(2, 20 * t - 10) / 2 : (2 - Mathf.Pow(2, -20 * t + 10)) / 2;
+                case EaseType.CircIn: return 1 - Mathf.Sqrt(1 - t * t);
+                case EaseType.CircOut: return Mathf.Sqrt(1 - (t - 1) * (t - 1));
+                case EaseType.CircInOut:
+                    return t < 0.5f ? (1 - Mathf.Sqrt(1 - 4 * t * t)) / 2 : (Mathf.Sqrt(1 - Mathf.Pow(-2 * t + 2, 2)) + 1) / 2;
+                case EaseType.ElasticIn:
+                    if (t == 0 || t == 1) return t;
+                    return -Mathf.Pow(2, 10 * t - 10) * Mathf.Sin((t * 10 - 10.75f) * (2 * PI / 3));
+                case EaseType.ElasticOut:
+                    if (t == 0 || t == 1) return t;
+                    return Mathf.Pow(2, -10 * t) * Mathf.Sin((t * 10 - 0.75f) * (2 * PI / 3)) + 1;
+                case EaseType.ElasticInOut:
+                    if (t == 0 || t == 1) return t;
+                    float k = 2 * PI / 4.5f;
+                    return t < 0.5f
+                        ? -(Mathf.Pow(2, 20 * t - 10) * Mathf.Sin((20 * t - 11.125f) * k)) / 2
+                        : Mathf.Pow(2, -20 * t + 10) * Mathf.Sin((20 * t - 11.125f) * k) / 2 + 1;
+                case EaseType.BackIn: return (BACK + 1) * t * t * t - BACK * t * t;
+                case EaseType.BackOut: return 1 + (BACK + 1) * Mathf.Pow(t - 1, 3) + BACK * Mathf.Pow(t - 1, 2);
+                case EaseType.BackInOut:
+                    float c = BACK * 1.525f;
+                    return t < 0.5f
+                        ? Mathf.Pow(2 * t, 2) * ((c + 1) * 2 * t - c) / 2
+                        : (Mathf.Pow(2 * t - 2, 2) * ((c + 1) * (t * 2 - 2) + c) + 2) / 2;
+                case EaseType.BounceIn: return 1 - BounceOut(1 - t);
+                case EaseType.BounceOut: return BounceOut(t);
+                case EaseType.BounceInOut: return t < 0.5f ? (1 - BounceOut(1 - 2 * t)) / 2 : (1 + BounceOut(2 * t - 1)) / 2;
+                default: return t;
+            }
+        }
+
+        static float InOut(float t, int p)
+        {
+            return t < 0.5f ? Mathf.Pow(2, p - 1) * Mathf.Pow(t, p) : 1 - Mathf.Pow(-2 * t + 2, p) / 2;
+        }
+
+        static float BounceOut(float t)
+        {
+            const float n = 7.5625f, d = 2.75f;
+            if (t < 1 / d) return n * t * t;
+            if (t < 2 / d) return n * (t -= 1.5f / d) * t + 0.75f;
+            if (t < 2.5f / d) return n * (t -= 2.25f / d) * t + 0.9375f;
+            return n * (t -= 2.625f / d) * t + 0.984375f;
+        }
+    }
+
+    public class TweenValue
+    {
+        public float x;
+        public float y;
+        public float z;
+        public float w;
+
+        public Vector2 vec2 { get { return new Vector2(x, y); } set { x = value.x; y = value.y; } }
+        public Vector3 vec3 { get { return new Vector3(x, y, z); } set { x = value.x; y = value.y; z = value.z; } }
+
+        public float this[int index]
+        {
+            get { return index == 0 ? x : index == 1 ? y : index == 2 ? z : w; }
+            set
+            {
+                if (index == 0) x = value;
+                else if (index == 1) y = value;
+                else if (index == 2) z = value;
+                else w = value;
+            }
+        }
+    }
+
+    public delegate void GTweenCallback();
+    public delegate void GTweenCallback1(GTweener tweener);
+
+    public class GTweener
+    {
+        internal bool _killed;
+        float _elapsed;
+        Action<GTweener> _apply;
+        GTweenCallback _onUpdate, _onComplete;
+        GTweenCallback1 _onUpdate1, _onComplete1;
+
+        public TweenValue startValue { get; } = new TweenValue();
+        public TweenValue endValue { get; } = new TweenValue();
+        public TweenValue value { get; } = new TweenValue();
+        public float duration { get; private set; }
+        public float delay { get; private set; }
+        public EaseType easeType { get; private set; } = EaseType.QuadOut;
+        public object target { get; private set; }
+        public bool completed { get; private set; }
+        public float normalizedTime { get; private set; }
+
+        internal GTweener(float duration) { this.duration = duration; }
+
+        public GTweener SetEase(EaseType value) { easeType = value; return this; }
+        public GTweener SetDelay(float value) { delay = value; return this; }
+        public GTweener SetTarget(object value) { target = value; return this; }
+        public GTweener OnUpdate(GTweenCallback callback) { _onUpdate = callback; return this; }
+        public GTweener OnUpdate(GTweenCallback1 callback) { _onUpdate1 = callback; return this; }
+        public GTweener OnComplete(GTweenCallback callback) { _onComplete = callback; return this; }
+        public GTweener OnComplete(GTweenCallback1 callback) { _onComplete1 = callback; return this; }
+
+        /// <summary>Applies each new value to a target property (GObject.TweenXxx).</summary>
+        internal GTweener Apply(Action<GTweener> apply) { _apply = apply; return this; }
+
+        /// <summary>Stops the tween; with complete it jumps to the end value and calls OnComplete.</summary>
+        public void Kill(bool complete = false)
+        {
+            if (_killed) return;
+            _killed = true;
+            if (complete && !completed) Finish();
+        }
+
+        internal void Tick(float dt)
+        {
+            _elapsed += dt;
+            if (_elapsed < delay) return;
+            float t = _elapsed - delay;
+            if (t + 1e-4f >= duration)
+            {
+                _killed = true;
+                Finish();
+                return;
+            }
+            Update(t);
+        }
+
+        void Update(float t)
+        {
+            normalizedTime = duration > 0 ? Mathf.Clamp01(t / duration) : 1;
+            float r = EaseManager.Evaluate(easeType, t, duration);
+            for (int i = 0; i < 4; i++) value[i] = startValue[i] + (endValue[i] - startValue[i]) * r;
+            if (_apply != null) _apply(this);
+            if (_onUpdate != null) _onUpdate();
+            if (_onUpdate1 != null) _onUpdate1(this);
+        }
+
+        void Finish()
+        {
+            Update(duration);
+            normalizedTime = 1;
+            completed = true;
+            if (_onComplete != null) _onComplete();
+            if (_onComplete1 != null) _onComplete1(this);
+        }
+    }
+
+    public static class GTween
+    {
+        static readonly List<GTweener> _tweens = new List<GTweener>();
+
+        public static GTweener To(float startValue, float endValue, float duration)
+        {
+            var tw = New(duration);
+            tw.startValue.x = tw.value.x = startValue;
+            tw.endValue.x = endValue;
+            return tw;
+        }
+
+        public static GTweener To(Vector2 startValue, Vector2 endValue, float duration)
+        {
+            var tw = New(duration);
+            tw.startValue.vec2 = tw.value.vec2 = startValue;
+            tw.endValue.vec2 = endValue;
+            return tw;
+        }
+
+        public static GTweener To(Vector3 startValue, Vector3 endValue, float duration)
+        {
+            var tw = New(duration);
+            tw.startValue.vec3 = tw.value.vec3 = startValue;
+            tw.endValue.vec3 = endValue;
+            return tw;
+        }
+
+        static GTweener New(float duration)
+        {
+            var tw = new GTweener(duration);
+            _tweens.Add(tw);
+            StageEngine.Ensure();
+            return tw;
+        }
+
+        public static void Kill(object target) { Kill(target, false); }
+
+        public static void Kill(object target, bool complete)
+        {
+            foreach (var tw in _tweens.ToArray())
+            {
+                if (tw.target == target) tw.Kill(complete);
+            }
+        }
+
+        // Tweens created during this tick start on the next one.
+        internal static void Tick(float dt)
+        {
+            foreach (var tw in _tweens.ToArray())
+            {
+                if (!tw._killed) tw.Tick(dt);
+            }
+            _tweens.RemoveAll(tw => tw._killed);
+        }
+    }
+
+    public delegate void PlayCompleteCallback();
+    public delegate void TransitionHook();
+
+    /// <summary>A timeline of a component: duration and labels; hooks fire as playback passes their labels.</summary>
+    public class Transition
+    {
+        readonly Dictionary<string, float> _labels = new Dictionary<string, float>();
+        readonly Dictionary<string, TransitionHook> _hooks = new Dictionary<string, TransitionHook>();
+        readonly Dictionary<string, object[]> _values = new Dictionary<string, object[]>();
+        PlayCompleteCallback _onComplete;
+        float _delayLeft, _loopTime;
+        int _timesLeft, _version;
+        bool _reversed;
+
+        public string name { get; private set; }
+        public GComponent owner { get; private set; }
+        public float duration { get; private set; }
+        public bool playing { get; private set; }
+        public bool autoPlay { get; private set; }
+        public int autoPlayTimes { get; private set; }
+        public float autoPlayDelay { get; private set; }
+        public float timeScale { get; set; } = 1f;
+        public bool invalidateBatchingEveryFrame;
+
+        internal Transition(GComponent owner, XElement el)
+        {
+            this.owner = owner;
+            name = PackageXml.Str(el, "name");
+            duration = PackageXml.Float(el, "duration", 0.5f);
+            autoPlay = PackageXml.Bool(el, "autoPlay", false);
+            autoPlayTimes = -1;
+            foreach (var lbl in el.Elements("label"))
+            {
+                _labels[PackageXml.Str(lbl, "name")] = PackageXml.Float(lbl, "time", 0);
+            }
+        }
+
+        public void Play() { Play(1, 0, null); }
+        public void Play(PlayCompleteCallback onComplete) { Play(1, 0, onComplete); }
+
+        /// <summary>Plays times times (-1 or 0 = forever) after delay seconds, then calls onComplete.</summary>
+        public void Play(int times, float delay = 0, PlayCompleteCallback onComplete = null) { Start(times, delay, onComplete, false); }
+
+        public void PlayReverse() { Start(1, 0, null, true); }
+        public void PlayReverse(PlayCompleteCallback onComplete) { Start(1, 0, onComplete, true); }
+        public void PlayReverse(int times, float delay, PlayCompleteCallback onComplete) { Start(times, delay, onComplete, true); }
+
+        void Start(int times, float delay, PlayCompleteCallback onComplete, bool reversed)
+        {
+            Stop(false, false);
+            _timesLeft = times;
+            _delayLeft = delay;
+            _onComplete = onComplete;
+            _reversed = reversed;
+            _loopTime = -1;
+            _version++;
+            playing = true;
+            StageEngine.transitions.Add(this);
+            StageEngine.Ensure();
+        }
+
+        public void SetAutoPlay(bool value, int times, float delay)
+        {
+            autoPlay = value;
+            autoPlayTimes = times;
+            autoPlayDelay = delay;
+            if (value && owner != null && owner.onStage) Play(times, delay, null);
+            else if (!value) Stop();
+        }
+
+        /// <summary>Stops without calling the completion callback.</summary>
+        public void Stop() { Stop(true, false); }
+
+        public void Stop(bool setToComplete, bool processCallback)
+        {
+            if (!playing) return;
+            playing = false;
+            _version++;
+            StageEngine.transitions.Remove(this);
+            var cb = _onComplete;
+            _onComplete = null;
+            if (processCallback && cb != null) cb();
+        }
+
+        public void SetHook(string label, TransitionHook callback)
+        {
+            if (!_labels.ContainsKey(label)) throw new ArgumentException("Label '" + label + "' not found in transition '" + name + "' of " + owner);
+            if (callback == null) _hooks.Remove(label);
+            else _hooks[label] = callback;
+        }
+
+        public void SetValue(string label, params object[] aParams)
+        {
+            if (!_labels.ContainsKey(label)) throw new ArgumentException("Label '" + label + "' not found in transition '" + name + "' of " + owner);
+            _values[label] = aParams;
+        }
+
+        /// <summary>The values last stored with SetValue, or null.</summary>
+        public object[] GetValue(string label)
+        {
+            object[] v;
+            return _values.TryGetValue(label, out v) ? v : null;
+        }
+
+        // Advances the loop time, firing the hooks whose label time it passes; at most one loop end a tick.
+        internal void Tick(float dt)
+        {
+            dt *= timeScale;
+            if (_delayLeft > 0)
+            {
+                _delayLeft -= dt;
+                if (_delayLeft > 0) return;
+                dt = -_delayLeft;
+                _delayLeft = 0;
+            }
+            int version = _version;
+            float prev = _loopTime;
+            float now = Math.Min(Math.Max(prev, 0) + dt, duration);
+            _loopTime = now;
+            foreach (var kv in _labels)
+            {
+                float t = _reversed ? duration - kv.Value : kv.Value;
+                TransitionHook hook;
+                if (t > prev && t <= now && _hooks.TryGetValue(kv.Key, out hook))
+                {
+                    hook();
+                    if (version != _version) return;
+                }
+            }
+            if (now + 1e-4f < duration) return;
+            if (_timesLeft > 0 && --_timesLeft == 0) Stop(true, true);
+            else _loopTime = -1;
+        }
+    }
+}

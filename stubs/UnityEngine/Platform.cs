@@ -1,0 +1,199 @@
+// Stand-in for UnityEngine's device side: Application, Screen, Input (touches), Random and their enums.
+// Paths and settings come from environment variables; the host feeds touches and reads the quit flag.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public enum NetworkReachability
+    {
+        NotReachable,
+        ReachableViaCarrierDataNetwork,
+        ReachableViaLocalAreaNetwork,
+    }
+
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0,
+        OSXPlayer = 1,
+        WindowsPlayer = 2,
+        WindowsEditor = 7,
+        IPhonePlayer = 8,
+        Android = 11,
+        LinuxPlayer = 13,
+        LinuxEditor = 16,
+    }
+
+    public enum SystemLanguage
+    {
+        Chinese = 6,
+        English = 10,
+        Japanese = 22,
+        Korean = 23,
+        ChineseSimplified = 40,
+        ChineseTraditional = 41,
+        Unknown = 42,
+    }
+
+    public static class Application
+    {
+        /// <summary>Stand-in only: set by Quit; the host ends its loop when it sees it.</summary>
+        public static bool isQuitRequested;
+
+        public static event Action quitting;
+
+        /// <summary>The save folder: $GAME_DATA_DIR, else &lt;LocalApplicationData&gt;/idle-tycoon; created if missing.</summary>
+        public static string persistentDataPath
+        {
+            get
+            {
+                var dir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+                if (string.IsNullOrEmpty(dir))
+                {
+                    dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "idle-tycoon");
+                }
+                Directory.CreateDirectory(dir);
+                return dir;
+            }
+        }
+
+        public static string dataPath { get { return AppContext.BaseDirectory; } }
+        public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
+
+        public static string version
+        {
+            get { return Environment.GetEnvironmentVariable("GAME_VERSION") ?? "1.0.0"; }
+        }
+
+        /// <summary>NotReachable when $GAME_OFFLINE is "1".</summary>
+        public static NetworkReachability internetReachability
+        {
+            get
+            {
+                return Environment.GetEnvironmentVariable("GAME_OFFLINE") == "1"
+                    ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
+            }
+        }
+
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+        public static SystemLanguage systemLanguage { get { return SystemLanguage.ChineseSimplified; } }
+        public static bool isPlaying { get { return true; } }
+        public static int targetFrameRate { get; set; } = -1;
+
+        /// <summary>Stand-in only: the URLs OpenURL was asked to open, in order.</summary>
+        public static readonly System.Collections.Generic.List<string> openedURLs = new System.Collections.Generic.List<string>();
+
+        /// <summary>A device call: recorded and logged, not performed.</summary>
+        public static void OpenURL(string url)
+        {
+            openedURLs.Add(url);
+            Debug.Log("Application.OpenURL " + url);
+        }
+
+        public static void Quit()
+        {
+            if (isQuitRequested) return;
+            isQuitRequested = true;
+            quitting?.Invoke();
+        }
+    }
+
+    public static class Screen
+    {
+        public static int width { get; private set; } = 750;
+        public static int height { get; private set; } = 1334;
+        public static float dpi { get { return 326f; } }
+        public static Rect safeArea { get { return new Rect(0, 0, width, height); } }
+        public static bool fullScreen { get; set; } = true;
+
+        public static void SetResolution(int width, int height, bool fullscreen)
+        {
+            Screen.width = width;
+            Screen.height = height;
+            fullScreen = fullscreen;
+        }
+    }
+
+    public enum TouchPhase
+    {
+        Began,
+        Moved,
+        Stationary,
+        Ended,
+        Canceled,
+    }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+
+    public static class Input
+    {
+        static Vector2[] _positions = new Vector2[0];
+        static int _setFrame;
+
+        public static bool multiTouchEnabled { get; set; } = true;
+
+        /// <summary>
+        /// Stand-in only: the host puts fingers on the screen (Unity screen coordinates, origin at the
+        /// bottom left). They stay until the next call; <c>SetTouches()</c> lifts them all.
+        /// </summary>
+        public static void SetTouches(params Vector2[] positions)
+        {
+            _positions = positions ?? new Vector2[0];
+            _setFrame = Time.frameCount;
+        }
+
+        public static int touchCount { get { return multiTouchEnabled ? _positions.Length : Math.Min(1, _positions.Length); } }
+
+        public static Touch GetTouch(int index)
+        {
+            if (index < 0 || index >= touchCount) throw new ArgumentException("Index out of bounds.");
+            // A touch begins in the first frame after it was set, then stays still.
+            var phase = Time.frameCount <= _setFrame + 1 ? TouchPhase.Began : TouchPhase.Stationary;
+            return new Touch { fingerId = index, position = _positions[index], phase = phase };
+        }
+
+        public static Touch[] touches
+        {
+            get
+            {
+                var arr = new Touch[touchCount];
+                for (int i = 0; i < arr.Length; i++) arr[i] = GetTouch(i);
+                return arr;
+            }
+        }
+
+        public static Vector3 mousePosition { get { return _positions.Length > 0 ? (Vector3)_positions[0] : Vector3.zero; } }
+        public static bool GetMouseButton(int button) { return button == 0 && _positions.Length > 0; }
+    }
+
+    public static class Random
+    {
+        static System.Random _rng = new System.Random();
+
+        /// <summary>Reseeds the generator, for repeatable runs.</summary>
+        public static void InitState(int seed) { _rng = new System.Random(seed); }
+
+        /// <summary>A number in [0, 1], both ends included.</summary>
+        public static float value { get { return _rng.Next(0, 16777217) / 16777216f; } }
+
+        /// <summary>A float in [min, max], both ends included.</summary>
+        public static float Range(float min, float max) { return min + (max - min) * value; }
+
+        /// <summary>An int in [min, max), max excluded; min when the range is empty.</summary>
+        public static int Range(int min, int max) { return max <= min ? min : min + _rng.Next(max - min); }
+    }
+
+    public static class ScreenCapture
+    {
+        /// <summary>Nothing is drawn, so the capture is a blank texture of screen size.</summary>
+        public static Texture2D CaptureScreenshotAsTexture()
+        {
+            return new Texture2D(Screen.width, Screen.height);
+        }
+    }
+}
