@@ -30,7 +30,14 @@ public static class Scenes
 {
     public static void Register()
     {
-        Engine.AddScene("Preload", () => new GameObject("PreloadInit").AddComponent<PreloadInit>());
+        Engine.AddScene("Preload", () =>
+        {
+            // The object outlives its scene: LoaderCluster keeps PreloadInit as the coroutine host
+            // of every later download.
+            var go = new GameObject("PreloadInit");
+            UnityEngine.Object.DontDestroyOnLoad(go);
+            go.AddComponent<PreloadInit>();
+        });
         Engine.AddScene("Lobby", () =>
         {
             new GameObject("GameInit").AddComponent<GameInit>();

@@ -69,9 +69,7 @@ namespace FairyGUI
         public float height { get { return _height; } set { SetSize(_width, value); } }
         public Vector2 size { get { return new Vector2(_width, _height); } set { SetSize(value.x, value.y); } }
 
-        public void SetSize(float wv, float hv) { SetSize(wv, hv, false); }
-
-        public void SetSize(float wv, float hv, bool ignorePivot)
+        public void SetSize(float wv, float hv)
         {
             if (_width == wv && _height == hv) return;
             _width = wv;
@@ -483,8 +481,9 @@ namespace FairyGUI
                 BringToFront(win);
                 return;
             }
-            win.Init();
+            // Added first, so a window that opens another one from its OnInit stays below it.
             AddChild(win);
+            win.Init();
             AdjustModalLayer();
             win.InvokeShowAnimation();
         }

@@ -1,0 +1,164 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+[CollectionDefinition("game")]
+public class GameCollection : ICollectionFixture<GameBoot>
+{
+}
+
+/// <summary>
+/// One booted game per test process, as the host starts it: a fresh data folder, scene "Preload",
+/// then frames until the lobby is up. A local server stands behind the game's URL root.
+/// </summary>
+public class GameBoot
+{
+    public static readonly LocalServer server = new LocalServer();
+    public readonly string dataDir;
+    public readonly Shell shell;
+    private readonly StringWriter _out = new StringWriter();
+
+    public GameBoot()
+    {
+        server.Put("/apk/taptap/updateWizard.json", "{\"infoAlpha\":{\"version\":\"9.9.9\",\"url\":\"\",\"brief\":\"\",\"size\":\"1M\"}}");
+        dataDir = Directory.CreateTempSubdirectory("game-test").FullName;
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+        Environment.SetEnvironmentVariable("GAME_URL_ROOT", server.root);
+        Scenes.Register();
+        Engine.LoadScene("Preload");
+        Engine.Frame();
+        shell = new Shell(_out);
+        RunUntil(() => Engine.currentScene == "Lobby", 10);
+    }
+
+    /// <summary>
+    /// Runs frames until the condition holds, at most the given seconds of game time.
+    /// </summary>
+    public static bool RunUntil(Func<bool> done, float seconds, bool realTime = false)
+    {
+        for (int i = 0; i < seconds / Engine.FRAME_STEP; i++)
+        {
+            if (done())
+            {
+                return true;
+            }
+            Engine.Frame();
+            if (realTime)
+            {
+                // Downloads run on the wall clock, not on the frame clock.
+                Thread.Sleep(5);
+            }
+        }
+        return done();
+    }
+
+    /// <summary>
+    /// Runs a host command and returns what it printed.
+    /// </summary>
+    public string Cmd(string line)
+    {
+        _out.GetStringBuilder().Clear();
+        shell.Run(line);
+        return _out.ToString();
+    }
+
+    /// <summary>
+    /// Starts the host as a child process with its own data folder, types the input and returns
+    /// what it printed.
+    /// </summary>
+    public static string RunHost(string dataDir, string input, params string[] env)
+    {
+        var psi = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "host.dll"))
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+        };
+        psi.Environment["GAME_DATA_DIR"] = dataDir;
+        psi.Environment["GAME_URL_ROOT"] = server.root;
+        for (int i = 0; i + 1 < env.Length; i += 2)
+        {
+            psi.Environment[env[i]] = env[i + 1];
+        }
+        using (var p = Process.Start(psi))
+        {
+            var err = p.StandardError.ReadToEndAsync();
+            p.StandardInput.Write(input);
+            p.StandardInput.Close();
+            var output = p.StandardOutput.ReadToEnd();
+            Assert.True(p.WaitForExit(120000), "host did not end");
+            Assert.True(p.ExitCode == 0, err.Result);
+            return output;
+        }
+    }
+
+    public static string NewDataDir()
+    {
+        return Directory.CreateTempSubdirectory("game-host").FullName;
+    }
+}
+
+/// <summary>
+/// A local HTTP server on this machine for the game's URL root: serves what a test puts in files
+/// and counts the requests.
+/// </summary>
+public class LocalServer
+{
+    public readonly string root;
+    public readonly Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
+    public readonly List<string> requests = new List<string>();
+    private HttpListener _listener = new HttpListener();
+
+    public LocalServer()
+    {
+        for (int port = 18080; ; port++)
+        {
+            try
+            {
+                root = "http://localhost:" + port;
+                _listener.Prefixes.Add(root + "/");
+                _listener.Start();
+                break;
+            }
+            catch (HttpListenerException)
+            {
+                _listener = new HttpListener();
+            }
+        }
+        new Thread(Serve) { IsBackground = true }.Start();
+    }
+
+    public void Put(string path, string text)
+    {
+        lock (files)
+        {
+            files[path] = Encoding.UTF8.GetBytes(text);
+        }
+    }
+
+    private void Serve()
+    {
+        while (true)
+        {
+            var ctx = _listener.GetContext();
+            byte[] body;
+            lock (files)
+            {
+                requests.Add(ctx.Request.Url.AbsolutePath);
+                files.TryGetValue(ctx.Request.Url.AbsolutePath, out body);
+            }
+            ctx.Response.StatusCode = body == null ? 404 : 200;
+            if (body != null)
+            {
+                ctx.Response.OutputStream.Write(body, 0, body.Length);
+            }
+            ctx.Response.Close();
+        }
+    }
+}
