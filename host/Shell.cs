@@ -62,9 +62,11 @@ public class Shell
             }
             Engine.Frame();
         }
-        catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is InvalidCastException || e is FormatException)
+        catch (Exception e)
         {
+            // As in the player, a failing handler is logged and the game goes on.
             _out.WriteLine("error: " + e.Message);
+            Debug.LogException(e);
         }
     }
 
@@ -74,35 +76,32 @@ public class Shell
     }
 
     /// <summary>
-    /// The open windows bottom to top, then the visible tree of the top-most full-screen window
-    /// and of every window above it.
+    /// The open windows bottom to top, then the visible tree of each visible one.
     /// </summary>
     public void Screen()
     {
         var windows = Windows();
-        var names = new List<string>();
-        int from = 0;
+        var names = windows.ConvertAll(w => w is WindowExtend ? ((WindowExtend)w).windowId.ToString() : w.GetType().Name);
+        _out.WriteLine("windows: " + string.Join(", ", names));
+        var sb = new StringBuilder();
         for (int i = 0; i < windows.Count; i++)
         {
-            var w = windows[i] as WindowExtend;
-            names.Add(w != null ? w.windowId.ToString() : windows[i].GetType().Name);
-            if (w != null && w.fitType == FitScreen.FullScreen && w.visible)
+            if (windows[i].visible)
             {
-                from = i;
+                sb.Append('[').Append(names[i]).Append("]\n");
+                Dump(windows[i].contentPane, 1, sb);
+                // Windows may hold more than their content, e.g. the guide's pop-ups.
+                for (int c = 0; c < windows[i].numChildren; c++)
+                {
+                    var child = windows[i].GetChildAt(c);
+                    if (child != windows[i].contentPane && child.visible)
+                    {
+                        Dump(child, 1, sb);
+                    }
+                }
             }
         }
-        _out.WriteLine("windows: " + string.Join(", ", names));
-        for (int i = from; i < windows.Count; i++)
-        {
-            if (!windows[i].visible)
-            {
-                continue;
-            }
-            _out.WriteLine("[" + names[i] + "]");
-            var sb = new StringBuilder();
-            Dump(windows[i].contentPane, 1, sb);
-            _out.Write(sb.ToString());
-        }
+        _out.Write(sb.ToString());
     }
 
     private static void Dump(GObject obj, int depth, StringBuilder sb)
@@ -135,7 +134,8 @@ public class Shell
         for (int i = 0; i < com.numChildren; i++)
         {
             var child = com.GetChildAt(i);
-            if (child.visible)
+            // Plain art (graphs, images, loaders) without a text is left out.
+            if (child.visible && (child is GComponent || child is GTextField || !string.IsNullOrEmpty(child.text)))
             {
                 Dump(child, depth + 1, sb);
             }
@@ -163,23 +163,15 @@ public class Shell
     {
         var names = path.Split('.');
         var windows = Windows();
+        var named = windows.FindLast(w => w is WindowExtend && ((WindowExtend)w).windowId.ToString() == names[0]);
         for (int i = windows.Count - 1; i >= 0; i--)
         {
-            var w = windows[i] as WindowExtend;
-            int start = 0;
-            if (w != null && names.Length > 1 && names[0] == w.windowId.ToString())
-            {
-                start = 1;
-            }
-            else if (names[0] == (w != null ? w.windowId.ToString() : ""))
+            if (named != null && windows[i] != named)
             {
                 continue;
             }
-            else if (Array.Exists(windows.ToArray(), x => x is WindowExtend && names[0] == ((WindowExtend)x).windowId.ToString()))
-            {
-                continue;
-            }
-            var found = Walk(windows[i].contentPane, names, start);
+            int start = named != null ? 1 : 0;
+            var found = Walk(windows[i].contentPane, names, start) ?? Walk(windows[i], names, start);
             if (found != null)
             {
                 return found;

@@ -30,11 +30,25 @@ public class GameBoot
         dataDir = Directory.CreateTempSubdirectory("game-test").FullName;
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
         Environment.SetEnvironmentVariable("GAME_URL_ROOT", server.root);
+        // The tutorial is marked done, so its windows stay out of the way; its own tests run the
+        // host with a fresh data folder.
+        PlayerPrefs.SetString("guide_mark", new string('1', 56));
         Scenes.Register();
         Engine.LoadScene("Preload");
         Engine.Frame();
         shell = new Shell(_out);
         RunUntil(() => Engine.currentScene == "Lobby", 10);
+        // The first-launch story plays, then the rows fade in and the lobby takes input.
+        RunUntil(() => main != null && main.touchable && !WindowManager.IsOpened(WindowId.INSTALL_MOVIE), 60);
+    }
+
+    public static MainWindow main
+    {
+        get
+        {
+            var lst = WindowManager.GetWindows<MainWindow>(WindowId.MAIN);
+            return lst.Count > 0 ? lst[0] : null;
+        }
     }
 
     /// <summary>

@@ -188,11 +188,24 @@ namespace FairyGUI
             float dt = Time.deltaTime;
             Timers.inst.Tick(dt);
             GTween.Tick(dt);
-            foreach (var t in transitions.ToArray()) t.Tick(dt);
-            foreach (var c in clips.ToArray()) c.Tick(dt);
+            foreach (var t in transitions.ToArray()) Guard(() => t.Tick(dt));
+            foreach (var c in clips.ToArray()) Guard(() => c.Tick(dt));
             foreach (var p in painting.ToArray())
             {
                 if (painting.Contains(p)) p.Paint();
+            }
+        }
+
+    /// <summary>A callback that throws is logged and the frame goes on, as in the player.</summary>
+        internal static void Guard(Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
             }
         }
     }
@@ -278,7 +291,7 @@ namespace FairyGUI
                     e.dead = true;
                     _items.Remove(e);
                 }
-                e.callback(e.param);
+                StageEngine.Guard(() => e.callback(e.param));
             }
         }
     }

@@ -251,7 +251,7 @@ namespace FairyGUI
         {
             foreach (var tw in _tweens.ToArray())
             {
-                if (!tw._killed) tw.Tick(dt);
+                if (!tw._killed) StageEngine.Guard(() => tw.Tick(dt));
             }
             _tweens.RemoveAll(tw => tw._killed);
         }

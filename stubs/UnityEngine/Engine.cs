@@ -157,7 +157,17 @@ namespace UnityEngine
             {
                 return;
             }
-            var result = method.Invoke(mb, null);
+            object result;
+            try
+            {
+                result = method.Invoke(mb, null);
+            }
+            catch (TargetInvocationException e)
+            {
+                // The player logs an exception from a message and goes on with the frame.
+                Debug.LogException(e.InnerException);
+                return;
+            }
             if (result is IEnumerator)
             {
                 mb.StartCoroutine((IEnumerator)result);
