@@ -38,7 +38,10 @@ public class Shell
                     Engine.Run(Num(parts[1]));
                     return;
                 case "tap":
-                    Find(parts[1]).SimulateClick();
+                    if (!Find(parts[1]).SimulateClick())
+                    {
+                        _out.WriteLine("error: " + parts[1] + " is hidden or does not take touches");
+                    }
                     break;
                 case "type":
                     ((GTextInput)Find(parts[1])).Type(line.Trim().Substring(parts[0].Length + parts[1].Length + 2));

@@ -8,7 +8,6 @@ using UnityEngine;
 /// </summary>
 public class RateUsWindow : WindowExtend
 {
-	private const string STORE_PAGE = "market://details?id=com.alvivik.app.jigsaw";
 	private const int GOOD_SCORE = 4;
 
 	private UIRateUsFrame _uiPanel;
@@ -67,7 +66,7 @@ public class RateUsWindow : WindowExtend
 		// Only a good score goes on to the store page; a low one just closes.
 		if (_score >= GOOD_SCORE)
 		{
-			Application.OpenURL(STORE_PAGE);
+			Application.OpenURL("market://details?id=" + Application.identifier);
 		}
 		Close();
 	}

@@ -23,15 +23,16 @@ namespace Billing
 
     public static class StoreClient
     {
-        // Prices of the game's catalogue (IAPProductId.cs), in US dollars.
+        // Prices of the game's catalogue (IAPProductId.cs) by the last part of the product id, in
+        // US dollars.
         static readonly Dictionary<string, decimal> _prices = new Dictionary<string, decimal>
         {
-            { "com.alvivik.app.jigsaw.weekcard01", 1.99m },
-            { "com.alvivik.app.jigsaw.monthcard01", 4.99m },
-            { "com.alvivik.app.jigsaw.coin_400", 0.99m },
-            { "com.alvivik.app.jigsaw.coin_2200", 4.99m },
-            { "com.alvivik.app.jigsaw.coin_5500", 9.99m },
-            { "com.alvivik.app.jigsaw.coin_12000", 19.99m },
+            { "weekcard01", 1.99m },
+            { "monthcard01", 4.99m },
+            { "coin_400", 0.99m },
+            { "coin_2200", 4.99m },
+            { "coin_5500", 9.99m },
+            { "coin_12000", 19.99m },
         };
 
         static readonly List<SubscriptionRecord> _subscriptions = new List<SubscriptionRecord>();
@@ -50,7 +51,7 @@ namespace Billing
         public static ProductPrice GetPrice(string productId)
         {
             decimal p;
-            if (productId == null || !_prices.TryGetValue(productId, out p))
+            if (productId == null || !_prices.TryGetValue(productId.Substring(productId.LastIndexOf('.') + 1), out p))
             {
                 return null;
             }

@@ -75,6 +75,7 @@ namespace UnityEngine
             }
         }
 
+        public static string identifier { get { return "com.example.idletycoon"; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static SystemLanguage systemLanguage { get { return SystemLanguage.ChineseSimplified; } }
         public static bool isPlaying { get { return true; } }

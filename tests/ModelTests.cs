@@ -1,0 +1,200 @@
+using System.Collections.Generic;
+using System.Numerics;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Part 2: the Lobby scene loads the save and the config tables; the model rules every screen
+/// rests on, each persisted as the code says.
+/// </summary>
+[Collection("game")]
+public class ModelTests
+{
+    private readonly GameBoot _game;
+
+    public ModelTests(GameBoot game)
+    {
+        _game = game;
+    }
+
+    private static GameModel M
+    {
+        get { return GameModel.instHack; }
+    }
+
+    [Fact]
+    public void LobbySceneLoadsTheGameAndStartsAds()
+    {
+        Assert.NotNull(Object.FindObjectOfType<LobbyInit>());
+        Assert.True(WindowManager.IsOpened(WindowId.MAIN));
+        Assert.False(WindowManager.IsOpened(WindowId.PRELOAD));
+        Assert.True(ADTrader.inst.IsAvaiable("scn_video_multiple"));
+    }
+
+    [Fact]
+    public void FirstLaunchLoadsTheTablesAndUnlocksTheFreeBusinesses()
+    {
+        Assert.True(M.Is1stInitall);
+        Assert.Equal(10, DevourerInfoSet.FetchIdLst().Count);
+        Assert.Equal(10, TrainingInfoSet.FetchIdLst().Count);
+        Assert.NotEmpty(AchieveInfoSet.FetchAchieves(0));
+        Assert.True(AdviceSet.totalCnt > 0);
+        Assert.True(M.HasDevourer(1));
+        Assert.False(M.HasDevourer(10));
+        QuizInfoSet.Init();
+        Assert.NotEmpty(QuizInfoSet.FetchAllId());
+    }
+
+    [Fact]
+    public void SecondLaunchReadsTheSaveBack()
+    {
+        if (!M.HasDevourer(2))
+        {
+            M.OnDevourerUnlock(2);
+        }
+        M.OnDevourerLevelUp(2, 7);
+        M.AddCoin(BigInteger.Pow(10, 15));
+        ExpendModel.instHack.AddDiamond(5);
+        ExpendModel.instHack.OnCityUnlocked(CITY_TYPE.BEI_JING);
+        var output = GameBoot.RunHost(_game.dataDir, "wait 8\nscreen\ntap MAIN.barBottom.btnExtend\nwait 1\ntap EXPEND_MAP.itemCity1\nwait 1\nscreen\n");
+        Assert.Contains("lblName (GTextField) \"奶茶店\"", output);
+        Assert.Contains("lblLv (GTextField) \"7\"", output);
+        Assert.Contains("lblCoin (GTextField) \"" + BigNumberUtil.Int2Str(M.coin) + "\"", output);
+        Assert.Contains("[EXPEND_CITY]", output);
+        Assert.Contains("lblCoin (GTextField) \"" + ExpendModel.instHack.cntDiamond + "\"", output);
+    }
+
+    [Fact]
+    public void LevelsRaiseIncomeAndAchievementStages()
+    {
+        if (!M.HasDevourer(3))
+        {
+            M.OnDevourerUnlock(3);
+        }
+        M.OnDevourerLevelUp(3, 24);
+        var dev = M.FetchDevourer(3);
+        var income24 = dev.bUnitIncome;
+        var itv24 = dev.ivtOutput;
+        var ups = new List<object>();
+        System.Action<object> onUp = o => ups.Add(o);
+        Message.AddListener(MsgType.LOBBY_ACHIEVE_LV_UP, onUp);
+        Assert.True(M.OnDevourerLevelUp(3, 25));
+        Message.RemoveListener(MsgType.LOBBY_ACHIEVE_LV_UP, onUp);
+        Assert.Equal(1, dev.aLv);
+        Assert.Contains((object)3, ups);
+        Assert.True(dev.ivtOutput < itv24);
+        Assert.True(dev.bUnitIncome > income24);
+        Assert.Contains("\"id\":3,\"lv\":25", PlayerPrefs.GetString("devourer_info"));
+        // A multi-level purchase costs more than one level and never less than the single step.
+        var info = DevourerInfoSet.FetchInfo(3);
+        var one = DevourerUtil.CalLevelUpCustom(info, 25, 26);
+        var ten = DevourerUtil.CalLevelUpCustom(info, 25, 35);
+        Assert.True(ten > one * 9);
+        // FIT buys the most levels the coins cover, never more than they pay for.
+        int fit = DevourerUtil.CalMaxLvWithCoin(info, 25, ten);
+        Assert.InRange(fit, 34, 35);
+        Assert.True(DevourerUtil.CalLevelUpCustom(info, 25, fit) <= ten);
+    }
+
+    [Fact]
+    public void ManualPilesWaitForATapWhileSupervisorsPayEveryInterval()
+    {
+        var dev = new Devourer { id = 4, lv = 1, ivtOutput = 2, secLastOutput = Time.realtimeSinceStartup - 7, bUnitIncomeBase = 10, bAProfitRate = 1, aCdRate = 1 };
+        Assert.True(DevourerUtil.CanOutput(dev));
+        Assert.Equal(BigInteger.Zero, DevourerUtil.ProcessOutput(dev, Time.realtimeSinceStartup));
+        Assert.Equal(dev.bUnitIncome, dev.bAccumulateCoin);
+        Assert.False(DevourerUtil.CanOutput(dev));
+        dev.autoCollect = true;
+        dev.secLastOutput = Time.realtimeSinceStartup - 7;
+        Assert.Equal(dev.bUnitIncome * 3, DevourerUtil.ProcessOutput(dev, Time.realtimeSinceStartup));
+        Assert.Equal(BigInteger.Zero, dev.bAccumulateCoin);
+        // The 1 s left of the 7 s carries into the next interval.
+        Assert.Equal(Time.realtimeSinceStartup - 1, dev.secLastOutput, 3);
+    }
+
+    [Fact]
+    public void IpoKeepingShopsAddsReputationDiamondsAndCooldown()
+    {
+        int rounds = M.ipoRounds;
+        var rep = M.bIpoReputation;
+        int diamonds = ExpendModel.instHack.cntDiamond;
+        var coins = M.coin;
+        M.OnIpoOnce(300, true);
+        Assert.Equal(rounds + 1, PlayerPrefs.GetInt("ipo_rounds", 0));
+        Assert.Equal(rep + 300, M.bIpoReputation);
+        Assert.Equal(diamonds + 100, ExpendModel.instHack.cntDiamond);
+        Assert.Equal(BigInteger.Zero, M.bCoinThisRounds);
+        Assert.Equal(coins, M.coin);
+        Assert.Equal(TimeUtils.UtcSecond + 10800, M.ipoNextUtc);
+        Assert.Equal(M.bIpoReputation / 100, GlobalDef.rateReputationProfit);
+        M.CleanIpoCd();
+        Assert.Equal(TimeUtils.UtcSecond, M.ipoNextUtc);
+    }
+
+    [Fact]
+    public void DailyCountersResetOnANewDayAndRoundsRecordSales()
+    {
+        var yesterday = TimeUtils.ToUtcSecond(System.DateTime.Now.AddDays(-1));
+        PlayerPrefs.SetString("daily_reset", "{\"LastLoginUtc\":" + yesterday + ",\"LoginDay\":2,\"VipOpenCnt\":3}");
+        DailyResetModel.inst.Login();
+        Assert.Equal(0, DailyResetModel.inst.VipOpenCnt);
+        Assert.Equal(3, DailyResetModel.inst.LoginDay);
+        DailyResetModel.inst.OnVipOpenOnce();
+        DailyResetModel.inst.Login();
+        Assert.Equal(1, DailyResetModel.inst.VipOpenCnt);
+
+        var round = RoundResetModel.inst;
+        round.AutoSave();
+        int count = PlayerPrefs.GetString("round_infos").Split("\"round\"").Length;
+        round.OnCurSold(12);
+        Assert.Equal(count + 1, PlayerPrefs.GetString("round_infos").Split("\"round\"").Length);
+        Assert.Contains("\"lv1stScene\":12", PlayerPrefs.GetString("round_infos"));
+    }
+
+    [Fact]
+    public void CitiesUnlockAndPlacedFirmsMultiplyIncome()
+    {
+        var expend = ExpendModel.instHack;
+        expend.OnCityUnlocked(CITY_TYPE.SHANG_HAI);
+        Assert.True(expend.HasUnlockCity(CITY_TYPE.SHANG_HAI));
+        expend.OnExpendOnce(5);
+        int eft = ExpendUtil.CalFirmMultiEft(5, expend.FetchFirmItem(5).lv);
+        Assert.Equal(1, ExpendModel.EXPEND_MULTI_VALUE[5]);
+        expend.OnFirmSet(CITY_TYPE.SHANG_HAI, 5, false);
+        Assert.Equal(eft, ExpendModel.EXPEND_MULTI_VALUE[5]);
+        expend.OnFirmUnSet(5);
+        Assert.Equal(1, ExpendModel.EXPEND_MULTI_VALUE[5]);
+        Assert.Contains("\"cntExpend\":", PlayerPrefs.GetString("expend_infos"));
+    }
+
+    [Fact]
+    public void SubscriptionsCountOnlyUntilTheyExpire()
+    {
+        var now = System.DateTime.UtcNow;
+        StoreModel.inst.UpdateSubscriptionInfo(new List<ThirdSdk.PurchaseSubscriptData> {
+            new ThirdSdk.PurchaseSubscriptData { ProductId = IAPProductId.SUBSCRIPTION_WEEK, ExpireDate = now.AddDays(-1) },
+            new ThirdSdk.PurchaseSubscriptData { ProductId = IAPProductId.SUBSCRIPTION_WEEK, ExpireDate = now.AddDays(7) },
+        });
+        Assert.True(StoreModel.inst.subscribed);
+        Assert.Equal(TimeUtils.ToUtcSecond(now.AddDays(7)).ToString(), PlayerPrefs.GetString("subscription_expire_time"));
+        StoreModel.inst.DevExpire();
+        Assert.False(StoreModel.inst.subscribed);
+        Assert.True(StoreModel.inst.hasSubscribe);
+    }
+
+    [Fact]
+    public void SignInOncePerDayWrapsAfterSevenDays()
+    {
+        M.SignIn();
+        Assert.True(M.HasSignToday());
+        for (int i = 0; i < 7; i++)
+        {
+            int before = M.signDay;
+            M.SignIn();
+            Assert.Equal(before == 7 ? 1 : before + 1, M.signDay);
+        }
+        M.OnQuizJoinNow();
+        Assert.Equal(TimeUtils.UtcSecond + 3600, M.quizEndUtc);
+        M.OnQuizJoinReset();
+    }
+}
