@@ -39,7 +39,7 @@ public class GameBoot
         shell = new Shell(_out);
         RunUntil(() => Engine.currentScene == "Lobby", 10);
         // The first-launch story plays, then the rows fade in and the lobby takes input.
-        RunUntil(() => main != null && main.touchable && !WindowManager.IsOpened(WindowId.INSTALL_MOVIE), 60);
+        RunUntil(() => main != null && ((UI.Lobby.UIMainFrame)main.contentPane).comGrowth.lstGrowth.numChildren > 0 && main.touchable, 60);
     }
 
     public static MainWindow main

@@ -113,6 +113,8 @@ public abstract class WindowExtend : Window
         }
         _closing = true;
         touchable = false;
+        // Unregistered at once, so an Open during the fade-out builds a new window.
+        WindowManager.OnClosed(this);
         GTweener tweener = null;
         if (isShowing)
         {
@@ -152,7 +154,6 @@ public abstract class WindowExtend : Window
         {
             return;
         }
-        WindowManager.OnClosed(this);
         HideImmediately();
         Dispose();
     }

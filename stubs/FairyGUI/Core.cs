@@ -145,6 +145,9 @@ namespace FairyGUI
             {
                 pt.x += o._x;
                 pt.y += o._y;
+                // A list lays its items out in one column and scrolls them.
+                var list = o.parent as GList;
+                if (list != null) pt.y += list.ItemTop(o) - list.scrollPane.posY;
             }
             return pt;
         }

@@ -382,6 +382,18 @@ namespace FairyGUI
             return UIPackage.CreateObjectFromURL(url);
         }
 
+        /// <summary>The item's offset in the column: the heights of the items above it.</summary>
+        internal float ItemTop(GObject item)
+        {
+            float top = 0;
+            foreach (var c in _children)
+            {
+                if (c == item) break;
+                if (c.visible || !foldInvisibleItems) top += c.height;
+            }
+            return top;
+        }
+
         public GObject AddItemFromPool() { return AddChild(GetFromPool(null)); }
         public GObject AddItemFromPool(string url) { return AddChild(GetFromPool(url)); }
 

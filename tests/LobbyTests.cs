@@ -1,0 +1,313 @@
+using System.Numerics;
+using FairyGUI;
+using UI.Lobby;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Part 3: the main window, its business rows, the bottom bar and idle income, driven through the
+/// lobby's own buttons.
+/// </summary>
+[Collection("game")]
+public class LobbyTests
+{
+    private readonly GameBoot _game;
+
+    public LobbyTests(GameBoot game)
+    {
+        _game = game;
+    }
+
+    private static GameModel M
+    {
+        get { return GameModel.instHack; }
+    }
+
+    private static UIMainFrame Frame
+    {
+        get { return (UIMainFrame)GameBoot.main.contentPane; }
+    }
+
+    // Rows run from business 10 at the top down to business 1, then the prestige row.
+    private static string Row(int id)
+    {
+        return "MAIN.comGrowth.lstGrowth." + (10 - id);
+    }
+
+    private static UIGrowthItem Item(int id)
+    {
+        return ((UIItemWrapper)Frame.comGrowth.lstGrowth.GetChildAt(10 - id)).GetItem<UIGrowthItem>();
+    }
+
+    private static void Own(int id)
+    {
+        if (!M.HasDevourer(id))
+        {
+            M.OnDevourerUnlock(id);
+        }
+    }
+
+    private static void CloseAll()
+    {
+        WindowManager.CloseAllWindowWithout(WindowId.MAIN);
+        Engine.Run(1);
+    }
+
+    [Fact]
+    public void MainWindowShowsRowsCoinsAndButtons()
+    {
+        var screen = _game.Cmd("screen");
+        Assert.StartsWith("windows: MAIN", screen);
+        Assert.DoesNotContain("PRELOAD", screen);
+        Assert.Contains("lblName (GTextField) \"煎饼摊\"", screen);
+        Assert.Contains("lblCoin (GTextField) \"" + BigNumberUtil.Int2Str(M.coin) + "\"", screen);
+        Assert.Contains("btnInvest (UIBtnLvUpCntChoise)", screen);
+        Assert.Contains("btnTeach (UIBtnMainBottom)", screen);
+        Assert.True(GameBoot.main.touchable);
+    }
+
+    [Fact]
+    public void InstallStoryCanBeSkippedAndTheRowsFollow()
+    {
+        var output = GameBoot.RunHost(GameBoot.NewDataDir(), "wait 2\nscreen\ntap INSTALL_MOVIE.btnSkip\nwait 6\nscreen\n");
+        var after = output.Substring(output.LastIndexOf("windows:"));
+        Assert.Contains("INSTALL_MOVIE", output.Substring(0, output.LastIndexOf("windows:")));
+        Assert.DoesNotContain("INSTALL_MOVIE", after);
+        Assert.Contains("lblName (GTextField) \"煎饼摊\"", after);
+    }
+
+    [Fact]
+    public void LeavingTheLobbySceneHidesMainUntilItOpensAgain()
+    {
+        var lobby = new GameObject("LobbyInit").AddComponent<LobbyInit>();
+        Engine.Frame();
+        Object.Destroy(lobby);
+        Assert.False(GameBoot.main.isShowing);
+        Assert.True(WindowManager.IsOpened(WindowId.MAIN));
+        WindowManager.Open(WindowId.MAIN);
+        Assert.True(GameBoot.main.isShowing);
+    }
+
+    [Fact]
+    public void SupervisedBusinessesPayAndOthersPileUpForATap()
+    {
+        Own(2);
+        if (!M.HasSupervisor(2))
+        {
+            M.OnSupervisorLvUp(2, 1);
+        }
+        Own(4);
+        var pile = M.FetchDevourer(4);
+        var before = M.coin;
+        Assert.True(GameBoot.RunUntil(() => pile.bAccumulateCoin > 0, 15));
+        Assert.True(M.coin >= before + M.FetchDevourer(2).bUnitIncome * 2);
+        Assert.True(Item(4).comCollectTips.visible);
+        before = M.coin;
+        _game.Cmd("tap " + Row(4));
+        Assert.Equal(before + pile.bUnitIncome, M.coin);
+        Assert.Equal(BigInteger.Zero, pile.bAccumulateCoin);
+        // Nothing left to collect: the tap makes the avatar talk instead.
+        _game.Cmd("tap " + Row(4));
+        Assert.True(Item(4).comAvt.lblDialog.visible);
+    }
+
+    [Fact]
+    public void UnlockingNeedsCoinsAndReputation()
+    {
+        var locked = FreeLockedBusiness();
+        M.ConsumeCoin(M.coin);
+        _game.Cmd("tap " + Row(locked));
+        Assert.True(WindowManager.IsOpened(WindowId.FLASH_TIP));
+        Assert.False(M.HasDevourer(locked));
+        var cost = BigInteger.Parse(DevourerInfoSet.FetchInfo(locked).strUnlockCost);
+        M.AddCoin(cost + 5);
+        _game.Cmd("tap " + Row(locked));
+        Assert.True(M.HasDevourer(locked));
+        Assert.Equal(new BigInteger(5), M.coin);
+        CloseAll();
+        // A fresh player has no reputation: the top business stays locked, silently.
+        var output = GameBoot.RunHost(GameBoot.NewDataDir(), "wait 2\ntap INSTALL_MOVIE.btnSkip\nwait 6\ntap MAIN.comGrowth.lstGrowth.0\nwait 1\nscreen\n");
+        Assert.DoesNotContain("FLASH_TIP", output);
+        Assert.Contains("lblSceneUnlock (GTextField) \"需要300声望\"", output);
+    }
+
+    private static int FreeLockedBusiness()
+    {
+        for (int id = 2; id <= 10; id++)
+        {
+            if (!M.HasDevourer(id) && BigInteger.Parse(DevourerInfoSet.FetchInfo(id).strUnlockReputation) <= M.bIpoReputation)
+            {
+                return id;
+            }
+        }
+        M.ClearDevourer();
+        M.UnlockGrowth4Init();
+        return 2;
+    }
+
+    [Fact]
+    public void BuyQuantityCyclesAndEachQuantityLevelsUp()
+    {
+        Own(3);
+        var info = DevourerInfoSet.FetchInfo(3);
+        while (GlobalDef.typeInvest != INVEST_TYPE.x1)
+        {
+            _game.Cmd("tap MAIN.btnInvest");
+        }
+        int[] steps = { 10, 100, 0, 0, 1 };
+        foreach (var step in steps)
+        {
+            int type = ((int)GlobalDef.typeInvest + 1) % 5;
+            _game.Cmd("tap MAIN.btnInvest");
+            Assert.Equal(type, (int)GlobalDef.typeInvest);
+            Assert.Equal(type, Frame.btnInvest.ctrlType.selectedIndex);
+            Assert.Equal(type, Item(3).btnLevelUp.ctrlType.selectedIndex);
+            var dev = M.FetchDevourer(3);
+            int lv = dev.lv;
+            int target = step > 0 ? lv + step : GlobalDef.typeInvest == INVEST_TYPE.NEXT ? DevourerUtil.CalNextLv(3, lv, dev.aLv) : lv + 7;
+            var cost = DevourerUtil.CalLevelUpCustom(info, lv, target);
+            M.ConsumeCoin(M.coin);
+            M.AddCoin(cost);
+            if (GlobalDef.typeInvest == INVEST_TYPE.FIT)
+            {
+                // FIT prices the most levels the coins cover, then levels up by what that price
+                // buys again.
+                cost = DevourerUtil.CalLevelUpCustom(info, lv, DevourerUtil.CalMaxLvWithCoin(info, lv, cost));
+                target = DevourerUtil.CalMaxLvWithCoin(info, lv, cost);
+            }
+            var coins = M.coin;
+            _game.Cmd("tap " + Row(3) + ".GrowthItem.btnLevelUp");
+            Assert.True(target == dev.lv, GlobalDef.typeInvest + " from " + lv + " to " + target + " gave " + dev.lv);
+            Assert.Equal(coins - cost, M.coin);
+            CloseAll();
+        }
+        Assert.Equal(INVEST_TYPE.x1, GlobalDef.typeInvest);
+        // Too few coins: the button is disabled and a tap does nothing.
+        M.ConsumeCoin(M.coin);
+        int level = M.FetchDevourer(3).lv;
+        Assert.False(Item(3).btnLevelUp.enabled);
+        Assert.StartsWith("error:", _game.Cmd("tap " + Row(3) + ".GrowthItem.btnLevelUp"));
+        Assert.Equal(level, M.FetchDevourer(3).lv);
+        CloseAll();
+    }
+
+    [Fact]
+    public void LevelUpsNearAnAchievementPopTheLevelsLeft()
+    {
+        Own(5);
+        M.OnDevourerLevelUp(5, 19);
+        M.AddCoin(DevourerUtil.CalLevelUpCustom(DevourerInfoSet.FetchInfo(5), 19, 20));
+        while (GlobalDef.typeInvest != INVEST_TYPE.x1)
+        {
+            _game.Cmd("tap MAIN.btnInvest");
+        }
+        _game.Cmd("tap " + Row(5) + ".GrowthItem.btnLevelUp");
+        var pop = Item(5).comLvUpPgTips;
+        Assert.True(pop.visible);
+        Assert.Equal(1, pop.ctrlState.selectedIndex);
+        CloseAll();
+    }
+
+    [Fact]
+    public void LevelUpOffersTheAdWhenTheButtonIsOutOfReach()
+    {
+        Own(3);
+        GlobalDef.secNextAd4LvUp = 0;
+        M.ConsumeCoin(M.coin);
+        for (int seed = 0; !WindowManager.IsOpened(WindowId.AD_LV_UP) && seed < 20; seed++)
+        {
+            Random.InitState(seed);
+            M.OnDevourerLevelUp(3, M.FetchDevourer(3).lv + 1);
+        }
+        Assert.True(WindowManager.IsOpened(WindowId.AD_LV_UP));
+        CloseAll();
+    }
+
+    [Fact]
+    public void CoinCounterFollowsTheCoins()
+    {
+        M.AddCoin(12345);
+        Assert.Equal(BigNumberUtil.Int2Str(M.coin), ((UI.Common.UICoinCom)Frame.comCoin).lblCoin.text);
+    }
+
+    [Fact]
+    public void AvatarsChatInView()
+    {
+        // Every 5 s one avatar in view says a line; locked rows in view stay silent.
+        Assert.True(GameBoot.RunUntil(() =>
+        {
+            for (int id = 1; id <= 10; id++)
+            {
+                if (M.HasDevourer(id) && Item(id).comAvt.lblDialog.visible && Item(id).comAvt.lblDialog.text.Length > 0)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }, 60));
+    }
+
+    [Fact]
+    public void BottomBarTipsAndButtonsFollowProgress()
+    {
+        for (int id = 2; id <= 6; id++)
+        {
+            Own(id);
+        }
+        Assert.True(Frame.btnAd.visible);
+        Assert.True(Frame.btnQuiz.visible);
+        M.AddCoin(BigInteger.Pow(10, 12));
+        Engine.Run(1.1f);
+        Assert.Equal(SupervisorUtil.CanTrainning() ? 1 : 0, Frame.barBottom.btnTeach.ctrlTips.selectedIndex);
+        Assert.Equal(IPOUtil.CanIpo() ? 1 : 0, Frame.barBottom.btnReset.ctrlTips.selectedIndex);
+    }
+
+    [Fact]
+    public void AdviceMovesToTheNextStageWhenMet()
+    {
+        var pop = (UIAdvicePop)Frame.GetChild("comAdvice");
+        int stage = AdviceUtil.FetchFinishedStage() + 1;
+        var info = AdviceSet.FetchInfo(stage);
+        Assert.Equal(AdviceUtil.Info2Dec(info), pop.lblTips.text);
+        Own(info.item);
+        if (info.type == ADVICE_TYPE.IVT_SUP)
+        {
+            M.OnSupervisorLvUp(info.item, info.value);
+        }
+        else
+        {
+            M.OnDevourerLevelUp(info.item, System.Math.Max(info.value, M.FetchDevourer(info.item).lv));
+        }
+        Engine.Run(1.1f);
+        Assert.True(AdviceUtil.FetchFinishedStage() >= stage);
+        Assert.NotEqual(AdviceUtil.Info2Dec(info), pop.lblTips.text);
+    }
+
+    [Fact]
+    public void DronePaysWhenTapped()
+    {
+        for (int id = 2; id <= 4; id++)
+        {
+            Own(id);
+        }
+        Frame.comAdFly.CheckActive();
+        Assert.True(GameBoot.RunUntil(() => Frame.comAdFly.visible, 21));
+        var before = M.coin;
+        _game.Cmd("tap MAIN.comAdFly.holderFlyAd");
+        Assert.True(M.coin > before || WindowManager.IsOpened(WindowId.AD_MULTI_RWD_ASK));
+        CloseAll();
+    }
+
+    [Fact]
+    public void IncomeStacksEveryMultiplier()
+    {
+        Own(2);
+        var dev = M.FetchDevourer(2);
+        var unit = dev.bUnitIncomeBase * GlobalDef.rateReputationProfit * ExpendModel.EXPEND_MULTI_VALUE[2];
+        int ad = GlobalDef.rateAdProfit;
+        GlobalDef.rateAdProfit = 3;
+        Assert.Equal(unit * 3, dev.bUnitIncome);
+        GlobalDef.rateAdProfit = ad;
+        Assert.Equal(DevourerUtil.CalOutputCoin(2, dev.lv), dev.bUnitIncomeBase);
+    }
+}
