@@ -366,6 +366,9 @@ public class MainWindow : WindowExtend, IOcclusionFullWin
             _uiPanel.btnQuiz.tlBounceOut.Play();
         }
 
+        // The drone starts once enough businesses are open, or after the first IPO.
+        _uiPanel.comAdFly.CheckActive();
+
         // The payload is unboxed directly, so the message must carry an int. Only the value 10
         // triggers the city tips.
         if ((int)obj == 10)
