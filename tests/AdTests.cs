@@ -189,12 +189,18 @@ public class AdTests
             BigInteger reward = DevourerUtil.CalCurOutputsInSec(false, true) * 100;
             WindowManager.Open(WindowId.OFFLINE_RWD, 100u);
             int videos = model.cntVideoAll;
-            Assert.DoesNotContain(reward * 5, Paid(() => _game.Cmd("tap OFFLINE_RWD.btnWatchAd")));
-            Assert.True(WindowManager.IsOpened(WindowId.OFFLINE_RWD));
-            Assert.Equal(videos, model.cntVideoAll);
-            AdClient.SetNoFillForTest(scene, false);
-            AdClient.SetSkippedForTest(scene, false);
-            ADTrader.inst.Load(scene);
+            try
+            {
+                Assert.DoesNotContain(reward * 5, Paid(() => _game.Cmd("tap OFFLINE_RWD.btnWatchAd")));
+                Assert.True(WindowManager.IsOpened(WindowId.OFFLINE_RWD));
+                Assert.Equal(videos, model.cntVideoAll);
+            }
+            finally
+            {
+                AdClient.SetNoFillForTest(scene, false);
+                AdClient.SetSkippedForTest(scene, false);
+                ADTrader.inst.Load(scene);
+            }
             Assert.Contains(reward, Paid(() => _game.Cmd("tap OFFLINE_RWD.btnClose")));
         });
         Assert.True(Closed(WindowId.OFFLINE_RWD));
