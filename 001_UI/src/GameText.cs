@@ -52,7 +52,7 @@ public static class GameText
     public static readonly string TIPS_59 = "{0}/次";
     public static readonly string TIPS_60 = "速度x{0:0.##}";
     public static readonly string TIPS_61 = "收益x{0:0.##}";
-    public static readonly string TIPS_62 = "尚未拥有该店铺";
+    public static readonly string TIPS_62 = "尚未雇用经理";
     public static readonly string TIPS_63 = "Lv.{0}";
     public static readonly string TIPS_64 = "{0}/秒";
     public static readonly string TIPS_65 = "+{0}";

@@ -118,6 +118,7 @@ public class MainWindow : WindowExtend, IOcclusionFullWin
         Message.AddListener(MsgType.LOBBY_SHOW_BOTTOM_UI, OnShowBottomUI);
         Message.AddListener(MsgType.GUIDE_REQ_CLK_IPO, OnReqClkIpo);
         Message.AddListener(MsgType.LOBBY_VIDEO_4_CLUSTER_CHANGE, OnVideoCntChange);
+        Message.AddListener(MsgType.LOBBY_ACHIEVE_LV_UP, OnAchieveLvUp);
     }
 
     private void OnShowBottomUI(object obj)
@@ -297,6 +298,17 @@ public class MainWindow : WindowExtend, IOcclusionFullWin
     private void OnReqClkIpo(object obj)
     {
         GuideUtil.TryShowClkGuide(_uiPanel.barBottom.btnReset);
+    }
+
+    /// <summary>
+    /// The payload is a business id, or 0 for the global level; the toast shows the level reached.
+    /// A level that fell to 0 has no info, and PopTips ignores it.
+    /// </summary>
+    private void OnAchieveLvUp(object obj)
+    {
+        int id = (int)obj;
+        int aLv = id == 0 ? GameModel.instHack.globalAchieveLv : GameModel.instHack.FetchDevourer(id).aLv;
+        _uiPanel.comAchievePop.PopTips(AchieveInfoSet.FetchAchieveInfo(id, aLv));
     }
 
     private void OnVideoCntChange(object obj)

@@ -55,6 +55,7 @@ public static class WinTool
         Register(WindowId.DRAGGER_CHALLENGE, typeof(DraggerChallengeWindow), UIPackageName.Lobby, "DraggerChallengeFrame");
         Register(WindowId.AD_EMPLOY, typeof(Ad4SupervisorUnlockWindow), UIPackageName.Lobby, "Ad4UnlockSupervisorFrame");
         Register(WindowId.AD_PROMOT, typeof(Ad4SupervisorUpWindow), UIPackageName.Lobby, "Ad4SupervisorUpFrame");
+        Register(WindowId.SUPERVISOR_UNLOCKED, typeof(SupervisorUnlockTipWindow), UIPackageName.Lobby, "SupervisorUnlockTipFrame");
     }
 
     private static void Register(WindowId id, Type type, string pkg, string res)
