@@ -167,12 +167,19 @@ public class LocalServer
                 requests.Add(ctx.Request.Url.AbsolutePath);
                 files.TryGetValue(ctx.Request.Url.AbsolutePath, out body);
             }
-            ctx.Response.StatusCode = body == null ? 404 : 200;
-            if (body != null)
+            try
             {
-                ctx.Response.OutputStream.Write(body, 0, body.Length);
+                ctx.Response.StatusCode = body == null ? 404 : 200;
+                if (body != null)
+                {
+                    ctx.Response.OutputStream.Write(body, 0, body.Length);
+                }
+                ctx.Response.Close();
             }
-            ctx.Response.Close();
+            catch (HttpListenerException)
+            {
+                // A host that has ended hangs up before the answer is written.
+            }
         }
     }
 }
