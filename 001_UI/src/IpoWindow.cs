@@ -168,7 +168,8 @@ public class IpoWindow : WindowExtend
     private void UpdateNewCity()
     {
         CITY_TYPE unlockK = ExpendUtil.Fetch1stLocked();
-        // 当旧的开发区没开放完时不显示; NONE means every city is already unlocked.
+        // 当旧的开发区没开放完时不显示
+        // NONE: every city is already unlocked, so no threshold is left to show.
         if (unlockK == CITY_TYPE.OLD_CITY || unlockK == CITY_TYPE.NONE)
         {
             _uiPanel.comUnlock.lblNeed.text = GameText.TIPS_124;
