@@ -169,7 +169,8 @@ public class IpoWindow : WindowExtend
     {
         CITY_TYPE unlockK = ExpendUtil.Fetch1stLocked();
         // 当旧的开发区没开放完时不显示
-        if (unlockK == CITY_TYPE.OLD_CITY)
+        // NONE: every city is already unlocked, so no threshold is left to show.
+        if (unlockK == CITY_TYPE.OLD_CITY || unlockK == CITY_TYPE.NONE)
         {
             _uiPanel.comUnlock.lblNeed.text = GameText.TIPS_124;
             _uiPanel.comUnlock.iconCity.ctrlCity.selectedIndex = (int)unlockK;
