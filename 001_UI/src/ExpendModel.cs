@@ -179,6 +179,7 @@ public class ExpendModel
         Message.Send(MsgType.EXPEND_SET_FIRM, id);
         
         ValidateExpendMultiValue();
+        AutoSave();
     }
     public void OnFirmUnSet( int id)
     {
@@ -204,6 +205,7 @@ public class ExpendModel
         Message.Send(MsgType.EXPEND_UNSET_FIRM, id);
         
         ValidateExpendMultiValue();
+        AutoSave();
     }
 
     public void OnCityUnlocked(CITY_TYPE type)
