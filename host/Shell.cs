@@ -50,7 +50,8 @@ public class Shell
                     var touches = new List<Vector2>();
                     for (int i = 1; i + 1 < parts.Length; i += 2)
                     {
-                        touches.Add(new Vector2(Num(parts[i]), Num(parts[i + 1])));
+                        // The user gives UI coordinates (origin top left); Unity's screen counts y from the bottom.
+                        touches.Add(new Vector2(Num(parts[i]), UnityEngine.Screen.height - Num(parts[i + 1])));
                     }
                     Input.SetTouches(touches.ToArray());
                     Engine.Frame();
