@@ -1,14 +1,12 @@
 using FairyGUI;
 using FairyGUI.Utils;
-using UnityEngine;
 
 namespace UI.Lobby
 {
     /// <summary>
     /// The shrimp pile on the fishing boat: one slot per ton, item1 to item21
-    /// (UIFishBoat.MAX_LOAD). Each haul copies its looks into the next free slots, sinks the boat
-    /// by the load and has the skipper comment. Exactly MAX_LOAD tons wins; more overloads the
-    /// boat and sinks it.
+    /// (UIFishBoat.MAX_LOAD). Each haul copies its looks into the next free slots and has the
+    /// skipper comment.
     /// </summary>
     public partial class UIShrimpInBoart : GComponent
     {
@@ -89,7 +87,6 @@ namespace UI.Lobby
             _arrItems = new UIShrimpItem[] { item1, item2, item3, item4, item5, item6, item7,
                 item8, item9, item10, item11, item12, item13, item14,
                 item15, item16, item17, item18, item19, item20, item21 };
-            Init();
         }
 
         public override void Dispose()
@@ -129,42 +126,7 @@ namespace UI.Lobby
             curCnt += cnt;
             appendCnt++;
 
-            UIFishBoat.inst.PlayDown(Mathf.Min(curCnt * 1.0f / UIFishBoat.MAX_LOAD, 1f));
-            if (curCnt < UIFishBoat.MAX_LOAD)
-            {
-                UIFishMan.inst.OnFished(cnt);
-            }
-            else
-            {
-                OnTripEnd(curCnt == UIFishBoat.MAX_LOAD);
-            }
-        }
-
-        /// <summary>
-        /// A full load cheers and sails home (FishingWindow's back path). An overload sinks the
-        /// boat and the drone rescues the skipper; the evtRescued hook of comRescued.tlFadeOut
-        /// closes the window.
-        /// </summary>
-        private void OnTripEnd(bool isWin)
-        {
-            UIFishMan.inst.OnEnd(isWin);
-            if (isWin)
-            {
-                UIFishMan.inst.tlVictory.Play(() =>
-                {
-                    if (FishingWindow.inst != null)
-                    {
-                        FishingWindow.inst.OnBackClick(null);
-                    }
-                });
-                return;
-            }
-
-            UIFishingLayer layer = UIFishingLayer.inst;
-            layer.tlSink.Play(() =>
-            {
-                layer.comRescued.tlFadeIn.Play(() => { layer.comRescued.tlFadeOut.Play(); });
-            });
+            UIFishMan.inst.OnFished(cnt);
         }
     }
 }
