@@ -51,6 +51,7 @@ public static class WinTool
         Register(WindowId.CITY_UNLOCK_TIP, typeof(CityUnlockTipWindow), UIPackageName.Lobby, "CityUnlockTipsFrame");
         Register(WindowId.EXTRACT_FIRM, typeof(ExtractFirmWindow), UIPackageName.Lobby, "ExtractFirmFrame");
         Register(WindowId.FISHING, typeof(FishingWindow), UIPackageName.Lobby, "SeaFrame");
+        Register(WindowId.PIRATE_FISHING, typeof(PirateFishingWindow), UIPackageName.Lobby, "PirateSeaFrame");
         Register(WindowId.PIRATE_CFG, typeof(BombFishCfgWindow), UIPackageName.Lobby, "BombFishCfgFrame");
         Register(WindowId.DRAGGER_CHALLENGE, typeof(DraggerChallengeWindow), UIPackageName.Lobby, "DraggerChallengeFrame");
         Register(WindowId.AD_EMPLOY, typeof(Ad4SupervisorUnlockWindow), UIPackageName.Lobby, "Ad4UnlockSupervisorFrame");
