@@ -1,5 +1,6 @@
 // Stand-in for FairyGUI's object tree: GObject, GComponent, GRoot, Controller and ScrollPane.
-// Global coordinates are the sums of x/y up the parent chain (scale and rotation are ignored).
+// Global coordinates are the sums of x/y up the parent chain, each turned by its rotation about its
+// pivot (scale is ignored).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -16,7 +17,7 @@ namespace FairyGUI
         public PackageItem packageItem;
 
         float _x, _y, _width, _height;
-        float _scaleX = 1, _scaleY = 1, _rotation, _alpha = 1;
+        float _scaleX = 1, _scaleY = 1, _rotation, _pivotX, _pivotY, _alpha = 1;
         bool _visible = true, _touchable = true, _grayed, _disposed;
         IFilter _filter;
         EventListener _onClick, _onAdded, _onRemoved, _onPosChanged, _onSizeChanged, _onTouchBegin, _onTouchEnd;
@@ -95,6 +96,14 @@ namespace FairyGUI
         }
 
         public float rotation { get { return _rotation; } set { _rotation = value; } }
+
+        /// <summary>The pivot as a fraction of the size; rotation turns about it.</summary>
+        public void SetPivot(float xv, float yv, bool asAnchor = false)
+        {
+            _pivotX = xv;
+            _pivotY = yv;
+        }
+
         public float alpha { get { return _alpha; } set { _alpha = value; } }
         public bool visible { get { return _visible; } set { _visible = value; } }
         public bool touchable { get { return _touchable; } set { _touchable = value; } }
@@ -143,6 +152,7 @@ namespace FairyGUI
         {
             for (var o = this; o != null; o = o.parent)
             {
+                pt = o.Turn(pt, o._rotation);
                 pt.x += o._x;
                 pt.y += o._y;
             }
@@ -151,7 +161,28 @@ namespace FairyGUI
 
         public Vector2 GlobalToLocal(Vector2 pt)
         {
-            return pt - LocalToGlobal(Vector2.zero);
+            var chain = new List<GObject>();
+            for (var o = this; o != null; o = o.parent)
+            {
+                chain.Add(o);
+            }
+            for (int i = chain.Count - 1; i >= 0; i--)
+            {
+                pt.x -= chain[i]._x;
+                pt.y -= chain[i]._y;
+                pt = chain[i].Turn(pt, -chain[i]._rotation);
+            }
+            return pt;
+        }
+
+        /// <summary>Turns a local point about the pivot, clockwise on screen (y points down).</summary>
+        Vector2 Turn(Vector2 pt, float degrees)
+        {
+            if (degrees == 0) return pt;
+            float px = _pivotX * _width, py = _pivotY * _height;
+            double rad = degrees * Math.PI / 180, cos = Math.Cos(rad), sin = Math.Sin(rad);
+            float dx = pt.x - px, dy = pt.y - py;
+            return new Vector2(px + (float)(dx * cos - dy * sin), py + (float)(dx * sin + dy * cos));
         }
 
         public Rect LocalToGlobal(Rect rect)

@@ -199,6 +199,8 @@ namespace FairyGUI
             obj.visible = PackageXml.Bool(el, "visible", true);
             obj.touchable = PackageXml.Bool(el, "touchable", true);
             obj.alpha = PackageXml.Float(el, "alpha", 1);
+            var pivot = PackageXml.Str(el, "pivot");
+            if (pivot != null) obj.SetPivot(float.Parse(pivot.Split(',')[0], CultureInfo.InvariantCulture), float.Parse(pivot.Split(',')[1], CultureInfo.InvariantCulture));
             var text = PackageXml.Str(el, "text") ?? PackageXml.Str(el, "title");
             if (text != null) obj.text = text;
             var data = PackageXml.Str(el, "data");
