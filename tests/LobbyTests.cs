@@ -175,10 +175,13 @@ public class LobbyTests
                 cost = DevourerUtil.CalLevelUpCustom(info, lv, DevourerUtil.CalMaxLvWithCoin(info, lv, cost));
                 target = DevourerUtil.CalMaxLvWithCoin(info, lv, cost);
             }
-            var coins = M.coin;
+            var spent = new System.Collections.Generic.List<object>();
+            System.Action<object> onCoin = o => { if ((BigInteger)o < 0) spent.Add(o); };
+            Message.AddListener(MsgType.COIN_CHANGE, onCoin);
             _game.Cmd("tap " + Row(3) + ".GrowthItem.btnLevelUp");
+            Message.RemoveListener(MsgType.COIN_CHANGE, onCoin);
             Assert.True(target == dev.lv, GlobalDef.typeInvest + " from " + lv + " to " + target + " gave " + dev.lv);
-            Assert.Equal(coins - cost, M.coin);
+            Assert.Equal(-cost, (BigInteger)Assert.Single(spent));
             CloseAll();
         }
         Assert.Equal(INVEST_TYPE.x1, GlobalDef.typeInvest);

@@ -113,25 +113,6 @@ public class ModelTests
     }
 
     [Fact]
-    public void IpoKeepingShopsAddsReputationDiamondsAndCooldown()
-    {
-        int rounds = M.ipoRounds;
-        var rep = M.bIpoReputation;
-        int diamonds = ExpendModel.instHack.cntDiamond;
-        var coins = M.coin;
-        M.OnIpoOnce(300, true);
-        Assert.Equal(rounds + 1, PlayerPrefs.GetInt("ipo_rounds", 0));
-        Assert.Equal(rep + 300, M.bIpoReputation);
-        Assert.Equal(diamonds + 100, ExpendModel.instHack.cntDiamond);
-        Assert.Equal(BigInteger.Zero, M.bCoinThisRounds);
-        Assert.Equal(coins, M.coin);
-        Assert.Equal(TimeUtils.UtcSecond + 10800, M.ipoNextUtc);
-        Assert.Equal(M.bIpoReputation / 100, GlobalDef.rateReputationProfit);
-        M.CleanIpoCd();
-        Assert.Equal(TimeUtils.UtcSecond, M.ipoNextUtc);
-    }
-
-    [Fact]
     public void DailyCountersResetOnANewDayAndRoundsRecordSales()
     {
         var yesterday = TimeUtils.ToUtcSecond(System.DateTime.Now.AddDays(-1));

@@ -26,6 +26,14 @@ public abstract class WindowExtend : Window
 
     private bool _closing;
 
+    /// <summary>
+    /// True from Close until the fade-out ends; an Open meanwhile builds a new window.
+    /// </summary>
+    public bool isClosing
+    {
+        get { return _closing; }
+    }
+
     protected override void OnInit()
     {
         base.OnInit();
@@ -113,8 +121,6 @@ public abstract class WindowExtend : Window
         }
         _closing = true;
         touchable = false;
-        // Unregistered at once, so an Open during the fade-out builds a new window.
-        WindowManager.OnClosed(this);
         GTweener tweener = null;
         if (isShowing)
         {
@@ -154,6 +160,7 @@ public abstract class WindowExtend : Window
         {
             return;
         }
+        WindowManager.OnClosed(this);
         HideImmediately();
         Dispose();
     }

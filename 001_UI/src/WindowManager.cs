@@ -22,7 +22,7 @@ public static class WindowManager
     {
         if (!MULTI_INSTANCE.Contains(id))
         {
-            var opened = Find(id);
+            var opened = _lstWindow.Find(w => w.windowId == id && !w.isClosing);
             if (opened != null)
             {
                 opened.ReShow(args);
