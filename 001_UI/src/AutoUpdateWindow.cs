@@ -72,6 +72,7 @@ public class AutoUpdateWindow : WindowExtend
 
     void ReleaseControl()
     {
+        Timers.inst.Remove(OnPgUpdate);
     }
 
     void OnCloseClick(EventContext context)
@@ -107,10 +108,17 @@ public class AutoUpdateWindow : WindowExtend
 
         _uiPanel.ctrlState.selectedIndex = 1;
         _uiPanel.lblPg.text = "";
+        Timers.inst.AddUpdate(OnPgUpdate);
+    }
+
+    void OnPgUpdate(object param)
+    {
+        _uiPanel.lblPg.text = string.Format("{0}%", (int)(LoaderCluster.inst.CurProgress * 100));
     }
 
     void OnApkLoaded(string param)
     {
+        Timers.inst.Remove(OnPgUpdate);
         if (string.IsNullOrEmpty(param))
         {
             WinTool.ShowConfirm(GameText.TIPS_22, "");
