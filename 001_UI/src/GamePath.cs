@@ -8,7 +8,8 @@ public static class GamePath
 {
     private static readonly string URL_ROOT = FetchUrlRoot();
 
-    public static readonly string API_ROOT_URL = URL_ROOT + "/api/";
+    // No trailing slash: AliyunUtil signs what follows it, a path that starts with "/".
+    public static readonly string API_ROOT_URL = URL_ROOT + "/api";
     public static readonly string ILLUSTRATION_URL_ROOT = URL_ROOT + "/illustrate/";
     public static readonly string PATH_APK_URL = URL_ROOT + "/apk/{0}";
     public static readonly string PATH_APK_INTERNAL_URL = URL_ROOT + "/apk_internal/{0}";

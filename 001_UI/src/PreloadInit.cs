@@ -33,6 +33,7 @@ public class PreloadInit : MonoBehaviour
 
 	void InitLoader()
 	{
+		GlobalDef.useAliyun = AliyunUtil.useAliyun;
 		if (GlobalDef.useAliyun)
         {
 			// Mainland builds sign API-root requests. Elsewhere, no extra headers are sent.
