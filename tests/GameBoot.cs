@@ -120,13 +120,16 @@ public class GameBoot
 
 /// <summary>
 /// A local HTTP server on this machine for the game's URL root: serves what a test puts in files
-/// and counts the requests.
+/// and records the requests. It answers one request at a time, each under the files lock, so a
+/// test that holds that lock keeps every download waiting.
 /// </summary>
 public class LocalServer
 {
     public readonly string root;
     public readonly Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
     public readonly List<string> requests = new List<string>();
+    /// <summary>The request headers last sent for each path.</summary>
+    public readonly Dictionary<string, System.Collections.Specialized.NameValueCollection> headers = new Dictionary<string, System.Collections.Specialized.NameValueCollection>();
     private HttpListener _listener = new HttpListener();
 
     public LocalServer()
@@ -165,6 +168,7 @@ public class LocalServer
             lock (files)
             {
                 requests.Add(ctx.Request.Url.AbsolutePath);
+                headers[ctx.Request.Url.AbsolutePath] = ctx.Request.Headers;
                 files.TryGetValue(ctx.Request.Url.AbsolutePath, out body);
             }
             ctx.Response.StatusCode = body == null ? 404 : 200;
