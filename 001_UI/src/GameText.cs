@@ -18,6 +18,11 @@ public static class GameText
     // Indexed by QUIZ_OP: NONE, OPTION_1..4.
     public static readonly string[] DIALOG_OP = { "", "A", "B", "C", "D" };
 
+    // Quiz: {0} question number, {1} question count.
+    public static readonly string QUIZ_1 = "第{0}/{1}题";
+    public static readonly string QUIZ_2 = "现在离开将拿不到本次答题的奖励，确定离开吗？";
+    public static readonly string QUIZ_3 = "一题都没答对，下次再来吧！";
+
     // Guide tips by GUIDE_ID (GuideUtil.GUIDE_TIPS).
     public static readonly string GUIDE_0 = "欢迎来到你的商业帝国！先从第一家店开始赚钱吧。";
     public static readonly string GUIDE_1 = "点击收取店铺赚到的金币。";

@@ -18,6 +18,7 @@ public static class WinTool
 
     public static void RegisterWindows()
     {
+        Register(WindowId.SETTING, typeof(SettingWindow), UIPackageName.Lobby, "SettingFrame");
         Register(WindowId.PRELOAD, typeof(PreloadWindow), UIPackageName.Preload, "PreloadFrame");
         Register(WindowId.ASK, typeof(AskWindow), UIPackageName.Common, "AskFrame");
         Register(WindowId.CONFIRM, typeof(ConfirmWindow), UIPackageName.Common, "ConfirmFrame");
@@ -38,6 +39,9 @@ public static class WinTool
         Register(WindowId.IPO_ASK, typeof(IpoAskWindow), UIPackageName.Lobby, "IPOAskFrame");
         Register(WindowId.AD_LV_UP, typeof(Ad4LvUpWindow), UIPackageName.Lobby, "Ad4LvUpFrame");
         Register(WindowId.IPO_RUN, typeof(IPORunEftWindow), UIPackageName.Lobby, "IPOReputationRunEft");
+        Register(WindowId.QUIZ_GOING, typeof(QuizGoingWindow), UIPackageName.Lobby, "QuizGoingFrame");
+        Register(WindowId.QUIZ_CD, typeof(QuizCoolDownWindow), UIPackageName.Lobby, "QuizCoolDownFrame");
+        Register(WindowId.QUIZ_RWD, typeof(QuizRwdWindow), UIPackageName.Lobby, "QuizRwdFrame");
         Register(WindowId.AD_FLY_CLUSTER, typeof(AdFlyClusterWindow), UIPackageName.Lobby, "AdFlyClusterFrame");
         Register(WindowId.AD_FLY_CLUSTER_CFG, typeof(FlyClusterCfgWindow), UIPackageName.Lobby, "FlyClusterCfgFrame");
         Register(WindowId.AD_FLY_CLUSTER_ASK, typeof(AdFlyClusterAskWindow), UIPackageName.Lobby, "AdFlyClusterAskFrame");

@@ -4,13 +4,13 @@ using FairyGUI.Utils;
 namespace UI.Lobby
 {
     /// <summary>
-    /// Content of the running quiz (QUIZ_GOING): time left and the question board.
+    /// Content of the running quiz (QUIZ_GOING): the question board and the quit question above it.
     /// </summary>
     public partial class UIQuizGoingFrame : GComponent
     {
         public GButton btnClose;
-        public GTextField lblTimeLeft;
         public UIQuizBoardCom comBoard;
+        public UIQuizQuitAskFrame comQuitAsk;
 
         public const string URL = "ui://q9n2033equiz03";
 
@@ -24,8 +24,8 @@ namespace UI.Lobby
             base.ConstructFromXML(xml);
 
             btnClose = (GButton)GetChild("btnClose");
-            lblTimeLeft = (GTextField)GetChild("lblTimeLeft");
             comBoard = (UIQuizBoardCom)GetChild("comBoard");
+            comQuitAsk = (UIQuizQuitAskFrame)GetChild("comQuitAsk");
         }
     }
 }
