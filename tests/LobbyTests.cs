@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Numerics;
 using FairyGUI;
 using UI.Lobby;
@@ -45,6 +46,17 @@ public class LobbyTests
         {
             M.OnDevourerUnlock(id);
         }
+    }
+
+    // The coin changes a command makes, apart from the income other businesses pay meanwhile.
+    private List<BigInteger> CoinChanges(string cmd)
+    {
+        var lst = new List<BigInteger>();
+        System.Action<object> onCoin = o => lst.Add((BigInteger)o);
+        Message.AddListener(MsgType.COIN_CHANGE, onCoin);
+        _game.Cmd(cmd);
+        Message.RemoveListener(MsgType.COIN_CHANGE, onCoin);
+        return lst;
     }
 
     private static void CloseAll()
@@ -102,9 +114,8 @@ public class LobbyTests
         Assert.True(GameBoot.RunUntil(() => pile.bAccumulateCoin > 0, 15));
         Assert.True(M.coin >= before + M.FetchDevourer(2).bUnitIncome * 2);
         Assert.True(Item(4).comCollectTips.visible);
-        before = M.coin;
-        _game.Cmd("tap " + Row(4));
-        Assert.Equal(before + pile.bUnitIncome, M.coin);
+        var unit = pile.bUnitIncome;
+        Assert.Contains(unit, CoinChanges("tap " + Row(4)));
         Assert.Equal(BigInteger.Zero, pile.bAccumulateCoin);
         // Nothing left to collect: the tap makes the avatar talk instead.
         _game.Cmd("tap " + Row(4));
@@ -121,9 +132,8 @@ public class LobbyTests
         Assert.False(M.HasDevourer(locked));
         var cost = BigInteger.Parse(DevourerInfoSet.FetchInfo(locked).strUnlockCost);
         M.AddCoin(cost + 5);
-        _game.Cmd("tap " + Row(locked));
+        Assert.Contains(-cost, CoinChanges("tap " + Row(locked)));
         Assert.True(M.HasDevourer(locked));
-        Assert.Equal(new BigInteger(5), M.coin);
         CloseAll();
         // A fresh player has no reputation: the top business stays locked, silently.
         var output = GameBoot.RunHost(GameBoot.NewDataDir(), "wait 2\ntap INSTALL_MOVIE.btnSkip\nwait 6\ntap MAIN.comGrowth.lstGrowth.0\nwait 1\nscreen\n");
@@ -175,13 +185,9 @@ public class LobbyTests
                 cost = DevourerUtil.CalLevelUpCustom(info, lv, DevourerUtil.CalMaxLvWithCoin(info, lv, cost));
                 target = DevourerUtil.CalMaxLvWithCoin(info, lv, cost);
             }
-            var spent = new System.Collections.Generic.List<object>();
-            System.Action<object> onCoin = o => { if ((BigInteger)o < 0) spent.Add(o); };
-            Message.AddListener(MsgType.COIN_CHANGE, onCoin);
-            _game.Cmd("tap " + Row(3) + ".GrowthItem.btnLevelUp");
-            Message.RemoveListener(MsgType.COIN_CHANGE, onCoin);
+            var spent = CoinChanges("tap " + Row(3) + ".GrowthItem.btnLevelUp").FindAll(c => c < 0);
             Assert.True(target == dev.lv, GlobalDef.typeInvest + " from " + lv + " to " + target + " gave " + dev.lv);
-            Assert.Equal(-cost, (BigInteger)Assert.Single(spent));
+            Assert.Equal(-cost, Assert.Single(spent));
             CloseAll();
         }
         Assert.Equal(INVEST_TYPE.x1, GlobalDef.typeInvest);

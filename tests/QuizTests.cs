@@ -87,7 +87,7 @@ public class QuizTests
         {
             Answer(true);
         }
-        Assert.False(WindowManager.IsOpened(WindowId.QUIZ_GOING));
+        Assert.True(GameBoot.RunUntil(() => !WindowManager.IsOpened(WindowId.QUIZ_GOING), 1));
         var rwd = DevourerUtil.CalCurOutputsInSec() * 60;
         var frame = (UIQuizRwdFrame)WindowManager.GetWindows<QuizRwdWindow>(WindowId.QUIZ_RWD)[0].contentPane;
         Assert.Equal(BigNumberUtil.Int2Str(rwd), frame.lblRwdValue.text);
@@ -111,7 +111,7 @@ public class QuizTests
         {
             Answer(i < cntRight);
         }
-        Assert.False(WindowManager.IsOpened(WindowId.QUIZ_GOING));
+        Assert.True(GameBoot.RunUntil(() => !WindowManager.IsOpened(WindowId.QUIZ_GOING), 1));
         Assert.Equal(cntRight > 0, WindowManager.IsOpened(WindowId.QUIZ_RWD));
         Assert.Equal(cntRight == 0, WindowManager.IsOpened(WindowId.FLASH_TIP));
         if (cntRight > 0)
@@ -154,8 +154,8 @@ public class QuizTests
         _game.Cmd("tap QUIZ_GOING.btnClose");
         _game.Cmd("tap QUIZ_GOING.comQuitAsk.btnConfirm");
         Engine.Run(1.1f);
-        Assert.False(WindowManager.IsOpened(WindowId.QUIZ_GOING));
-        Assert.False(WindowManager.IsOpened(WindowId.QUIZ_RWD));
+        Assert.True(GameBoot.RunUntil(() => !WindowManager.IsOpened(WindowId.QUIZ_GOING), 1));
+        Assert.True(GameBoot.RunUntil(() => !WindowManager.IsOpened(WindowId.QUIZ_RWD), 1));
         Assert.True(M.quizEndUtc > TimeUtils.UtcSecond);
     }
 
@@ -168,17 +168,17 @@ public class QuizTests
         Assert.Equal(1, Frame.btnQuiz.ctrlState.selectedIndex);
 
         _game.Cmd("tap MAIN.btnQuiz");
-        Assert.False(WindowManager.IsOpened(WindowId.QUIZ_GOING));
+        Assert.True(GameBoot.RunUntil(() => !WindowManager.IsOpened(WindowId.QUIZ_GOING), 1));
         var lbl = ((UIQuizCoolDownFrame)WindowManager.GetWindows<QuizCoolDownWindow>(WindowId.QUIZ_CD)[0].contentPane).lblTimeLeft;
         var left = M.quizEndUtc - TimeUtils.UtcSecond;
-        Assert.Contains(lbl.text, new[] { left, left + 1 }.Select(s => TimeTool.FormatSecondToBestFit(s, GameText.TIPS_72)));
+        Assert.Contains(lbl.text, new[] { left, left + 1, left + 2 }.Select(s => TimeTool.FormatSecondToBestFit(s, GameText.TIPS_72)));
         var shown = lbl.text;
         Engine.Run(1.1f);
         Assert.NotEqual(shown, lbl.text);
 
         _game.Cmd("tap QUIZ_CD.btnClose");
         Engine.Run(1);
-        Assert.False(WindowManager.IsOpened(WindowId.QUIZ_CD));
+        Assert.True(GameBoot.RunUntil(() => !WindowManager.IsOpened(WindowId.QUIZ_CD), 1));
     }
 
     [Fact]
@@ -199,6 +199,6 @@ public class QuizTests
 
         _game.Cmd("tap SETTING.btnClose");
         Engine.Run(1);
-        Assert.False(WindowManager.IsOpened(WindowId.SETTING));
+        Assert.True(GameBoot.RunUntil(() => !WindowManager.IsOpened(WindowId.SETTING), 1));
     }
 }

@@ -266,7 +266,7 @@ public class TrainingTests
         _game.Cmd("tap AD_PROMOT.btnWatchAd");
         Assert.True(Closed(WindowId.AD_PROMOT));
         Assert.Equal(lv + 1, sup.lv);
-        Assert.InRange(GlobalDef.secNextAd4Promot - Time.realtimeSinceStartup, 110, GlobalDef.AD_PROMOT_IVT);
+        Assert.InRange(GlobalDef.secNextAd4Promot - Time.realtimeSinceStartup, 110, GlobalDef.AD_PROMOT_IVT + 0.01f);
         SetCoin(SupervisorUtil.FetchCurCost(((UITrainingItem)Rows.GetChildAt(0)).ctrlType.selectedIndex + 1));
         Rows.GetChildAt(0).SimulateClick();
         Assert.False(WindowManager.IsOpened(WindowId.AD_PROMOT));

@@ -68,7 +68,8 @@ public class UtilityTests
         var frame = OpenUpdate("/u.apk");
         int calls = AndroidJavaObject.calls.Count;
         _game.Cmd("tap AUTO_UPDATE.btnConfirm");
-        Assert.Equal(1, frame.ctrlState.selectedIndex);
+        // Downloading (1), or already done when the local server answered within the frame (2).
+        Assert.InRange(frame.ctrlState.selectedIndex, 1, 2);
         Assert.True(GameBoot.RunUntil(() => frame.ctrlState.selectedIndex == 2, 10, true));
         var path = Path.Combine(Application.persistentDataPath, "RRFC/new_version.apk");
         Assert.Equal("apk-bytes", File.ReadAllText(path));
