@@ -23,25 +23,15 @@ public class AdTests
         _game = game;
     }
 
-    private static GameModel model
-    {
-        get { return GameModel.instHack; }
-    }
-
     private static void OwnBusinesses(int count)
     {
         for (int id = 1; id <= count; id++)
         {
-            if (!model.HasDevourer(id))
+            if (!GameBoot.model.HasDevourer(id))
             {
-                model.OnDevourerUnlock(id);
+                GameBoot.model.OnDevourerUnlock(id);
             }
         }
-    }
-
-    private static bool Closed(WindowId id)
-    {
-        return GameBoot.RunUntil(() => !WindowManager.IsOpened(id), 2);
     }
 
     /// <summary>
@@ -62,7 +52,7 @@ public class AdTests
     /// </summary>
     private static void EndAdMultiplier()
     {
-        typeof(GameModel).GetProperty("adMultiEndUtc").SetValue(model, TimeUtils.UtcSecond - 1);
+        typeof(GameModel).GetProperty("adMultiEndUtc").SetValue(GameBoot.model, TimeUtils.UtcSecond - 1);
         Engine.Run(1.1f);
     }
 
@@ -82,7 +72,7 @@ public class AdTests
     private static void WithAutoBusiness(Action action)
     {
         OwnBusinesses(1);
-        var business = model.FetchDevourer(1);
+        var business = GameBoot.model.FetchDevourer(1);
         bool auto = business.autoCollect;
         business.autoCollect = true;
         try
@@ -110,12 +100,12 @@ public class AdTests
         _game.Cmd("tap ASK.btnCancel");
         Assert.Equal(1, ok);
         Assert.Equal(1, cancel);
-        Assert.True(Closed(WindowId.ASK));
+        Assert.True(GameBoot.Closed(WindowId.ASK));
 
         WinTool.ShowConfirm("No bait left", "");
         Assert.Contains("btnConfirm (GButton) \"OK\"", _game.Cmd("screen"));
         _game.Cmd("tap CONFIRM.btnConfirm");
-        Assert.True(Closed(WindowId.CONFIRM));
+        Assert.True(GameBoot.Closed(WindowId.CONFIRM));
     }
 
     [Fact]
@@ -139,7 +129,7 @@ public class AdTests
         Assert.True(GameBoot.RunUntil(() => coin.alpha == 0, 4));
         Assert.Equal(dest.x, coin.x, 1f);
         Assert.Equal(dest.y, coin.y, 1f);
-        Assert.True(Closed(WindowId.COIN_FLY));
+        Assert.True(GameBoot.Closed(WindowId.COIN_FLY));
     }
 
     [Fact]
@@ -172,7 +162,7 @@ public class AdTests
             BigInteger reward = id == WindowId.OFFLINE_RWD ? DevourerUtil.CalCurOutputsInSec(false, true) * 3600 : 1000;
             WindowManager.Open(id, id == WindowId.OFFLINE_RWD ? (object)7200u : reward);
             Assert.Contains(reward * times, Paid(() => _game.Cmd("tap " + id + "." + button)));
-            Assert.True(Closed(id));
+            Assert.True(GameBoot.Closed(id));
         });
     }
 
@@ -188,12 +178,12 @@ public class AdTests
         {
             BigInteger reward = DevourerUtil.CalCurOutputsInSec(false, true) * 100;
             WindowManager.Open(WindowId.OFFLINE_RWD, 100u);
-            int videos = model.cntVideoAll;
+            int videos = GameBoot.model.cntVideoAll;
             try
             {
                 Assert.DoesNotContain(reward * 5, Paid(() => _game.Cmd("tap OFFLINE_RWD.btnWatchAd")));
                 Assert.True(WindowManager.IsOpened(WindowId.OFFLINE_RWD));
-                Assert.Equal(videos, model.cntVideoAll);
+                Assert.Equal(videos, GameBoot.model.cntVideoAll);
             }
             finally
             {
@@ -203,7 +193,7 @@ public class AdTests
             }
             Assert.Contains(reward, Paid(() => _game.Cmd("tap OFFLINE_RWD.btnClose")));
         });
-        Assert.True(Closed(WindowId.OFFLINE_RWD));
+        Assert.True(GameBoot.Closed(WindowId.OFFLINE_RWD));
     }
 
     [Fact]
@@ -223,10 +213,10 @@ public class AdTests
             AdClient.SetNoFillForTest(scene, false);
             ADTrader.inst.Load(scene);
             Assert.True(ADTrader.inst.IsAvaiable(scene));
-            int videos = model.cntVideoAll;
+            int videos = GameBoot.model.cntVideoAll;
             ADTrader.inst.Show(scene, ok => watched = ok);
             Assert.True(watched);
-            Assert.Equal(videos + 1, model.cntVideoAll);
+            Assert.Equal(videos + 1, GameBoot.model.cntVideoAll);
             // Gone, loaded, shown, loaded again.
             Assert.Equal(new object[] { scene, scene, scene, scene }, changes);
             Assert.True(ADTrader.inst.IsAvaiable(scene));
@@ -246,14 +236,14 @@ public class AdTests
     {
         AdClient.SetSkippedForTest(scene, skipped);
         ADTrader.inst.Load(scene);
-        int videos = model.cntVideoAll, plain = 0;
+        int videos = GameBoot.model.cntVideoAll, plain = 0;
         bool? watched = null;
         ADTrader.inst.Show(scene, ok => watched = ok);
         ADTrader.inst.Show(scene, () => plain++);
         AdClient.SetSkippedForTest(scene, false);
         Assert.Equal(reward, watched);
         Assert.Equal(reward ? 1 : 0, plain);
-        Assert.Equal(videos + (reward ? 2 : 0), model.cntVideoAll);
+        Assert.Equal(videos + (reward ? 2 : 0), GameBoot.model.cntVideoAll);
     }
 
     [Fact]
@@ -266,13 +256,13 @@ public class AdTests
             _game.Cmd("tap MAIN.btnAd");
             _game.Cmd("tap AD_PROFIT_ASK.btnWatchAd");
             Assert.Equal(3, GlobalDef.rateAdProfit);
-            var business = model.FetchDevourer(1);
+            var business = GameBoot.model.FetchDevourer(1);
             Assert.Equal(business.bUnitIncomeWithoutAdMulti * 3, business.bUnitIncome);
             Assert.Contains("AdProfitAskFrame (UIAdProfitAskFrame) ctrlState=1", _game.Cmd("screen"));
             Assert.StartsWith("剩余", btn.lblTimeLeft.text);
             Assert.False(btn.comTips.visible);
             _game.Cmd("tap AD_PROFIT_ASK.btnClose");
-            Assert.True(Closed(WindowId.AD_PROFIT_ASK));
+            Assert.True(GameBoot.Closed(WindowId.AD_PROFIT_ASK));
         }
         finally
         {
@@ -292,9 +282,9 @@ public class AdTests
         {
             uint now = TimeUtils.UtcSecond;
             DevourerUtil.UpdateAdProfit(true);
-            Assert.InRange(model.adMultiEndUtc, now + 7200, now + 7201);
+            Assert.InRange(GameBoot.model.adMultiEndUtc, now + 7200, now + 7201);
             DevourerUtil.UpdateAdProfit(true);
-            Assert.InRange(model.adMultiEndUtc, now + 14400, now + 14401);
+            Assert.InRange(GameBoot.model.adMultiEndUtc, now + 14400, now + 14401);
             Engine.Run(1.1f);
             Assert.Equal(3, GlobalDef.rateAdProfit);
         }
@@ -325,7 +315,7 @@ public class AdTests
         float lvUpAt = GlobalDef.secNextAd4LvUp;
         Assert.Contains(reward * 5, Paid(() => _game.Cmd("tap AD_MULTI_RWD_ASK.btnWatchAd")));
         Assert.Equal(lvUpAt + 60, GlobalDef.secNextAd4LvUp, 0.01f);
-        Assert.True(Closed(WindowId.AD_MULTI_RWD_ASK));
+        Assert.True(GameBoot.Closed(WindowId.AD_MULTI_RWD_ASK));
     }
 
     [Theory]
@@ -349,7 +339,7 @@ public class AdTests
     public void AdLevelUpGivesFreeLevelsInStepsOfFive()
     {
         OwnBusinesses(3);
-        var business = model.FetchDevourer(3);
+        var business = GameBoot.model.FetchDevourer(3);
         int lv = business.lv;
         var played = new List<object>();
         Action<object> onPlay = o => played.Add(o);
@@ -358,7 +348,7 @@ public class AdTests
         int delta = UIAnmCfg.deltaLvAd4Up;
         Assert.Contains("lblLvupTips (GTextField) \"+" + delta, _game.Cmd("screen"));
         _game.Cmd("tap AD_LV_UP.btnWatchAd");
-        Assert.True(Closed(WindowId.AD_LV_UP));
+        Assert.True(GameBoot.Closed(WindowId.AD_LV_UP));
         Message.RemoveListener(MsgType.LOBBY_AD_PLAY_LV_UP, onPlay);
         Assert.True(delta >= 5 && delta % 5 == 0);
         Assert.Equal(lv + delta, business.lv);
@@ -369,7 +359,7 @@ public class AdTests
     public void AdLevelUpOfferWaitsForItsCooldown()
     {
         OwnBusinesses(3);
-        var business = model.FetchDevourer(3);
+        var business = GameBoot.model.FetchDevourer(3);
         Func<bool> offered = () =>
         {
             // Offered half the time only.
@@ -389,7 +379,7 @@ public class AdTests
         // A drone flying meanwhile holds the offer back a few seconds.
         Assert.True(GameBoot.RunUntil(offered, 7));
         _game.Cmd("tap AD_LV_UP.btnClose");
-        Assert.True(Closed(WindowId.AD_LV_UP));
+        Assert.True(GameBoot.Closed(WindowId.AD_LV_UP));
         // Closing without a video restarts the wait too.
         Assert.False(offered());
     }
@@ -413,7 +403,7 @@ public class AdTests
         _game.Cmd("tap RATE_US." + star);
         Assert.Contains("star3 (UIRateUsStar) ctrlState=" + (store ? 1 : 0), _game.Cmd("screen"));
         _game.Cmd("tap RATE_US.btnRate");
-        Assert.True(Closed(WindowId.RATE_US));
+        Assert.True(GameBoot.Closed(WindowId.RATE_US));
         Assert.Equal(store ? urls + 1 : urls, Application.openedURLs.Count);
         Assert.True(!store || Application.openedURLs[urls].StartsWith("market://details?id="));
         RateUsWindow.OpenScorePage();

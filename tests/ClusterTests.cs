@@ -20,11 +20,6 @@ public class ClusterTests
         _game = game;
     }
 
-    private static GameModel model
-    {
-        get { return GameModel.instHack; }
-    }
-
     private static T Top<T>(WindowId id) where T : WindowExtend
     {
         return WindowManager.GetWindows<T>(id)[0];
@@ -114,11 +109,11 @@ public class ClusterTests
             var frame = (UIAdFlyClusterRwdFrame)Top<AdFlyClusterRwdWindow>(WindowId.AD_FLY_CLUSTER_RWD).contentPane;
             Assert.Equal(ready ? 0 : 1, frame.btnConfirm.ctrlState.selectedIndex);
             bool watched = ready && !skipped;
-            int videos = model.cntVideo4Cluster;
+            int videos = GameBoot.model.cntVideo4Cluster;
             var paid = Paid(() => _game.shell.Find("btnConfirm").SimulateClick());
             Assert.Equal(watched ? DevourerUtil.CalCurOutputsInSec() * 10 / 2 * 4 : 0, paid);
             Assert.Equal(watched, WindowManager.IsOpened(WindowId.AD_FLY_CLUSTER_ASK));
-            Assert.Equal(videos + (watched ? 1 : 0), model.cntVideo4Cluster);
+            Assert.Equal(videos + (watched ? 1 : 0), GameBoot.model.cntVideo4Cluster);
         }
         finally
         {
@@ -153,7 +148,7 @@ public class ClusterTests
     {
         if (DevourerUtil.CalCurOutputsInSec() < 3)
         {
-            model.OnDevourerUnlock(2);
+            GameBoot.model.OnDevourerUnlock(2);
         }
         WindowManager.Open(WindowId.AD_FLY_CLUSTER_RWD, hits);
         var output = DevourerUtil.CalCurOutputsInSec();
@@ -169,13 +164,13 @@ public class ClusterTests
     [InlineData(7, true)]
     public void StartNeedsFiveVideosAndSpendsThem(int videos, bool starts)
     {
-        while (model.cntVideo4Cluster > videos)
+        while (GameBoot.model.cntVideo4Cluster > videos)
         {
-            model.OnClusterPlayOnce();
+            GameBoot.model.OnClusterPlayOnce();
         }
-        if (model.cntVideo4Cluster < videos)
+        if (GameBoot.model.cntVideo4Cluster < videos)
         {
-            model.OnVideoShowed(videos - model.cntVideo4Cluster);
+            GameBoot.model.OnVideoShowed(videos - GameBoot.model.cntVideo4Cluster);
         }
         var btn = GameBoot.main.contentPane.GetChild("btnCluster") as UIBtnCluster;
         Assert.Equal(videos + "/5", btn.lblPg.text);
@@ -183,7 +178,7 @@ public class ClusterTests
         _game.Cmd("tap MAIN.btnCluster");
         _game.Cmd("tap btnConfirm");
         Assert.Equal(starts, WindowManager.IsOpened(WindowId.AD_FLY_CLUSTER));
-        Assert.Equal(starts ? videos - 5 : videos, model.cntVideo4Cluster);
+        Assert.Equal(starts ? videos - 5 : videos, GameBoot.model.cntVideo4Cluster);
         CloseAll(WindowId.AD_FLY_CLUSTER_ASK, WindowId.AD_FLY_CLUSTER);
     }
 

@@ -42,6 +42,30 @@ public class GameBoot
         RunUntil(() => main != null && ((UI.Lobby.UIMainFrame)main.contentPane).comGrowth.lstGrowth.numChildren > 0 && main.touchable, 60);
     }
 
+    public static GameModel model
+    {
+        get { return GameModel.instHack; }
+    }
+
+    public static UI.Lobby.UIMainFrame frame
+    {
+        get { return (UI.Lobby.UIMainFrame)main.contentPane; }
+    }
+
+    /// <summary>
+    /// Closes every window but the lobby and lets them finish their fade-out.
+    /// </summary>
+    public static void CloseAll()
+    {
+        WindowManager.CloseAllWindowWithout(WindowId.MAIN);
+        RunUntil(() => FairyGUI.GRoot.inst.numChildren == 1 || (FairyGUI.GRoot.inst.numChildren == 2 && FairyGUI.GRoot.inst.modalLayer.parent != null), 2);
+    }
+
+    public static bool Closed(WindowId id)
+    {
+        return RunUntil(() => !WindowManager.IsOpened(id), 2);
+    }
+
     public static MainWindow main
     {
         get

@@ -19,16 +19,6 @@ public class LobbyTests
         _game = game;
     }
 
-    private static GameModel M
-    {
-        get { return GameModel.instHack; }
-    }
-
-    private static UIMainFrame Frame
-    {
-        get { return (UIMainFrame)GameBoot.main.contentPane; }
-    }
-
     // Rows run from business 10 at the top down to business 1, then the prestige row.
     private static string Row(int id)
     {
@@ -37,14 +27,14 @@ public class LobbyTests
 
     private static UIGrowthItem Item(int id)
     {
-        return ((UIItemWrapper)Frame.comGrowth.lstGrowth.GetChildAt(10 - id)).GetItem<UIGrowthItem>();
+        return ((UIItemWrapper)GameBoot.frame.comGrowth.lstGrowth.GetChildAt(10 - id)).GetItem<UIGrowthItem>();
     }
 
     private static void Own(int id)
     {
-        if (!M.HasDevourer(id))
+        if (!GameBoot.model.HasDevourer(id))
         {
-            M.OnDevourerUnlock(id);
+            GameBoot.model.OnDevourerUnlock(id);
         }
     }
 
@@ -59,12 +49,6 @@ public class LobbyTests
         return lst;
     }
 
-    private static void CloseAll()
-    {
-        WindowManager.CloseAllWindowWithout(WindowId.MAIN);
-        Engine.Run(1);
-    }
-
     [Fact]
     public void MainWindowShowsRowsCoinsAndButtons()
     {
@@ -72,7 +56,7 @@ public class LobbyTests
         Assert.StartsWith("windows: MAIN", screen);
         Assert.DoesNotContain("PRELOAD", screen);
         Assert.Contains("lblName (GTextField) \"煎饼摊\"", screen);
-        Assert.Contains("lblCoin (GTextField) \"" + BigNumberUtil.Int2Str(M.coin) + "\"", screen);
+        Assert.Contains("lblCoin (GTextField) \"" + BigNumberUtil.Int2Str(GameBoot.model.coin) + "\"", screen);
         Assert.Contains("btnInvest (UIBtnLvUpCntChoise)", screen);
         Assert.Contains("btnTeach (UIBtnMainBottom)", screen);
         Assert.True(GameBoot.main.touchable);
@@ -104,15 +88,15 @@ public class LobbyTests
     public void SupervisedBusinessesPayAndOthersPileUpForATap()
     {
         Own(2);
-        if (!M.HasSupervisor(2))
+        if (!GameBoot.model.HasSupervisor(2))
         {
-            M.OnSupervisorLvUp(2, 1);
+            GameBoot.model.OnSupervisorLvUp(2, 1);
         }
         Own(4);
-        var pile = M.FetchDevourer(4);
-        var before = M.coin;
+        var pile = GameBoot.model.FetchDevourer(4);
+        var before = GameBoot.model.coin;
         Assert.True(GameBoot.RunUntil(() => pile.bAccumulateCoin > 0, 15));
-        Assert.True(M.coin >= before + M.FetchDevourer(2).bUnitIncome * 2);
+        Assert.True(GameBoot.model.coin >= before + GameBoot.model.FetchDevourer(2).bUnitIncome * 2);
         Assert.True(Item(4).comCollectTips.visible);
         var unit = pile.bUnitIncome;
         Assert.Contains(unit, CoinChanges("tap " + Row(4)));
@@ -126,15 +110,15 @@ public class LobbyTests
     public void UnlockingNeedsCoinsAndReputation()
     {
         var locked = FreeLockedBusiness();
-        M.ConsumeCoin(M.coin);
+        GameBoot.model.ConsumeCoin(GameBoot.model.coin);
         _game.Cmd("tap " + Row(locked));
         Assert.True(WindowManager.IsOpened(WindowId.FLASH_TIP));
-        Assert.False(M.HasDevourer(locked));
+        Assert.False(GameBoot.model.HasDevourer(locked));
         var cost = BigInteger.Parse(DevourerInfoSet.FetchInfo(locked).strUnlockCost);
-        M.AddCoin(cost + 5);
+        GameBoot.model.AddCoin(cost + 5);
         Assert.Contains(-cost, CoinChanges("tap " + Row(locked)));
-        Assert.True(M.HasDevourer(locked));
-        CloseAll();
+        Assert.True(GameBoot.model.HasDevourer(locked));
+        GameBoot.CloseAll();
         // A fresh player has no reputation: the top business stays locked, silently.
         var output = GameBoot.RunHost(GameBoot.NewDataDir(), "wait 2\ntap INSTALL_MOVIE.btnSkip\nwait 6\ntap MAIN.comGrowth.lstGrowth.0\nwait 1\nscreen\n");
         Assert.DoesNotContain("FLASH_TIP", output);
@@ -145,13 +129,13 @@ public class LobbyTests
     {
         for (int id = 2; id <= 10; id++)
         {
-            if (!M.HasDevourer(id) && BigInteger.Parse(DevourerInfoSet.FetchInfo(id).strUnlockReputation) <= M.bIpoReputation)
+            if (!GameBoot.model.HasDevourer(id) && BigInteger.Parse(DevourerInfoSet.FetchInfo(id).strUnlockReputation) <= GameBoot.model.bIpoReputation)
             {
                 return id;
             }
         }
-        M.ClearDevourer();
-        M.UnlockGrowth4Init();
+        GameBoot.model.ClearDevourer();
+        GameBoot.model.UnlockGrowth4Init();
         return 2;
     }
 
@@ -170,14 +154,14 @@ public class LobbyTests
             int type = ((int)GlobalDef.typeInvest + 1) % 5;
             _game.Cmd("tap MAIN.btnInvest");
             Assert.Equal(type, (int)GlobalDef.typeInvest);
-            Assert.Equal(type, Frame.btnInvest.ctrlType.selectedIndex);
+            Assert.Equal(type, GameBoot.frame.btnInvest.ctrlType.selectedIndex);
             Assert.Equal(type, Item(3).btnLevelUp.ctrlType.selectedIndex);
-            var dev = M.FetchDevourer(3);
+            var dev = GameBoot.model.FetchDevourer(3);
             int lv = dev.lv;
             int target = step > 0 ? lv + step : GlobalDef.typeInvest == INVEST_TYPE.NEXT ? DevourerUtil.CalNextLv(3, lv, dev.aLv) : lv + 7;
             var cost = DevourerUtil.CalLevelUpCustom(info, lv, target);
-            M.ConsumeCoin(M.coin);
-            M.AddCoin(cost);
+            GameBoot.model.ConsumeCoin(GameBoot.model.coin);
+            GameBoot.model.AddCoin(cost);
             if (GlobalDef.typeInvest == INVEST_TYPE.FIT)
             {
                 // FIT prices the most levels the coins cover, then levels up by what that price
@@ -188,24 +172,24 @@ public class LobbyTests
             var spent = CoinChanges("tap " + Row(3) + ".GrowthItem.btnLevelUp").FindAll(c => c < 0);
             Assert.True(target == dev.lv, GlobalDef.typeInvest + " from " + lv + " to " + target + " gave " + dev.lv);
             Assert.Equal(-cost, Assert.Single(spent));
-            CloseAll();
+            GameBoot.CloseAll();
         }
         Assert.Equal(INVEST_TYPE.x1, GlobalDef.typeInvest);
         // Too few coins: the button is disabled and a tap does nothing.
-        M.ConsumeCoin(M.coin);
-        int level = M.FetchDevourer(3).lv;
+        GameBoot.model.ConsumeCoin(GameBoot.model.coin);
+        int level = GameBoot.model.FetchDevourer(3).lv;
         Assert.False(Item(3).btnLevelUp.enabled);
         Assert.StartsWith("error:", _game.Cmd("tap " + Row(3) + ".GrowthItem.btnLevelUp"));
-        Assert.Equal(level, M.FetchDevourer(3).lv);
-        CloseAll();
+        Assert.Equal(level, GameBoot.model.FetchDevourer(3).lv);
+        GameBoot.CloseAll();
     }
 
     [Fact]
     public void LevelUpsNearAnAchievementPopTheLevelsLeft()
     {
         Own(5);
-        M.OnDevourerLevelUp(5, 19);
-        M.AddCoin(DevourerUtil.CalLevelUpCustom(DevourerInfoSet.FetchInfo(5), 19, 20));
+        GameBoot.model.OnDevourerLevelUp(5, 19);
+        GameBoot.model.AddCoin(DevourerUtil.CalLevelUpCustom(DevourerInfoSet.FetchInfo(5), 19, 20));
         while (GlobalDef.typeInvest != INVEST_TYPE.x1)
         {
             _game.Cmd("tap MAIN.btnInvest");
@@ -214,7 +198,7 @@ public class LobbyTests
         var pop = Item(5).comLvUpPgTips;
         Assert.True(pop.visible);
         Assert.Equal(1, pop.ctrlState.selectedIndex);
-        CloseAll();
+        GameBoot.CloseAll();
     }
 
     [Fact]
@@ -222,21 +206,21 @@ public class LobbyTests
     {
         Own(3);
         GlobalDef.secNextAd4LvUp = 0;
-        M.ConsumeCoin(M.coin);
+        GameBoot.model.ConsumeCoin(GameBoot.model.coin);
         for (int seed = 0; !WindowManager.IsOpened(WindowId.AD_LV_UP) && seed < 20; seed++)
         {
             Random.InitState(seed);
-            M.OnDevourerLevelUp(3, M.FetchDevourer(3).lv + 1);
+            GameBoot.model.OnDevourerLevelUp(3, GameBoot.model.FetchDevourer(3).lv + 1);
         }
         Assert.True(WindowManager.IsOpened(WindowId.AD_LV_UP));
-        CloseAll();
+        GameBoot.CloseAll();
     }
 
     [Fact]
     public void CoinCounterFollowsTheCoins()
     {
-        M.AddCoin(12345);
-        Assert.Equal(BigNumberUtil.Int2Str(M.coin), ((UI.Common.UICoinCom)Frame.comCoin).lblCoin.text);
+        GameBoot.model.AddCoin(12345);
+        Assert.Equal(BigNumberUtil.Int2Str(GameBoot.model.coin), ((UI.Common.UICoinCom)GameBoot.frame.comCoin).lblCoin.text);
     }
 
     [Fact]
@@ -247,7 +231,7 @@ public class LobbyTests
         {
             for (int id = 1; id <= 10; id++)
             {
-                if (M.HasDevourer(id) && Item(id).comAvt.lblDialog.visible && Item(id).comAvt.lblDialog.text.Length > 0)
+                if (GameBoot.model.HasDevourer(id) && Item(id).comAvt.lblDialog.visible && Item(id).comAvt.lblDialog.text.Length > 0)
                 {
                     return true;
                 }
@@ -263,29 +247,29 @@ public class LobbyTests
         {
             Own(id);
         }
-        Assert.True(Frame.btnAd.visible);
-        Assert.True(Frame.btnQuiz.visible);
-        M.AddCoin(BigInteger.Pow(10, 12));
+        Assert.True(GameBoot.frame.btnAd.visible);
+        Assert.True(GameBoot.frame.btnQuiz.visible);
+        GameBoot.model.AddCoin(BigInteger.Pow(10, 12));
         Engine.Run(1.1f);
-        Assert.Equal(SupervisorUtil.CanTrainning() ? 1 : 0, Frame.barBottom.btnTeach.ctrlTips.selectedIndex);
-        Assert.Equal(IPOUtil.CanIpo() ? 1 : 0, Frame.barBottom.btnReset.ctrlTips.selectedIndex);
+        Assert.Equal(SupervisorUtil.CanTrainning() ? 1 : 0, GameBoot.frame.barBottom.btnTeach.ctrlTips.selectedIndex);
+        Assert.Equal(IPOUtil.CanIpo() ? 1 : 0, GameBoot.frame.barBottom.btnReset.ctrlTips.selectedIndex);
     }
 
     [Fact]
     public void AdviceMovesToTheNextStageWhenMet()
     {
-        var pop = (UIAdvicePop)Frame.GetChild("comAdvice");
+        var pop = (UIAdvicePop)GameBoot.frame.GetChild("comAdvice");
         int stage = AdviceUtil.FetchFinishedStage() + 1;
         var info = AdviceSet.FetchInfo(stage);
         Assert.Equal(AdviceUtil.Info2Dec(info), pop.lblTips.text);
         Own(info.item);
         if (info.type == ADVICE_TYPE.IVT_SUP)
         {
-            M.OnSupervisorLvUp(info.item, info.value);
+            GameBoot.model.OnSupervisorLvUp(info.item, info.value);
         }
         else
         {
-            M.OnDevourerLevelUp(info.item, System.Math.Max(info.value, M.FetchDevourer(info.item).lv));
+            GameBoot.model.OnDevourerLevelUp(info.item, System.Math.Max(info.value, GameBoot.model.FetchDevourer(info.item).lv));
         }
         Engine.Run(1.1f);
         Assert.True(AdviceUtil.FetchFinishedStage() >= stage);
@@ -299,19 +283,19 @@ public class LobbyTests
         {
             Own(id);
         }
-        Frame.comAdFly.CheckActive();
-        Assert.True(GameBoot.RunUntil(() => Frame.comAdFly.visible, 21));
-        var before = M.coin;
+        GameBoot.frame.comAdFly.CheckActive();
+        Assert.True(GameBoot.RunUntil(() => GameBoot.frame.comAdFly.visible, 21));
+        var before = GameBoot.model.coin;
         _game.Cmd("tap MAIN.comAdFly.holderFlyAd");
-        Assert.True(M.coin > before || WindowManager.IsOpened(WindowId.AD_MULTI_RWD_ASK));
-        CloseAll();
+        Assert.True(GameBoot.model.coin > before || WindowManager.IsOpened(WindowId.AD_MULTI_RWD_ASK));
+        GameBoot.CloseAll();
     }
 
     [Fact]
     public void IncomeStacksEveryMultiplier()
     {
         Own(2);
-        var dev = M.FetchDevourer(2);
+        var dev = GameBoot.model.FetchDevourer(2);
         var unit = dev.bUnitIncomeBase * GlobalDef.rateReputationProfit * ExpendModel.EXPEND_MULTI_VALUE[2];
         int ad = GlobalDef.rateAdProfit;
         GlobalDef.rateAdProfit = 3;

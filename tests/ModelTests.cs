@@ -17,11 +17,6 @@ public class ModelTests
         _game = game;
     }
 
-    private static GameModel M
-    {
-        get { return GameModel.instHack; }
-    }
-
     [Fact]
     public void LobbySceneLoadsTheGameAndStartsAds()
     {
@@ -34,13 +29,13 @@ public class ModelTests
     [Fact]
     public void FirstLaunchLoadsTheTablesAndUnlocksTheFreeBusinesses()
     {
-        Assert.True(M.Is1stInitall);
+        Assert.True(GameBoot.model.Is1stInitall);
         Assert.Equal(10, DevourerInfoSet.FetchIdLst().Count);
         Assert.Equal(10, TrainingInfoSet.FetchIdLst().Count);
         Assert.NotEmpty(AchieveInfoSet.FetchAchieves(0));
         Assert.True(AdviceSet.totalCnt > 0);
-        Assert.True(M.HasDevourer(1));
-        Assert.False(M.HasDevourer(10));
+        Assert.True(GameBoot.model.HasDevourer(1));
+        Assert.False(GameBoot.model.HasDevourer(10));
         QuizInfoSet.Init();
         Assert.NotEmpty(QuizInfoSet.FetchAllId());
     }
@@ -48,18 +43,18 @@ public class ModelTests
     [Fact]
     public void SecondLaunchReadsTheSaveBack()
     {
-        if (!M.HasDevourer(2))
+        if (!GameBoot.model.HasDevourer(2))
         {
-            M.OnDevourerUnlock(2);
+            GameBoot.model.OnDevourerUnlock(2);
         }
-        M.OnDevourerLevelUp(2, 7);
-        M.AddCoin(BigInteger.Pow(10, 15));
+        GameBoot.model.OnDevourerLevelUp(2, 7);
+        GameBoot.model.AddCoin(BigInteger.Pow(10, 15));
         ExpendModel.instHack.AddDiamond(5);
         ExpendModel.instHack.OnCityUnlocked(CITY_TYPE.BEI_JING);
         var output = GameBoot.RunHost(_game.dataDir, "wait 8\nscreen\ntap MAIN.barBottom.btnExtend\nwait 1\ntap EXPEND_MAP.itemCity1\nwait 1\nscreen\n");
         Assert.Contains("lblName (GTextField) \"奶茶店\"", output);
         Assert.Contains("lblLv (GTextField) \"7\"", output);
-        Assert.Contains("lblCoin (GTextField) \"" + BigNumberUtil.Int2Str(M.coin) + "\"", output);
+        Assert.Contains("lblCoin (GTextField) \"" + BigNumberUtil.Int2Str(GameBoot.model.coin) + "\"", output);
         Assert.Contains("[EXPEND_CITY]", output);
         Assert.Contains("lblCoin (GTextField) \"" + ExpendModel.instHack.cntDiamond + "\"", output);
     }
@@ -67,18 +62,18 @@ public class ModelTests
     [Fact]
     public void LevelsRaiseIncomeAndAchievementStages()
     {
-        if (!M.HasDevourer(3))
+        if (!GameBoot.model.HasDevourer(3))
         {
-            M.OnDevourerUnlock(3);
+            GameBoot.model.OnDevourerUnlock(3);
         }
-        M.OnDevourerLevelUp(3, 24);
-        var dev = M.FetchDevourer(3);
+        GameBoot.model.OnDevourerLevelUp(3, 24);
+        var dev = GameBoot.model.FetchDevourer(3);
         var income24 = dev.bUnitIncome;
         var itv24 = dev.ivtOutput;
         var ups = new List<object>();
         System.Action<object> onUp = o => ups.Add(o);
         Message.AddListener(MsgType.LOBBY_ACHIEVE_LV_UP, onUp);
-        Assert.True(M.OnDevourerLevelUp(3, 25));
+        Assert.True(GameBoot.model.OnDevourerLevelUp(3, 25));
         Message.RemoveListener(MsgType.LOBBY_ACHIEVE_LV_UP, onUp);
         Assert.Equal(1, dev.aLv);
         Assert.Contains((object)3, ups);
@@ -166,16 +161,16 @@ public class ModelTests
     [Fact]
     public void SignInOncePerDayWrapsAfterSevenDays()
     {
-        M.SignIn();
-        Assert.True(M.HasSignToday());
+        GameBoot.model.SignIn();
+        Assert.True(GameBoot.model.HasSignToday());
         for (int i = 0; i < 7; i++)
         {
-            int before = M.signDay;
-            M.SignIn();
-            Assert.Equal(before == 7 ? 1 : before + 1, M.signDay);
+            int before = GameBoot.model.signDay;
+            GameBoot.model.SignIn();
+            Assert.Equal(before == 7 ? 1 : before + 1, GameBoot.model.signDay);
         }
-        M.OnQuizJoinNow();
-        Assert.Equal(TimeUtils.UtcSecond + 3600, M.quizEndUtc);
-        M.OnQuizJoinReset();
+        GameBoot.model.OnQuizJoinNow();
+        Assert.Equal(TimeUtils.UtcSecond + 3600, GameBoot.model.quizEndUtc);
+        GameBoot.model.OnQuizJoinReset();
     }
 }

@@ -18,36 +18,20 @@ public class QuizTests
         _game = game;
     }
 
-    private static GameModel M
-    {
-        get { return GameModel.instHack; }
-    }
-
-    private static UIMainFrame Frame
-    {
-        get { return (UIMainFrame)GameBoot.main.contentPane; }
-    }
-
     private static UIQuizGoingFrame Going
     {
         get { return (UIQuizGoingFrame)WindowManager.GetWindows<QuizGoingWindow>(WindowId.QUIZ_GOING)[0].contentPane; }
     }
 
-    private static void CloseAll()
-    {
-        WindowManager.CloseAllWindowWithout(WindowId.MAIN);
-        Engine.Run(1);
-    }
-
     // The button shows from the second business on.
     private static void ShowQuizButton()
     {
-        CloseAll();
-        if (!M.HasDevourer(2))
+        GameBoot.CloseAll();
+        if (!GameBoot.model.HasDevourer(2))
         {
-            M.OnDevourerUnlock(2);
+            GameBoot.model.OnDevourerUnlock(2);
         }
-        Assert.True(Frame.btnQuiz.visible);
+        Assert.True(GameBoot.frame.btnQuiz.visible);
     }
 
     private static QuizInfo Quiz(string text)
@@ -72,14 +56,14 @@ public class QuizTests
     public void QuizButtonOpensTheQuizJoinsAndPaysAllRightAnswers()
     {
         ShowQuizButton();
-        M.OnQuizJoinReset();
-        Assert.True(GameBoot.RunUntil(() => Frame.btnQuiz.ctrlState.selectedIndex == 0, 5, true));
-        Assert.True(Frame.btnQuiz.visible);
+        GameBoot.model.OnQuizJoinReset();
+        Assert.True(GameBoot.RunUntil(() => GameBoot.frame.btnQuiz.ctrlState.selectedIndex == 0, 5, true));
+        Assert.True(GameBoot.frame.btnQuiz.visible);
 
         _game.Cmd("tap MAIN.btnQuiz");
         Assert.True(WindowManager.IsOpened(WindowId.QUIZ_GOING));
-        Assert.True(M.quizEndUtc >= TimeUtils.UtcSecond + 3590);
-        Assert.Equal(1, Frame.btnQuiz.ctrlState.selectedIndex);
+        Assert.True(GameBoot.model.quizEndUtc >= TimeUtils.UtcSecond + 3590);
+        Assert.Equal(1, GameBoot.frame.btnQuiz.ctrlState.selectedIndex);
         Assert.Equal("第1/4题", Going.comBoard.lblIndex.text);
         Assert.Equal("A", Going.comBoard.opt1.lblOption.text);
 
@@ -92,10 +76,10 @@ public class QuizTests
         var frame = (UIQuizRwdFrame)WindowManager.GetWindows<QuizRwdWindow>(WindowId.QUIZ_RWD)[0].contentPane;
         Assert.Equal(BigNumberUtil.Int2Str(rwd), frame.lblRwdValue.text);
 
-        var before = M.coin;
+        var before = GameBoot.model.coin;
         _game.Cmd("tap QUIZ_RWD.btnConfirm");
-        Assert.True(M.coin >= before + rwd);
-        CloseAll();
+        Assert.True(GameBoot.model.coin >= before + rwd);
+        GameBoot.CloseAll();
     }
 
     [Theory]
@@ -105,7 +89,7 @@ public class QuizTests
     [InlineData(3)]
     public void RightAnswersPickTheRewardMultiplier(int cntRight)
     {
-        CloseAll();
+        GameBoot.CloseAll();
         WindowManager.Open(WindowId.QUIZ_GOING);
         for (int i = 0; i < 4; i++)
         {
@@ -120,13 +104,13 @@ public class QuizTests
             var frame = (UIQuizRwdFrame)WindowManager.GetWindows<QuizRwdWindow>(WindowId.QUIZ_RWD)[0].contentPane;
             Assert.Equal(BigNumberUtil.Int2Str(rwd), frame.lblRwdValue.text);
         }
-        CloseAll();
+        GameBoot.CloseAll();
     }
 
     [Fact]
     public void OnlyTheFirstTapAnswersAQuestion()
     {
-        CloseAll();
+        GameBoot.CloseAll();
         WindowManager.Open(WindowId.QUIZ_GOING);
         var board = Going.comBoard;
         var info = Quiz(board.lblQuiz.text);
@@ -136,13 +120,13 @@ public class QuizTests
         Assert.Equal(0, new[] { board.opt1, board.opt2, board.opt3, board.opt4 }[wrong - 1].ctrlState.selectedIndex);
         Engine.Run(1.1f);
         Assert.Equal("第2/4题", board.lblIndex.text);
-        CloseAll();
+        GameBoot.CloseAll();
     }
 
     [Fact]
     public void LeavingTheQuizAsksFirstAndPaysNothing()
     {
-        CloseAll();
+        GameBoot.CloseAll();
         WindowManager.Open(WindowId.QUIZ_GOING);
         Answer(true);
         _game.Cmd("tap QUIZ_GOING.btnClose");
@@ -156,21 +140,21 @@ public class QuizTests
         Engine.Run(1.1f);
         Assert.True(GameBoot.RunUntil(() => !WindowManager.IsOpened(WindowId.QUIZ_GOING), 1));
         Assert.True(GameBoot.RunUntil(() => !WindowManager.IsOpened(WindowId.QUIZ_RWD), 1));
-        Assert.True(M.quizEndUtc > TimeUtils.UtcSecond);
+        Assert.True(GameBoot.model.quizEndUtc > TimeUtils.UtcSecond);
     }
 
     [Fact]
     public void QuizButtonShowsTheCooldownWhileItCounts()
     {
         ShowQuizButton();
-        M.OnQuizJoinNow();
+        GameBoot.model.OnQuizJoinNow();
         Engine.Frame();
-        Assert.Equal(1, Frame.btnQuiz.ctrlState.selectedIndex);
+        Assert.Equal(1, GameBoot.frame.btnQuiz.ctrlState.selectedIndex);
 
         _game.Cmd("tap MAIN.btnQuiz");
         Assert.True(GameBoot.RunUntil(() => !WindowManager.IsOpened(WindowId.QUIZ_GOING), 1));
         var lbl = ((UIQuizCoolDownFrame)WindowManager.GetWindows<QuizCoolDownWindow>(WindowId.QUIZ_CD)[0].contentPane).lblTimeLeft;
-        var left = M.quizEndUtc - TimeUtils.UtcSecond;
+        var left = GameBoot.model.quizEndUtc - TimeUtils.UtcSecond;
         Assert.Contains(lbl.text, new[] { left, left + 1, left + 2 }.Select(s => TimeTool.FormatSecondToBestFit(s, GameText.TIPS_72)));
         var shown = lbl.text;
         Engine.Run(1.1f);
@@ -184,7 +168,7 @@ public class QuizTests
     [Fact]
     public void SettingButtonSwitchesSoundEffects()
     {
-        CloseAll();
+        GameBoot.CloseAll();
         _game.Cmd("tap MAIN.barBottom.btnSetting");
         var frame = (UISettingFrame)WindowManager.GetWindows<SettingWindow>(WindowId.SETTING)[0].contentPane;
         bool mute = SoundTool.inst.sfxMute;

@@ -15,7 +15,6 @@ public class TrainingTests
 {
     private readonly GameBoot _game;
 
-    private static GameModel model => GameModel.instHack;
 
     public TrainingTests(GameBoot game)
     {
@@ -24,13 +23,13 @@ public class TrainingTests
 
     private static void SetCoin(BigInteger value)
     {
-        if (model.coinReadOnly > value)
+        if (GameBoot.model.coinReadOnly > value)
         {
-            model.ConsumeCoin(model.coinReadOnly - value);
+            GameBoot.model.ConsumeCoin(GameBoot.model.coinReadOnly - value);
         }
         else
         {
-            model.AddCoin(value - model.coinReadOnly);
+            GameBoot.model.AddCoin(value - GameBoot.model.coinReadOnly);
         }
     }
 
@@ -71,17 +70,6 @@ public class TrainingTests
         return null;
     }
 
-    private static bool Closed(WindowId id)
-    {
-        return GameBoot.RunUntil(() => !WindowManager.IsOpened(id), 2);
-    }
-
-    private static void CloseAll()
-    {
-        WindowManager.CloseAllWindowWithout(WindowId.MAIN);
-        Engine.Run(0.5f);
-    }
-
     private List<object> Listen(MsgType type, Action act)
     {
         var got = new List<object>();
@@ -94,7 +82,7 @@ public class TrainingTests
 
     private void OpenTraining()
     {
-        model.AddCoin(1000000);
+        GameBoot.model.AddCoin(1000000);
         _game.Cmd("tap MAIN.barBottom.btnTeach");
         Assert.True(WindowManager.IsOpened(WindowId.TRAINING));
     }
@@ -109,11 +97,11 @@ public class TrainingTests
         for (int i = 0; i < Rows.numChildren; i++)
         {
             int id = ((UITrainingItem)Rows.GetChildAt(i)).ctrlType.selectedIndex + 1;
-            bool owned = model.HasDevourer(id) && SupervisorUtil.FetchCurCost(id) > -1;
+            bool owned = GameBoot.model.HasDevourer(id) && SupervisorUtil.FetchCurCost(id) > -1;
             Assert.False(owned && other, "row " + i);
             other |= !owned;
         }
-        CloseAll();
+        GameBoot.CloseAll();
     }
 
     [Fact]
@@ -127,40 +115,40 @@ public class TrainingTests
     [Fact]
     public void RowsHireAndUpgradeForTheirCostAndRefuseTheRest()
     {
-        model._dictSupervisor.Remove(1);
+        GameBoot.model._dictSupervisor.Remove(1);
         GlobalDef.secNextAd4Promot = Time.realtimeSinceStartup + 120;
         OpenTraining();
         // Too few coins, then the hire for lvInfos[0] and the upgrade for lvInfos[1].
         SetCoin(499);
         Row(1).SimulateClick();
-        Assert.False(model.HasSupervisor(1));
+        Assert.False(GameBoot.model.HasSupervisor(1));
         SetCoin(500);
         Row(1).SimulateClick();
-        Assert.Equal(1, model.FetchSupervisor(1).lv);
-        Assert.Equal(BigInteger.Zero, model.coinReadOnly);
-        Assert.True(model.FetchDevourer(1).autoCollect);
+        Assert.Equal(1, GameBoot.model.FetchSupervisor(1).lv);
+        Assert.Equal(BigInteger.Zero, GameBoot.model.coinReadOnly);
+        Assert.True(GameBoot.model.FetchDevourer(1).autoCollect);
         SetCoin(10000);
         Row(1).SimulateClick();
-        Assert.Equal(2, model.FetchSupervisor(1).lv);
+        Assert.Equal(2, GameBoot.model.FetchSupervisor(1).lv);
         // The rows follow the coins on the next second.
-        model.AddCoin(200000);
+        GameBoot.model.AddCoin(200000);
         Assert.False(Row(1).btnLvUp.enabled);
         Engine.Run(1.1f);
         Assert.True(Row(1).btnLvUp.enabled);
         // Max level, then a business that is not owned.
-        model.OnSupervisorLvUp(1, TrainingInfoSet.FetchInfo(1).lvInfos.Length);
+        GameBoot.model.OnSupervisorLvUp(1, TrainingInfoSet.FetchInfo(1).lvInfos.Length);
         Engine.Run(1.1f);
         Assert.Equal("MAX", Row(1).btnLvUp.text);
         Row(1).SimulateClick();
-        Assert.Equal(5, model.FetchSupervisor(1).lv);
-        int free = TrainingInfoSet.FetchIdLst().FindLast(i => !model.HasDevourer(i));
+        Assert.Equal(5, GameBoot.model.FetchSupervisor(1).lv);
+        int free = TrainingInfoSet.FetchIdLst().FindLast(i => !GameBoot.model.HasDevourer(i));
         if (free > 0)
         {
             SetCoin(BigInteger.Pow(10, 20));
             Row(free).SimulateClick();
-            Assert.False(model.HasSupervisor(free));
+            Assert.False(GameBoot.model.HasSupervisor(free));
         }
-        CloseAll();
+        GameBoot.CloseAll();
     }
 
     [Theory]
@@ -169,8 +157,8 @@ public class TrainingTests
     [InlineData(5, 0.25f, 6)]
     public void SupervisorLevelsScaleIntervalAndIncome(int lv, float cdRate, int profitRate)
     {
-        model.OnSupervisorLvUp(1, lv);
-        var inst = model.FetchDevourer(1);
+        GameBoot.model.OnSupervisorLvUp(1, lv);
+        var inst = GameBoot.model.FetchDevourer(1);
         var info = DevourerInfoSet.FetchInfo(1);
         Assert.True(inst.autoCollect);
         Assert.Equal(info.itvOutput * cdRate * inst.aCdRate, inst.ivtOutput, 4);
@@ -182,11 +170,11 @@ public class TrainingTests
     [InlineData(false)]
     public void TrainingGuidePointsAtTheFirstRowWhenItIsAffordable(bool affordable)
     {
-        model.OnSupervisorLvUp(1, 1);
+        GameBoot.model.OnSupervisorLvUp(1, 1);
         OpenTraining();
         int id = ((UITrainingItem)Rows.GetChildAt(0)).ctrlType.selectedIndex + 1;
         _game.Cmd("tap TRAINING.btnClose");
-        Assert.True(Closed(WindowId.TRAINING));
+        Assert.True(GameBoot.Closed(WindowId.TRAINING));
         // The rows read the coins when they are built.
         SetCoin(SupervisorUtil.FetchCurCost(id) - (affordable ? 0 : 1));
         _game.shell.Find("MAIN.barBottom.btnTeach").SimulateClick();
@@ -194,21 +182,21 @@ public class TrainingTests
         var shown = Listen(MsgType.LOBBY_SHOW_GUIDE, () => Message.Send(MsgType.GUIDE_REQ_TRAINING_MANUALLY, null));
         GuideUtil.FinishGuide(GUIDE_ID.CLK_TRAINING, true, true);
         Assert.Equal(affordable ? new object[] { Rows.GetChildAt(0) } : new object[0], shown);
-        CloseAll();
+        GameBoot.CloseAll();
     }
 
     private void OpenEmployOffer()
     {
-        if (!model.HasDevourer(3))
+        if (!GameBoot.model.HasDevourer(3))
         {
-            model.OnDevourerUnlock(3);
+            GameBoot.model.OnDevourerUnlock(3);
         }
-        model._dictSupervisor.Remove(3);
-        if (model.FetchDevourer(3).lv < 9)
+        GameBoot.model._dictSupervisor.Remove(3);
+        if (GameBoot.model.FetchDevourer(3).lv < 9)
         {
-            model.OnDevourerLevelUp(3, 9);
+            GameBoot.model.OnDevourerLevelUp(3, 9);
         }
-        model.AddCoin(BigInteger.Pow(10, 20));
+        GameBoot.model.AddCoin(BigInteger.Pow(10, 20));
         GlobalDef.secNextAd4Employ = 0;
         GrowthRow(3).btnLevelUp.SimulateClick();
         Assert.True(WindowManager.IsOpened(WindowId.AD_EMPLOY));
@@ -218,16 +206,16 @@ public class TrainingTests
     public void EmployOfferHiresForAVideoAndShowsTheUnlockedSupervisor()
     {
         OpenEmployOffer();
-        var coin = model.coinReadOnly;
+        var coin = GameBoot.model.coinReadOnly;
         _game.Cmd("tap AD_EMPLOY.btnWatchAd");
         Assert.True(GameBoot.RunUntil(() => WindowManager.IsOpened(WindowId.SUPERVISOR_UNLOCKED), 2));
-        Assert.Equal(1, model.FetchSupervisor(3).lv);
-        Assert.True(model.coinReadOnly >= coin);
+        Assert.Equal(1, GameBoot.model.FetchSupervisor(3).lv);
+        Assert.True(GameBoot.model.coinReadOnly >= coin);
         var tip = Frame<UISupervisorUnlockTipFrame>(WindowId.SUPERVISOR_UNLOCKED);
         Assert.Equal(TrainingInfoSet.FetchInfo(3).dec, tip.lblDec.text);
         Assert.Equal(2, tip.comAvt.ctrlType.selectedIndex);
         _game.Cmd("tap SUPERVISOR_UNLOCKED.btnConfirm");
-        Assert.True(Closed(WindowId.SUPERVISOR_UNLOCKED));
+        Assert.True(GameBoot.Closed(WindowId.SUPERVISOR_UNLOCKED));
         Assert.False(WindowManager.IsOpened(WindowId.AD_EMPLOY));
         Assert.InRange(GlobalDef.secNextAd4Employ - Time.realtimeSinceStartup, 85, GlobalDef.AD_EMPLOY_IVT);
     }
@@ -240,18 +228,18 @@ public class TrainingTests
         _game.Cmd("tap AD_EMPLOY.btnWatchAd");
         Engine.Run(1);
         AdNetwork.AdClient.SetSkippedForTest("scn_video_employ", false);
-        Assert.False(model.HasSupervisor(3));
+        Assert.False(GameBoot.model.HasSupervisor(3));
         _game.Cmd("tap AD_EMPLOY.btnClose");
-        Assert.True(Closed(WindowId.AD_EMPLOY));
+        Assert.True(GameBoot.Closed(WindowId.AD_EMPLOY));
         GrowthRow(3).btnLevelUp.SimulateClick();
         Assert.False(WindowManager.IsOpened(WindowId.AD_EMPLOY));
-        CloseAll();
+        GameBoot.CloseAll();
     }
 
     [Fact]
     public void PromotionOfferInTrainingGivesAFreeLevelThenWaitsItsCooldown()
     {
-        model.OnSupervisorLvUp(1, 1);
+        GameBoot.model.OnSupervisorLvUp(1, 1);
         GlobalDef.secNextAd4Promot = 0;
         OpenTraining();
         // Each tap spends all coins on the top row, until the top row's supervisor is offered.
@@ -261,22 +249,22 @@ public class TrainingTests
             Rows.GetChildAt(0).SimulateClick();
         }
         Assert.True(WindowManager.IsOpened(WindowId.AD_PROMOT));
-        var sup = model.FetchSupervisor(((UITrainingItem)Rows.GetChildAt(0)).ctrlType.selectedIndex + 1);
+        var sup = GameBoot.model.FetchSupervisor(((UITrainingItem)Rows.GetChildAt(0)).ctrlType.selectedIndex + 1);
         int lv = sup.lv;
         _game.Cmd("tap AD_PROMOT.btnWatchAd");
-        Assert.True(Closed(WindowId.AD_PROMOT));
+        Assert.True(GameBoot.Closed(WindowId.AD_PROMOT));
         Assert.Equal(lv + 1, sup.lv);
         Assert.InRange(GlobalDef.secNextAd4Promot - Time.realtimeSinceStartup, 110, GlobalDef.AD_PROMOT_IVT + 0.01f);
         SetCoin(SupervisorUtil.FetchCurCost(((UITrainingItem)Rows.GetChildAt(0)).ctrlType.selectedIndex + 1));
         Rows.GetChildAt(0).SimulateClick();
         Assert.False(WindowManager.IsOpened(WindowId.AD_PROMOT));
-        CloseAll();
+        GameBoot.CloseAll();
     }
 
     [Fact]
     public void ClosingTrainingPlaysTheHireAndLevelUpOnTheLobbyRow()
     {
-        model._dictSupervisor.Remove(1);
+        GameBoot.model._dictSupervisor.Remove(1);
         GlobalDef.secNextAd4Promot = Time.realtimeSinceStartup + 120;
         OpenTraining();
         for (int i = 0; i < 2; i++)
@@ -288,7 +276,7 @@ public class TrainingTests
         var births = Listen(MsgType.LOBBY_SUPERVISOR_PLAY_BRITH, () => ups = Listen(MsgType.LOBBY_SUPERVISOR_PLAY_LV_UP, () =>
         {
             _game.Cmd("tap TRAINING.btnClose");
-            Assert.True(Closed(WindowId.TRAINING));
+            Assert.True(GameBoot.Closed(WindowId.TRAINING));
         }));
         Assert.Equal(new[] { 1 }, (List<int>)Assert.Single(births));
         Assert.Equal(new[] { 1 }, (List<int>)Assert.Single(ups));
@@ -302,21 +290,21 @@ public class TrainingTests
     [InlineData(1000, 10, 1080, 0.125f)]
     public void BusinessLevelsReachAchievementStages(int lv, int aLv, int profitRate, float cdRate)
     {
-        var inst = model.FetchDevourer(1);
+        var inst = GameBoot.model.FetchDevourer(1);
         int old = inst.lv;
-        model.OnDevourerLevelUp(1, lv);
+        GameBoot.model.OnDevourerLevelUp(1, lv);
         Assert.Equal(aLv, inst.aLv);
         Assert.Equal(profitRate * GlobalDef.rateAchieveProfit, inst.bAProfitRate);
         Assert.Equal(cdRate * GlobalDef.rateAchieveCD, inst.aCdRate, 4);
-        model.OnDevourerLevelUp(1, old);
-        CloseAll();
+        GameBoot.model.OnDevourerLevelUp(1, old);
+        GameBoot.CloseAll();
     }
 
     private void OpenAchieve()
     {
-        if (model.FetchDevourer(1).aLv == 0)
+        if (GameBoot.model.FetchDevourer(1).aLv == 0)
         {
-            model.OnDevourerLevelUp(1, 25);
+            GameBoot.model.OnDevourerLevelUp(1, 25);
         }
         var sent = Listen(MsgType.LOBBY_ACHIEVE_OPENED, () => _game.Cmd("tap MAIN.barBottom.btnAchieve"));
         Assert.Single(sent);
@@ -329,8 +317,8 @@ public class TrainingTests
         var lst = Frame<UIAchieveFrame>(WindowId.ACHIEVE).lstAchieve;
         Assert.Equal(DevourerInfoSet.FetchIdLst().Count, lst.numChildren);
         var row = (UIAchieveItem)lst.GetChildAt(DevourerInfoSet.FetchIdLst().IndexOf(1));
-        Assert.Equal(model.FetchDevourer(1).aLv.ToString(), row.lblCur.text);
-        CloseAll();
+        Assert.Equal(GameBoot.model.FetchDevourer(1).aLv.ToString(), row.lblCur.text);
+        GameBoot.CloseAll();
     }
 
     [Fact]
@@ -343,33 +331,33 @@ public class TrainingTests
         Assert.Equal(stages.Length, brief.lstStage.numChildren);
         for (int i = 0; i < stages.Length; i++)
         {
-            Assert.Equal(i < model.FetchDevourer(1).aLv ? 0 : 1, ((UIAchieveStageItem)brief.lstStage.GetChildAt(i)).ctrlState.selectedIndex);
+            Assert.Equal(i < GameBoot.model.FetchDevourer(1).aLv ? 0 : 1, ((UIAchieveStageItem)brief.lstStage.GetChildAt(i)).ctrlState.selectedIndex);
         }
         _game.Cmd("tap ACHIEVE_BRIEF.lstStage.0");
         Assert.Equal(1, brief.ctrlSlt.selectedIndex);
         Assert.Equal(string.Format(GameText.TIPS_69, AchieveUtil.FetchEftDec(stages[0]), DevourerInfoSet.FetchInfo(1).name), brief.lblSltEft.text);
         _game.Cmd("tap ACHIEVE_BRIEF.btnClose");
-        Assert.True(Closed(WindowId.ACHIEVE_BRIEF));
+        Assert.True(GameBoot.Closed(WindowId.ACHIEVE_BRIEF));
         _game.Cmd("tap ACHIEVE.comGlobalAchieve");
         brief = Frame<UIAchieveStageFrame>(WindowId.ACHIEVE_BRIEF);
         Assert.Equal(AchieveInfoSet.FetchAchieves(0).Length, brief.lstStage.numChildren);
         _game.Cmd("tap ACHIEVE_BRIEF.lstStage.0");
         Assert.Equal(string.Format(GameText.TIPS_68, AchieveUtil.FetchEftDec(AchieveInfoSet.FetchAchieves(0)[0])), brief.lblSltEft.text);
-        CloseAll();
+        GameBoot.CloseAll();
     }
 
     [Fact]
     public void ReachingAnAchievementPopsTheToastThatOpensAchievements()
     {
-        var inst = model.FetchDevourer(1);
-        model.OnDevourerLevelUp(1, AchieveUtil.FetchNextSlv(1, inst.aLv));
+        var inst = GameBoot.model.FetchDevourer(1);
+        GameBoot.model.OnDevourerLevelUp(1, AchieveUtil.FetchNextSlv(1, inst.aLv));
         var pop = (UIAchieveTipsPop)_game.shell.Find("MAIN.comAchievePop");
         Assert.True(pop.visible);
         Assert.Equal(DevourerInfoSet.FetchInfo(1).name, pop.lblSName.text);
         Assert.Equal(AchieveUtil.FetchEftDec(AchieveInfoSet.FetchAchieveInfo(1, inst.aLv)), pop.lblEft.text);
         _game.Cmd("tap MAIN.comAchievePop");
         Assert.True(WindowManager.IsOpened(WindowId.ACHIEVE));
-        CloseAll();
+        GameBoot.CloseAll();
         Assert.True(GameBoot.RunUntil(() => !pop.visible, 4));
     }
 
