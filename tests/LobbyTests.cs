@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Numerics;
 using FairyGUI;
 using UI.Lobby;
@@ -109,34 +110,18 @@ public class LobbyTests
     [Fact]
     public void UnlockingNeedsCoinsAndReputation()
     {
-        var locked = FreeLockedBusiness();
-        GameBoot.model.ConsumeCoin(GameBoot.model.coin);
-        _game.Cmd("tap " + Row(locked));
-        Assert.True(WindowManager.IsOpened(WindowId.FLASH_TIP));
-        Assert.False(GameBoot.model.HasDevourer(locked));
-        var cost = BigInteger.Parse(DevourerInfoSet.FetchInfo(locked).strUnlockCost);
-        GameBoot.model.AddCoin(cost + 5);
-        Assert.Contains(-cost, CoinChanges("tap " + Row(locked)));
-        Assert.True(GameBoot.model.HasDevourer(locked));
-        GameBoot.CloseAll();
-        // A fresh player has no reputation: the top business stays locked, silently.
-        var output = GameBoot.RunHost(GameBoot.NewDataDir(), "wait 2\ntap INSTALL_MOVIE.btnSkip\nwait 6\ntap MAIN.comGrowth.lstGrowth.0\nwait 1\nscreen\n");
-        Assert.DoesNotContain("FLASH_TIP", output);
-        Assert.Contains("lblSceneUnlock (GTextField) \"需要300声望\"", output);
-    }
-
-    private static int FreeLockedBusiness()
-    {
-        for (int id = 2; id <= 10; id++)
-        {
-            if (!GameBoot.model.HasDevourer(id) && BigInteger.Parse(DevourerInfoSet.FetchInfo(id).strUnlockReputation) <= GameBoot.model.bIpoReputation)
-            {
-                return id;
-            }
-        }
-        GameBoot.model.ClearDevourer();
-        GameBoot.model.UnlockGrowth4Init();
-        return 2;
+        // A second launch with 150 coins: business 2 (100) unlocks, business 3 (2500) is out of
+        // reach, business 10 waits for reputation without a word.
+        var dir = GameBoot.NewDataDir();
+        File.WriteAllText(Path.Combine(dir, "playerprefs.json"), "{\"installation_utc\":\"1\",\"guide_mark\":\"" + new string('1', 56) + "\",\"coin_cnt\":\"150\",\"leave_utc\":\"4000000000\"}");
+        var screens = GameBoot.RunHost(dir, "wait 8\ntap MAIN.comGrowth.lstGrowth.8\nwait 0.5\nscreen\ntap MAIN.comGrowth.lstGrowth.7\nwait 0.5\nscreen\n"
+            + "wait 3\ntap MAIN.comGrowth.lstGrowth.0\nwait 0.5\nscreen\n", "GAME_OFFLINE", "1").Split("windows: ");
+        Assert.Contains("lblName (GTextField) \"奶茶店\"", screens[1]);
+        Assert.Contains("lblCoin (GTextField) \"50\"", screens[1]);
+        Assert.Contains("FLASH_TIP", screens[2]);
+        Assert.Contains("txtTips (GTextField) \"" + GameText.TIPS_5 + "\"", screens[2]);
+        Assert.DoesNotContain("FLASH_TIP", screens[3]);
+        Assert.Contains("lblSceneUnlock (GTextField) \"需要300声望\"", screens[3]);
     }
 
     [Fact]
