@@ -118,12 +118,16 @@ public class UtilityTests
     }
 
     [Fact]
-    public void UpdateSettingsButtonOpensTheAndroidSettings()
+    public void UpdateSettingsAndSoundButtons()
     {
         OpenUpdate("");
         int calls = AndroidRuntimePermissions.calls.Count;
         _game.Cmd("tap AUTO_UPDATE.btnSetting");
         Assert.Equal(new[] { "OpenSettings" }, AndroidRuntimePermissions.calls.Skip(calls));
+        bool mute = SoundTool.inst.sfxMute;
+        _game.Cmd("tap AUTO_UPDATE.btnSfx");
+        Assert.Equal(!mute, SoundTool.inst.sfxMute);
+        _game.Cmd("tap AUTO_UPDATE.btnSfx");
         CloseAll(WindowId.AUTO_UPDATE);
     }
 
