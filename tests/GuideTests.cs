@@ -209,6 +209,35 @@ public class GuideTests
     }
 
     [Fact]
+    public void AchievementToastLeadsThroughItsTwoStepTipToTheAchievementWindow()
+    {
+        var dir = Save("1111111111", "100000", "1:24:0", "");
+        var screens = Run(dir, Steps("wait 12;tap ROW9.GrowthItem.btnLevelUp;tap FULL_GUIDE;tap FULL_GUIDE;tap MAIN.barBottom.btnAchieve;tap FULL_GUIDE")).Split("windows: ");
+        Assert.Contains("\"" + GameText.GUIDE_9 + "\"", screens[2].Substring(screens[2].IndexOf("[FULL_GUIDE]")));
+        Assert.Contains("\"" + GameText.GUIDE_15 + "\"", screens[3].Substring(screens[3].IndexOf("[FULL_GUIDE]")));
+        Assert.DoesNotContain("FULL_GUIDE", screens[4].Split('\n')[0]);
+        Assert.StartsWith("MAIN, ACHIEVE, FULL_GUIDE", screens[5]);
+        Assert.Contains("\"" + GameText.GUIDE_10 + "\"", screens[5]);
+        Assert.Equal("111111111111", Marks(dir));
+    }
+
+    [Fact]
+    public void FirstFirmDrawnPointsAtTheFirmUntilItIsPlaced()
+    {
+        var dir = Save("1111111111111111", "100", "1:30:1", "has_top_scene_unlocked=1 diamond_cnt=500");
+        var prefs = Path.Combine(dir, "playerprefs.json");
+        var save = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(prefs));
+        save["ipo_reputation"] = "1000";
+        // Firm 1 waits idle, so the first list item is a firm whatever the draw gives.
+        save["expend_infos"] = "{\"cntExpend\":1,\"citys\":[null,null,null,null,null,null],\"firms\":[null,{\"city\":0,\"lv\":1,\"eftValue\":16},null,null,null,null,null,null,null,null,null]}";
+        File.WriteAllText(prefs, save.ToJsonString());
+        var screens = Run(dir, Steps("wait 12;tap CITY_UNLOCK_TIP.btnJoin;tap EXPEND_MAP.itemCity1;tap EXPEND_CITY.btnExpend;wait 6;tap EXTRACT_FIRM.btnClose;wait 1;tap EXPEND_CITY.lstFirms.0")).Split("windows: ");
+        Assert.Contains("lblTips (UIGuideContext) \"" + GameText.GUIDE_19 + "\"", screens[7]);
+        Assert.Contains("FIRM_OP", screens[8].Split('\n')[0]);
+        Assert.Equal("11111111111111111", Marks(dir));
+    }
+
+    [Fact]
     public void GuideIgnoresTouchesForASecondAndAHalf()
     {
         Open(GUIDE_ID.DLG_PST_UP);

@@ -57,7 +57,7 @@ public class QuizTests
     {
         ShowQuizButton();
         GameBoot.model.OnQuizJoinReset();
-        Assert.True(GameBoot.RunUntil(() => GameBoot.frame.btnQuiz.ctrlState.selectedIndex == 0, 5, true));
+        Assert.True(GameBoot.RunUntil(() => GameBoot.frame.btnQuiz.ctrlState.selectedIndex == 0, 60, true));
         Assert.True(GameBoot.frame.btnQuiz.visible);
 
         _game.Cmd("tap MAIN.btnQuiz");

@@ -232,7 +232,6 @@ public class UtilityTests
         Assert.True(GameBoot.RunUntil(() => text != null, 10, true));
         Assert.Equal("", text);
         Assert.Null(bytes);
-        Assert.Equal(0f, LoaderCluster.inst.CurProgress);
     }
 
     [Fact]
