@@ -165,7 +165,8 @@ namespace FairyGUI
         }
     }
 
-    public class GLabel : GComponent
+    /// <summary>What labels and buttons share: a title shown in a "title" child, and an icon.</summary>
+    public abstract class GTitledComponent : GComponent
     {
         string _title, _icon;
         GTextField _titleObject;
@@ -203,11 +204,13 @@ namespace FairyGUI
         }
     }
 
-    public class GButton : GComponent
+    public class GLabel : GTitledComponent
     {
-        string _title, _icon;
+    }
+
+    public class GButton : GTitledComponent
+    {
         bool _selected;
-        GTextField _titleObject;
         EventListener _onChanged;
 
         public ButtonMode mode { get; set; }
@@ -220,42 +223,10 @@ namespace FairyGUI
 
         public EventListener onChanged { get { return _onChanged ?? (_onChanged = new EventListener(this, "onChanged")); } }
 
-        public string title
-        {
-            get { return _title; }
-            set
-            {
-                _title = value;
-                if (_titleObject != null) _titleObject.text = value;
-            }
-        }
-
-        public override string text { get { return title; } set { title = value; } }
-
-        public override string icon
-        {
-            get { return _icon; }
-            set
-            {
-                _icon = value;
-                var ld = GetChild("icon") as GLoader;
-                if (ld != null) ld.url = value;
-            }
-        }
-
         public bool selected
         {
             get { return _selected; }
             set { _selected = value; }
-        }
-
-        public override void ConstructFromXML(Utils.XML xml)
-        {
-            base.ConstructFromXML(xml);
-            _titleObject = GetChild("title") as GTextField;
-            if (_titleObject == null) return;
-            if (_title != null) _titleObject.text = _title;
-            else _title = _titleObject.text;
         }
 
         // Check buttons toggle and radio buttons select on click, then fire onChanged.
