@@ -7,7 +7,8 @@ using FairyGUI;
 using UnityEngine;
 
 /// <summary>
-/// The touch screen and the display: screen, tap, type, swipe, touch and wait. A path is a chain
+/// The touch screen and the display: screen, tap, type, swipe, touch and wait; open plays the
+/// callers outside this code that open windows by id. A path is a chain
 /// of child names (or list item indexes) from a window's content, the top-most window first; it
 /// may start with a WindowId to pick the window.
 /// </summary>
@@ -60,6 +61,15 @@ public class Shell
                     Engine.Frame();
                     Input.SetTouches();
                     return;
+                case "open":
+                    WindowId id;
+                    if (!Enum.TryParse(parts[1], out id) || !Enum.IsDefined(typeof(WindowId), id))
+                    {
+                        _out.WriteLine("error: unknown window id " + parts[1]);
+                        return;
+                    }
+                    WindowManager.Open(id, Array.ConvertAll(parts[2..], Arg));
+                    break;
                 default:
                     _out.WriteLine("unknown command: " + parts[0]);
                     return;
@@ -77,6 +87,20 @@ public class Shell
     private static float Num(string s)
     {
         return float.Parse(s, CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
+    /// A window constructor's argument: an int, a bool or a string, whichever it parses as.
+    /// </summary>
+    private static object Arg(string s)
+    {
+        int i;
+        bool b;
+        if (int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out i))
+        {
+            return i;
+        }
+        return bool.TryParse(s, out b) ? b : (object)s;
     }
 
     /// <summary>

@@ -325,7 +325,6 @@ public class AdTests
     {
         const string scene = "scn_break";
         AdClient.SetNoFillForTest(scene, !ready);
-        ADTrader.inst.Load(scene);
         int shown = AdClient.shown.Count;
         WindowManager.Open(WindowId.AD_BREAK, scene);
         Engine.Run(0.9f);

@@ -1,6 +1,7 @@
 // Stand-in for the ad network SDK (rewarded videos and interstitials) under the game's AdAgent and
-// ADTrader. Every placement fills at once when loaded and a shown video counts as watched; the
-// *ForTest switches make a placement stay empty or report a skipped video.
+// ADTrader. Every placement is loaded from the start and fills again at once when loaded after a
+// show; a shown video counts as watched. The *ForTest switches make a placement stay empty or
+// report a skipped video.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -9,7 +10,8 @@ namespace AdNetwork
 {
     public static class AdClient
     {
-        static readonly HashSet<string> _ready = new HashSet<string>();
+        /// <summary>Placements shown, or emptied by a test, and not loaded again since.</summary>
+        static readonly HashSet<string> _empty = new HashSet<string>();
         static readonly HashSet<string> _noFill = new HashSet<string>();
         static readonly HashSet<string> _skipped = new HashSet<string>();
 
@@ -29,13 +31,13 @@ namespace AdNetwork
 
         public static bool IsReady(string placement)
         {
-            return _ready.Contains(placement);
+            return !_empty.Contains(placement);
         }
 
-        /// <summary>Fills the placement at once, unless a test made it stay empty.</summary>
+        /// <summary>Fills an empty placement at once, unless a test made it stay empty.</summary>
         public static void Load(string placement)
         {
-            if (_noFill.Contains(placement) || !_ready.Add(placement))
+            if (_noFill.Contains(placement) || !_empty.Remove(placement))
             {
                 return;
             }
@@ -62,7 +64,7 @@ namespace AdNetwork
 
         static bool Consume(string placement)
         {
-            if (!_ready.Remove(placement))
+            if (!_empty.Add(placement))
             {
                 return false;
             }
@@ -81,7 +83,7 @@ namespace AdNetwork
                 return;
             }
             _noFill.Add(placement);
-            if (_ready.Remove(placement))
+            if (_empty.Add(placement))
             {
                 onReadyChanged?.Invoke(placement);
             }
