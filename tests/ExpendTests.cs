@@ -104,7 +104,7 @@ public class ExpendTests
     {
         var output = HostWith(",\"has_top_scene_unlocked\":1", "wait 8\nscreen\ntap CITY_UNLOCK_TIP.btnJoin\nwait 1\ntap EXPEND_MAP.itemCity3\nwait 1\nscreen\n");
         var second = output.Substring(output.LastIndexOf("windows:"));
-        Assert.Contains("CityUnlockTipsFrame (UICityUnlockTipsFrame) ctrlCity=2\n", output);
+        Assert.Contains("CityUnlockTipsFrame (UICityUnlockTipsFrame) ctrlCity=2\n    lblTips (GTextField) \"上海已解锁！\"", output);
         Assert.EndsWith(", EXPEND_MAP", second.Substring(0, second.IndexOf('\n')));
         Assert.Contains("itemCity2 (UICityItem) ctrlState=1 ctrlType=2 ctrlTips=1", second);
         Assert.Contains("itemCity3 (UICityItem) ctrlState=0 ctrlType=3 ctrlTips=0\n      popTip (UICityTipPop) ctrlState=0\n        lblUnlockValue (GTextField) \"需要2100声望解锁\"", second);

@@ -26,14 +26,18 @@ public class IpoTests
     }
 
     /// <summary>
-    /// Starts the host on a second launch with these saved values, waits for the lobby, types the
-    /// input; returns the screens (split at "windows: ") and the save it leaves.
+    /// Starts the host on a second launch with these saved values (or, with none, on what dir holds),
+    /// waits for the lobby, types the input; returns the screens (split at "windows: ") and the save
+    /// it leaves.
     /// </summary>
-    private static string[] Play(string prefs, string input, out JsonElement saved)
+    private static string[] Play(string prefs, string input, out JsonElement saved, string dir = null)
     {
-        var dir = GameBoot.NewDataDir();
+        dir = dir ?? GameBoot.NewDataDir();
         var file = Path.Combine(dir, "playerprefs.json");
-        File.WriteAllText(file, "{\"installation_utc\":\"" + Now + "\",\"install_version\":\"1.0.0\",\"guide_mark\":\"" + new string('1', 56) + "\"" + prefs + "}");
+        if (prefs != null)
+        {
+            File.WriteAllText(file, "{\"installation_utc\":\"" + Now + "\",\"install_version\":\"1.0.0\",\"guide_mark\":\"" + new string('1', 56) + "\"" + prefs + "}");
+        }
         var output = GameBoot.RunHost(dir, "wait 6\n" + input, "GAME_OFFLINE", "1");
         saved = JsonDocument.Parse(File.ReadAllText(file)).RootElement;
         return output.Split("windows: ");
@@ -47,7 +51,7 @@ public class IpoTests
     // The plain sale, its replay, a second IPO click, then the prestige bubble.
     private static readonly Lazy<string[]> _sold = new Lazy<string[]>(() => Play(Rich, ToAsk
         + "screen\ntap btnIpo\nwait 1\nscreen\nwait 4.75\nscreen\nwait 3\nscreen\n"
-        + "tap MAIN.barBottom.btnReset\nwait 0.5\ntap btnLevelUp\nscreen\ntap IPO.btnClose\nwait 1\n"
+        + "tap MAIN.barBottom.btnReset\nwait 0.5\nscreen\ntap IPO.btnClose\nwait 1\n"
         + "tap MAIN.comGrowth.lstGrowth.10.PrestigeCom.comLvUpTips\nwait 1\nscreen\n", out _soldSave));
 
     // The sale after the keep-shop video, then the cooldown cleared by the other video.
@@ -99,7 +103,7 @@ public class IpoTests
         var screens = _sold.Value;
         Assert.Contains("lblTips (GTextField) \"上市后获得300声望和100钻石\"\n", screens[1]);
         Assert.Contains("lblRateNext (GTextField) \"3\"\n    lblRateAdNext (GTextField) \"4\"", screens[1]);
-        Assert.Contains("\"赚的钱还不够，暂时不能上市\"", screens[5]);
+        Assert.Contains("IPOFrame (UIIPOFrame) ctrlState=1\n", screens[5]);
         Assert.Equal(1, _soldSave.GetProperty("ipo_rounds").GetInt32());
         Assert.Equal("300", _soldSave.GetProperty("ipo_reputation").GetString());
         Assert.Equal("0", _soldSave.GetProperty("coin_cnt").GetString());
@@ -148,7 +152,29 @@ public class IpoTests
         Assert.Contains("IPOFrame (UIIPOFrame) ctrlState=1\n", screens[1]);
         Assert.Matches("lblNextCd \\(GTextField\\) \"(03:00:00|02:59:5\\d)\"", screens[1]);
         Assert.Contains("IPOFrame (UIIPOFrame) ctrlState=0\n", screens[2]);
+        Assert.DoesNotContain("lblNextCd", screens[2]);
         Assert.InRange(long.Parse(_adSoldSave.GetProperty("ipo_next_utc").GetString()), Now - 60, Now);
+    }
+
+    [Fact]
+    public void CooldownHidesTheSellButton()
+    {
+        var screens = Play(",\"ipo_rounds\":1,\"ipo_next_utc\":\"" + (Now + 5000) + "\",\"coin_rounds\":\"200000000000\"", "tap MAIN.barBottom.btnReset\nwait 0.5\ntap IPO.btnLevelUp\nwait 0.5\nscreen\n", out _);
+        Assert.Contains("error: IPO.btnLevelUp is hidden", screens[0]);
+        Assert.StartsWith("MAIN, IPO\n", screens[1]);
+    }
+
+    [Fact]
+    public void RoundStatsOfAnEarlierLaunchCountAtTheSale()
+    {
+        // Ten minutes away, so the first launch offers the offline video.
+        var dir = GameBoot.NewDataDir();
+        Play(Rich + ",\"leave_utc\":\"" + (Now - 600) + "\"", "wait 10\ntap OFFLINE_RWD.btnWatchAd\nwait 1\n", out _, dir);
+        Play(null, ToAsk + "tap btnIpo\nwait 9\n", out var saved, dir);
+        var sold = JsonDocument.Parse(saved.GetProperty("round_infos").GetString()).RootElement.GetProperty("lstRoundData")[0];
+        Assert.NotEqual(0u, sold.GetProperty("utcSale").GetUInt32());
+        Assert.InRange(sold.GetProperty("totalSec").GetInt32(), 17, 60);
+        Assert.Equal(1, sold.GetProperty("cntVideo").GetInt32());
     }
 
     [Fact]

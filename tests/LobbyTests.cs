@@ -149,10 +149,9 @@ public class LobbyTests
             GameBoot.model.AddCoin(cost);
             if (GlobalDef.typeInvest == INVEST_TYPE.FIT)
             {
-                // FIT prices the most levels the coins cover, then levels up by what that price
-                // buys again.
-                cost = DevourerUtil.CalLevelUpCustom(info, lv, DevourerUtil.CalMaxLvWithCoin(info, lv, cost));
+                // FIT levels up to the most levels the coins cover, for the price of those levels.
                 target = DevourerUtil.CalMaxLvWithCoin(info, lv, cost);
+                cost = DevourerUtil.CalLevelUpCustom(info, lv, target);
             }
             var spent = CoinChanges("tap " + Row(3) + ".GrowthItem.btnLevelUp").FindAll(c => c < 0);
             Assert.True(target == dev.lv, GlobalDef.typeInvest + " from " + lv + " to " + target + " gave " + dev.lv);

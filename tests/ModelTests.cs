@@ -147,11 +147,19 @@ public class ModelTests
     public void SubscriptionsCountOnlyUntilTheyExpire()
     {
         var now = System.DateTime.UtcNow;
-        StoreModel.inst.UpdateSubscriptionInfo(new List<ThirdSdk.PurchaseSubscriptData> {
-            new ThirdSdk.PurchaseSubscriptData { ProductId = IAPProductId.SUBSCRIPTION_WEEK, ExpireDate = now.AddDays(-1) },
-            new ThirdSdk.PurchaseSubscriptData { ProductId = IAPProductId.SUBSCRIPTION_WEEK, ExpireDate = now.AddDays(7) },
-        });
+        // The store's records reach the model and the analytics cache when the SDKs start.
+        Billing.StoreClient.SetSubscriptionForTest(IAPProductId.SUBSCRIPTION_MONTH, now.AddDays(-1));
+        Billing.StoreClient.SetSubscriptionForTest(IAPProductId.SUBSCRIPTION_WEEK, now.AddDays(7));
+        try
+        {
+            ThirdInit.inst.Init(null);
+        }
+        finally
+        {
+            Billing.StoreClient.ClearSubscriptionsForTest();
+        }
         Assert.True(StoreModel.inst.subscribed);
+        Assert.Contains(IAPProductId.SUBSCRIPTION_MONTH, PlayerPrefs.GetString("sub_local_info"));
         Assert.Equal(TimeUtils.ToUtcSecond(now.AddDays(7)).ToString(), PlayerPrefs.GetString("subscription_expire_time"));
         StoreModel.inst.DevExpire();
         Assert.False(StoreModel.inst.subscribed);

@@ -65,7 +65,7 @@ public class UtilityTests
     public void UpdateConfirmDownloadsTheApkAndInstallsIt()
     {
         S.Put("/apk/taptap/u.apk", "apk-bytes");
-        var frame = OpenUpdate("/u.apk");
+        var frame = OpenUpdate("u.apk");
         int calls = AndroidJavaObject.calls.Count;
         _game.Cmd("tap AUTO_UPDATE.btnConfirm");
         // Downloading (1), or already done when the local server answered within the frame (2).
@@ -80,6 +80,9 @@ public class UtilityTests
         Assert.Single(made, "call currentActivity.startActivity(android.content.Intent)");
         _game.Cmd("tap AUTO_UPDATE.btnInstall");
         Assert.Equal(2, AndroidJavaObject.calls.Skip(calls).Count(c => c.EndsWith("startActivity(android.content.Intent)")));
+        calls = AndroidRuntimePermissions.calls.Count;
+        _game.Cmd("tap AUTO_UPDATE.btnSetting");
+        Assert.Equal(new[] { "OpenSettings" }, AndroidRuntimePermissions.calls.Skip(calls));
         _game.Cmd("tap AUTO_UPDATE.btnClose");
         Assert.True(GameBoot.RunUntil(() => !WindowManager.IsOpened(WindowId.AUTO_UPDATE), 2));
     }
@@ -87,7 +90,7 @@ public class UtilityTests
     [Fact]
     public void UpdateDownloadFailureShowsTheNetworkTip()
     {
-        OpenUpdate("/none.apk");
+        OpenUpdate("none.apk");
         _game.Cmd("tap AUTO_UPDATE.btnConfirm");
         Assert.True(GameBoot.RunUntil(() => WindowManager.IsOpened(WindowId.CONFIRM) && !WindowManager.IsOpened(WindowId.AUTO_UPDATE), 10, true));
         Assert.Contains(GameText.TIPS_22, _game.Cmd("screen"));
@@ -121,9 +124,6 @@ public class UtilityTests
     public void UpdateSettingsAndSoundButtons()
     {
         OpenUpdate("");
-        int calls = AndroidRuntimePermissions.calls.Count;
-        _game.Cmd("tap AUTO_UPDATE.btnSetting");
-        Assert.Equal(new[] { "OpenSettings" }, AndroidRuntimePermissions.calls.Skip(calls));
         bool mute = SoundTool.inst.sfxMute;
         _game.Cmd("tap AUTO_UPDATE.btnSfx");
         Assert.Equal(!mute, SoundTool.inst.sfxMute);

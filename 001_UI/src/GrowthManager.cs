@@ -81,6 +81,7 @@ public class GrowthManager
             DevourerUtil.UpdateAdProfit(false);
         }
         model.SaveDevourers();
+        RoundResetModel.inst.AutoSave();
         UnityEngine.PlayerPrefs.SetString("leave_utc", TimeUtils.UtcSecond.ToString());
         UIInScreenProbe.OnCheckTimeTicker();
         calleeSecTicker?.Invoke();

@@ -14,6 +14,11 @@ public class ThirdInit
 
     public void Init(DelegateDef.calleeVoid onOver)
     {
+        // The store's subscriptions reach the analytics cache and the model, which sends
+        // SUBSCRIPTION_UPDATE.
+        var lstSubscription = ThirdSdk.ThirdSDK.inst.QuerySubscriptions();
+        SubInfoCache.AnalysticsAndCache(lstSubscription);
+        StoreModel.inst.UpdateSubscriptionInfo(lstSubscription);
         onOver?.Invoke();
     }
 }

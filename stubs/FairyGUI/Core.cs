@@ -3,6 +3,7 @@
 // pivot (scale is ignored).
 using System;
 using System.Collections.Generic;
+using System.Xml.Linq;
 using UnityEngine;
 
 namespace FairyGUI
@@ -19,6 +20,7 @@ namespace FairyGUI
         float _x, _y, _width, _height;
         float _scaleX = 1, _scaleY = 1, _rotation, _pivotX, _pivotY, _alpha = 1;
         bool _visible = true, _touchable = true, _grayed, _disposed;
+        internal bool gearShown = true;
         IFilter _filter;
         EventListener _onClick, _onAdded, _onRemoved, _onPosChanged, _onSizeChanged, _onTouchBegin, _onTouchEnd;
 
@@ -105,7 +107,9 @@ namespace FairyGUI
         }
 
         public float alpha { get { return _alpha; } set { _alpha = value; } }
-        public bool visible { get { return _visible; } set { _visible = value; } }
+        /// <summary>False while the object's own flag is off or a display gear of its view hides it on
+        /// the current page.</summary>
+        public bool visible { get { return _visible && gearShown; } set { _visible = value; } }
         public bool touchable { get { return _touchable; } set { _touchable = value; } }
         public bool grayed { get { return _grayed; } set { _grayed = value; } }
 
@@ -290,7 +294,7 @@ namespace FairyGUI
         {
             for (var o = this; o != null; o = o.parent)
             {
-                if (o._disposed || !o._visible || !o._touchable) return false;
+                if (o._disposed || !o.visible || !o._touchable) return false;
             }
             var pos = LocalToGlobal(new Vector2(_width / 2, _height / 2));
             Stage.inst.touchPosition = pos;
@@ -426,12 +430,14 @@ namespace FairyGUI
 
         /// <summary>
         /// Builds the children, controllers and transitions of this object's package item in file order,
-        /// then calls ConstructFromXML(null) and starts the auto-play transitions.
+        /// links the children's gears, then calls ConstructFromXML(null) and starts the auto-play
+        /// transitions.
         /// </summary>
         public override void ConstructFromResource()
         {
             if (packageItem != null && packageItem.xml != null)
             {
+                var elements = new Dictionary<GObject, XElement>();
                 foreach (var el in packageItem.xml.Elements())
                 {
                     switch (el.Name.LocalName)
@@ -446,9 +452,11 @@ namespace FairyGUI
                             var child = UIPackage.CreateChild(el, packageItem.owner);
                             _children.Add(child);
                             child.parent = this;
+                            elements[child] = el;
                             break;
                     }
                 }
+                foreach (var pair in elements) AddGears(pair.Key, pair.Value);
             }
             ConstructFromXML(null);
             foreach (var t in _transitions)
@@ -459,6 +467,28 @@ namespace FairyGUI
 
         public virtual void ConstructFromXML(Utils.XML xml)
         {
+        }
+
+        /// <summary>
+        /// A child's gears in the view: show="ctrl=0,2" shows it only on those pages of a controller of
+        /// this component, texts="ctrl=a|b|c" gives its text on each page (none past the last).
+        /// </summary>
+        void AddGears(GObject child, XElement el)
+        {
+            foreach (var attr in new[] { "show", "texts" })
+            {
+                var s = PackageXml.Str(el, attr);
+                if (s == null) continue;
+                int eq = s.IndexOf('=');
+                var c = eq > 0 ? GetController(s.Substring(0, eq)) : null;
+                if (c == null) throw new InvalidOperationException("Child '" + child.name + "' of " + this + " has no controller for " + attr + "=\"" + s + "\"");
+                var values = s.Substring(eq + 1).Split(attr == "show" ? ',' : '|');
+                Action apply;
+                if (attr == "show") apply = () => child.gearShown = Array.IndexOf(values, c.selectedPage) >= 0;
+                else apply = () => child.text = c.selectedIndex >= 0 && c.selectedIndex < values.Length ? values[c.selectedIndex] : "";
+                c.gears.Add(apply);
+                apply();
+            }
         }
 
         public override void Dispose()
@@ -586,6 +616,8 @@ namespace FairyGUI
 
         public string name;
         public GComponent parent { get; internal set; }
+        /// <summary>The gears of the view that follow the page, applied on every change.</summary>
+        internal readonly List<Action> gears = new List<Action>();
 
         public Controller(string name, int pageCount, int selectedIndex)
         {
@@ -617,6 +649,7 @@ namespace FairyGUI
                 throw new ArgumentOutOfRangeException("value", "Invalid selected index " + value + " for controller '" + name + "' (" + _pageCount + " pages) of " + parent);
             }
             _selectedIndex = value;
+            foreach (var g in gears) g();
         }
 
         /// <summary>Pages are named by their index.</summary>

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.AndroidJavaObject / AndroidJavaClass: there is no Java VM, so every call is
-// recorded in AndroidJavaObject.calls, one line each, and answered with a plausible value.
+// recorded in AndroidJavaObject.calls and logged, one line each, and answered with a plausible value.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -32,13 +32,13 @@ namespace UnityEngine
         public AndroidJavaObject(string className, params object[] args)
         {
             _name = className;
-            calls.Add("new " + className + "(" + Args(args) + ")");
+            Log("new " + className + "(" + Args(args) + ")");
         }
 
         internal AndroidJavaObject(string name, bool recorded)
         {
             _name = name;
-            if (recorded) calls.Add("class " + name);
+            if (recorded) Log("class " + name);
         }
 
         public void Call(string methodName, params object[] args) { Record("call", methodName, args); }
@@ -58,7 +58,7 @@ namespace UnityEngine
 
         public T GetStatic<T>(string fieldName)
         {
-            calls.Add("get " + _name + "." + fieldName);
+            Log("get " + _name + "." + fieldName);
             if (typeof(T) == typeof(int))
             {
                 int v;
@@ -78,7 +78,13 @@ namespace UnityEngine
 
         void Record(string kind, string methodName, object[] args)
         {
-            calls.Add(kind + " " + _name + "." + methodName + "(" + Args(args) + ")");
+            Log(kind + " " + _name + "." + methodName + "(" + Args(args) + ")");
+        }
+
+        static void Log(string call)
+        {
+            calls.Add(call);
+            Debug.Log("[Android] " + call);
         }
 
         static T Result<T>(string methodName)

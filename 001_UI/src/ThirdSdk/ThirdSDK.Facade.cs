@@ -1,9 +1,10 @@
+using System.Collections.Generic;
 using Billing;
 
 namespace ThirdSdk
 {
     /// <summary>
-    /// Facade over the native store SDK: store country and product prices. (The file is not named
+    /// Facade over the native store SDK: store country, product prices and subscriptions. (The file is not named
     /// ThirdSDK.cs: the compiler takes ThirdSdk.cs beside it for the same file.)
     /// </summary>
     public class ThirdSDK
@@ -34,6 +35,17 @@ namespace ThirdSdk
         {
             ProductPrice p = StoreClient.GetPrice(productId);
             return p == null ? null : new IapPriceDetailInfo { Price = p.price, Currency = p.currency };
+        }
+
+        /// <summary>
+        /// The store account's subscription records.
+        /// </summary>
+        public List<PurchaseSubscriptData> QuerySubscriptions()
+        {
+            return StoreClient.QuerySubscriptions().ConvertAll(s => new PurchaseSubscriptData
+            {
+                ProductId = s.productId, ExpireDate = s.expireDate, IsFree = s.isFree, IsCancelled = s.isCancelled
+            });
         }
     }
 }

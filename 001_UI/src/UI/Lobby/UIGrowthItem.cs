@@ -282,8 +282,8 @@ namespace UI.Lobby{
                     break;
 
                 case INVEST_TYPE.FIT:
-                    // FIT recomputes the target from the cached cost rather than reusing _fitLv2.
-                    needLv2 = DevourerUtil.CalMaxLvWithCoin(_info, _inst.lv, _curCost);
+                    // FIT levels up to _fitLv2, the target that the cached cost was computed for.
+                    needLv2 = _fitLv2;
                     break;
                 
                 case INVEST_TYPE.NEXT:
