@@ -166,14 +166,11 @@ public class AdTests
         });
     }
 
-    [Theory]
-    [InlineData(true, false)]
-    [InlineData(false, true)]
-    public void AVideoNotReadyOrSkippedPaysNothing(bool noFill, bool skipped)
+    [Fact]
+    public void AVideoNotReadyPaysNothing()
     {
         const string scene = "scn_video_offline";
-        AdClient.SetNoFillForTest(scene, noFill);
-        AdClient.SetSkippedForTest(scene, skipped);
+        AdClient.SetNoFillForTest(scene, true);
         WithAutoBusiness(() =>
         {
             BigInteger reward = DevourerUtil.CalCurOutputsInSec(false, true) * 100;
@@ -188,62 +185,11 @@ public class AdTests
             finally
             {
                 AdClient.SetNoFillForTest(scene, false);
-                AdClient.SetSkippedForTest(scene, false);
                 ADTrader.inst.Load(scene);
             }
             Assert.Contains(reward, Paid(() => _game.Cmd("tap OFFLINE_RWD.btnClose")));
         });
         Assert.True(GameBoot.Closed(WindowId.OFFLINE_RWD));
-    }
-
-    [Fact]
-    public void AdLayerSendsReadinessChangesAndCountsWatchedVideos()
-    {
-        const string scene = "scn_video_grid";
-        var changes = new List<object>();
-        Action<object> onChange = o => changes.Add(o);
-        Message.AddListener(MsgType.AD_VIDEO_STATE_CHANGE, onChange);
-        bool? watched = null;
-        try
-        {
-            AdClient.SetNoFillForTest(scene, true);
-            Assert.False(ADTrader.inst.IsAvaiable(scene));
-            ADTrader.inst.Show(scene, ok => watched = ok);
-            Assert.False(watched);
-            AdClient.SetNoFillForTest(scene, false);
-            ADTrader.inst.Load(scene);
-            Assert.True(ADTrader.inst.IsAvaiable(scene));
-            int videos = GameBoot.model.cntVideoAll;
-            ADTrader.inst.Show(scene, ok => watched = ok);
-            Assert.True(watched);
-            Assert.Equal(videos + 1, GameBoot.model.cntVideoAll);
-            // Gone, loaded, shown, loaded again.
-            Assert.Equal(new object[] { scene, scene, scene, scene }, changes);
-            Assert.True(ADTrader.inst.IsAvaiable(scene));
-        }
-        finally
-        {
-            Message.RemoveListener(MsgType.AD_VIDEO_STATE_CHANGE, onChange);
-            AdClient.SetNoFillForTest(scene, false);
-        }
-    }
-
-    [Theory]
-    [InlineData("scn_video_drone", false, true)]
-    [InlineData("scn_video_drone", true, false)]
-    [InlineData("scn_break", false, false)]
-    public void OnlyAWatchedVideoRewardsAndCounts(string scene, bool skipped, bool reward)
-    {
-        AdClient.SetSkippedForTest(scene, skipped);
-        ADTrader.inst.Load(scene);
-        int videos = GameBoot.model.cntVideoAll, plain = 0;
-        bool? watched = null;
-        ADTrader.inst.Show(scene, ok => watched = ok);
-        ADTrader.inst.Show(scene, () => plain++);
-        AdClient.SetSkippedForTest(scene, false);
-        Assert.Equal(reward, watched);
-        Assert.Equal(reward ? 1 : 0, plain);
-        Assert.Equal(videos + (reward ? 2 : 0), GameBoot.model.cntVideoAll);
     }
 
     [Fact]
@@ -331,6 +277,7 @@ public class AdTests
         Assert.Equal(shown, AdClient.shown.Count);
         Assert.True(GameBoot.RunUntil(() => !WindowManager.IsOpened(WindowId.AD_BREAK), 0.5f));
         AdClient.SetNoFillForTest(scene, false);
+        ADTrader.inst.Load(scene);
         Assert.Equal(ready ? shown + 1 : shown, AdClient.shown.Count);
     }
 

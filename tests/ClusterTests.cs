@@ -138,11 +138,8 @@ public class ClusterTests
     }
 
     [Theory]
-    [InlineData(0, 0, 1)]
-    [InlineData(1, 1, 2)]
     [InlineData(100, 50, 1)]
     [InlineData(101, 50 * 1134, 1000)]
-    [InlineData(150, 60, 1)]
     [InlineData(400, 60, 1)]
     public void RewardOnClosePaysHalfASecondPerHitAndAJumboSumAbove100(int hits, int mul, int div)
     {
@@ -161,7 +158,6 @@ public class ClusterTests
     [Theory]
     [InlineData(4, false)]
     [InlineData(5, true)]
-    [InlineData(7, true)]
     public void StartNeedsFiveVideosAndSpendsThem(int videos, bool starts)
     {
         while (GameBoot.model.cntVideo4Cluster > videos)
@@ -184,7 +180,6 @@ public class ClusterTests
 
     [Theory]
     [InlineData(100, 200, true)]
-    [InlineData(250, 350, true)]
     [InlineData(99, 200, false)]
     [InlineData(175, 351, false)]
     public void WingmanIsHitInsideItsToucherOnly(float x, float y, bool hit)

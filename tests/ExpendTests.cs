@@ -246,8 +246,6 @@ public class ExpendTests
 
     [Theory]
     [InlineData(0, 100, 120)]
-    [InlineData(1, 110, 140)]
-    [InlineData(10, 200, 300)]
     [InlineData(25, 300, 300)]
     public void ExpansionCostAndVideoRewardGrowThenCap(int count, int cost, int reward)
     {

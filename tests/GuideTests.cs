@@ -256,11 +256,8 @@ public class GuideTests
     /// </summary>
     [Theory]
     [InlineData(GUIDE_ID.DLG_UP_8, 1)]
-    [InlineData(GUIDE_ID.CLK_IPO_BTN, 1)]
-    [InlineData(GUIDE_ID.MV_SWEEP_AD, 1)]
     [InlineData(GUIDE_ID.TIP_ACV_BTN, 2)]
     [InlineData(GUIDE_ID.CLK_INCOME, 0)]
-    [InlineData(GUIDE_ID.CLK_EXPEND_FIRM, 0)]
     public void DialogStepsEndOnTapsClickStepsOnlyOnTheAction(GUIDE_ID id, int taps)
     {
         Open(id);

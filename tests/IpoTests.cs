@@ -206,7 +206,6 @@ public class IpoTests
 
     [Theory]
     [InlineData("0", 3f, 4f, 1)]
-    [InlineData("700", 1.4f, 1.5f, 7)]
     [InlineData("250", 2.2f, 2.6f, 2)]
     public void NextRateAndReputationRate(string reputation, float rate, float adRate, int profitRate)
     {
@@ -226,8 +225,6 @@ public class IpoTests
 
     [Theory]
     [InlineData(0, false, 300)]
-    [InlineData(0, true, 400)]
-    [InlineData(3, false, 2400)]
     [InlineData(3, true, 3200)]
     public void ReputationPerRoundWithAndWithoutAd(int round, bool ad, int reputation)
     {

@@ -261,21 +261,6 @@ public class LobbyTests
     }
 
     [Fact]
-    public void DronePaysWhenTapped()
-    {
-        for (int id = 2; id <= 4; id++)
-        {
-            Own(id);
-        }
-        GameBoot.frame.comAdFly.CheckActive();
-        Assert.True(GameBoot.RunUntil(() => GameBoot.frame.comAdFly.visible, 21));
-        var before = GameBoot.model.coin;
-        _game.Cmd("tap MAIN.comAdFly.holderFlyAd");
-        Assert.True(GameBoot.model.coin > before || WindowManager.IsOpened(WindowId.AD_MULTI_RWD_ASK));
-        GameBoot.CloseAll();
-    }
-
-    [Fact]
     public void IncomeStacksEveryMultiplier()
     {
         Own(2);

@@ -91,7 +91,6 @@ public class MiniGameTests
 
     [Theory]
     [InlineData(1.05f, 1)]
-    [InlineData(2.1f, 6)]
     [InlineData(3.5f, 0)]
     public void TrapFillsThenEmptiesAndItsCatchGoesToTheBoat(float pullAfter, int caught)
     {

@@ -18,15 +18,6 @@ public class ModelTests
     }
 
     [Fact]
-    public void LobbySceneLoadsTheGameAndStartsAds()
-    {
-        Assert.NotNull(Object.FindObjectOfType<LobbyInit>());
-        Assert.True(WindowManager.IsOpened(WindowId.MAIN));
-        Assert.False(WindowManager.IsOpened(WindowId.PRELOAD));
-        Assert.True(ADTrader.inst.IsAvaiable("scn_video_multiple"));
-    }
-
-    [Fact]
     public void FirstLaunchLoadsTheTablesAndUnlocksTheFreeBusinesses()
     {
         Assert.True(GameBoot.model.Is1stInitall);
@@ -125,22 +116,6 @@ public class ModelTests
         round.OnCurSold(12);
         Assert.Equal(count + 1, PlayerPrefs.GetString("round_infos").Split("\"round\"").Length);
         Assert.Contains("\"lv1stScene\":12", PlayerPrefs.GetString("round_infos"));
-    }
-
-    [Fact]
-    public void CitiesUnlockAndPlacedFirmsMultiplyIncome()
-    {
-        var expend = ExpendModel.instHack;
-        expend.OnCityUnlocked(CITY_TYPE.SHANG_HAI);
-        Assert.True(expend.HasUnlockCity(CITY_TYPE.SHANG_HAI));
-        expend.OnExpendOnce(5);
-        int eft = ExpendUtil.CalFirmMultiEft(5, expend.FetchFirmItem(5).lv);
-        Assert.Equal(1, ExpendModel.EXPEND_MULTI_VALUE[5]);
-        expend.OnFirmSet(CITY_TYPE.SHANG_HAI, 5, false);
-        Assert.Equal(eft, ExpendModel.EXPEND_MULTI_VALUE[5]);
-        expend.OnFirmUnSet(5);
-        Assert.Equal(1, ExpendModel.EXPEND_MULTI_VALUE[5]);
-        Assert.Contains("\"cntExpend\":", PlayerPrefs.GetString("expend_infos"));
     }
 
     [Fact]

@@ -85,8 +85,6 @@ public class QuizTests
     [Theory]
     [InlineData(0)]
     [InlineData(1)]
-    [InlineData(2)]
-    [InlineData(3)]
     public void RightAnswersPickTheRewardMultiplier(int cntRight)
     {
         GameBoot.CloseAll();

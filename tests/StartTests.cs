@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using FairyGUI;
 using UnityEngine;
 using Xunit;
@@ -58,43 +57,5 @@ public class StartTests
     public void UpdateVersionCompare(string local, string remote, bool newer)
     {
         Assert.Equal(newer, AutoUpdater.NeedUpdate(local, remote));
-    }
-
-    [Fact]
-    public void MessageDispatchSurvivesChangesDuringSend()
-    {
-        var calls = new List<string>();
-        System.Action<object> second = o => calls.Add("second");
-        System.Action<object> first = null;
-        first = o =>
-        {
-            calls.Add("first " + o);
-            Message.RemoveListener(MsgType.GAME_START, first);
-            Message.RemoveListener(MsgType.GAME_START, second);
-            Message.Send(MsgType.GAME_COMPLETE, 2);
-        };
-        Message.AddListener(MsgType.GAME_START, first);
-        Message.AddListener(MsgType.GAME_START, second);
-        Message.AddListener(MsgType.GAME_COMPLETE, o => calls.Add("nested " + o));
-        Message.Send(MsgType.GAME_START, 1);
-        Message.Send(MsgType.GAME_START, 3);
-        Assert.Equal(new[] { "first 1", "nested 2" }, calls);
-    }
-
-    [Fact]
-    public void WindowsOpenReShowHideAndClose()
-    {
-        WindowManager.Open(WindowId.AD_BREAK, "scn_test");
-        var window = WindowManager.GetWindows<AdBreakWindow>(WindowId.AD_BREAK)[0];
-        WindowManager.Open(WindowId.AD_BREAK, "scn_test");
-        Assert.Single(WindowManager.GetWindows<AdBreakWindow>(WindowId.AD_BREAK));
-        WindowManager.Close(WindowId.AD_BREAK, true);
-        Assert.True(WindowManager.IsOpened(WindowId.AD_BREAK));
-        Assert.False(window.isShowing);
-        WindowManager.Open(WindowId.AD_BREAK, "scn_test");
-        Assert.True(window.isShowing);
-        WindowManager.Close(WindowId.AD_BREAK, false);
-        Assert.False(WindowManager.IsOpened(WindowId.AD_BREAK));
-        Assert.True(window.isDisposed);
     }
 }

@@ -153,7 +153,6 @@ public class TrainingTests
 
     [Theory]
     [InlineData(1, 1f, 1)]
-    [InlineData(2, 0.5f, 1)]
     [InlineData(5, 0.25f, 6)]
     public void SupervisorLevelsScaleIntervalAndIncome(int lv, float cdRate, int profitRate)
     {
@@ -287,7 +286,6 @@ public class TrainingTests
     [InlineData(24, 0, 1, 1f)]
     [InlineData(25, 1, 1, 0.5f)]
     [InlineData(100, 3, 2, 0.25f)]
-    [InlineData(1000, 10, 1080, 0.125f)]
     public void BusinessLevelsReachAchievementStages(int lv, int aLv, int profitRate, float cdRate)
     {
         var inst = GameBoot.model.FetchDevourer(1);

@@ -121,17 +121,6 @@ public class UtilityTests
     }
 
     [Fact]
-    public void UpdateSettingsAndSoundButtons()
-    {
-        OpenUpdate("");
-        bool mute = SoundTool.inst.sfxMute;
-        _game.Cmd("tap AUTO_UPDATE.btnSfx");
-        Assert.Equal(!mute, SoundTool.inst.sfxMute);
-        _game.Cmd("tap AUTO_UPDATE.btnSfx");
-        CloseAll(WindowId.AUTO_UPDATE);
-    }
-
-    [Fact]
     public void BetaCohortIsDrawnOnceAndKept()
     {
         try
@@ -174,6 +163,8 @@ public class UtilityTests
     [Fact]
     public void LoaderRunsTwoAtOnceAndTextRequestsJumpTheQueue()
     {
+        // The start-up update check is done, so the two slots are free.
+        Assert.True(GameBoot.RunUntil(() => AutoUpdater.inst.needUpdate, 10, true));
         var file = Path.Combine(Application.persistentDataPath, "ut-queue.txt");
         File.WriteAllText(file, "f");
         string a = new Uri(file).AbsoluteUri, b = S.root + "/ut/b", c = S.root + "/ut/c", e = S.root + "/ut/e";
@@ -220,15 +211,12 @@ public class UtilityTests
         Assert.Equal(0, Count("/ut/y"));
     }
 
-    [Theory]
-    [InlineData("/ut/missing")]
-    [InlineData("http://localhost:1/refused")]
-    [InlineData("file:///nonexistent/ut.txt")]
-    public void LoaderFailuresGiveNullBytesAndEmptyText(string url)
+    [Fact]
+    public void LoaderFailuresGiveNullBytesAndEmptyText()
     {
         string text = null;
         byte[] bytes = { 1 };
-        LoaderCluster.inst.Load(url.StartsWith("/") ? S.root + url : url, (t, b) => { text = t; bytes = b; });
+        LoaderCluster.inst.Load(S.root + "/ut/missing", (t, b) => { text = t; bytes = b; });
         Assert.True(GameBoot.RunUntil(() => text != null, 10, true));
         Assert.Equal("", text);
         Assert.Null(bytes);

@@ -68,8 +68,6 @@ public class AutoUpdateWindow : WindowExtend
         _uiPanel.btnClose.onClick.Add(OnCloseClick);
         _uiPanel.btnInstall.onClick.Add(OnInstallClick);
         _uiPanel.btnSetting.onClick.Add(OnSettingClick);
-        // The sound switch is in the package but not among the generated fields.
-        _uiPanel.GetChild("btnSfx").onClick.Add(OnSfxClick);
     }
 
     void ReleaseControl()
