@@ -1,7 +1,6 @@
-using UnityEngine;
-
 /// <summary>
-/// The interface language: the locale saved under "langue", or zh_CN (LangueName lists the codes).
+/// The interface language. The texts are Chinese only, so nothing in this part of the game reads
+/// the locale saved under "langue".
 /// </summary>
 public class LangueModel
 {
@@ -12,14 +11,11 @@ public class LangueModel
         get { return _inst; }
     }
 
-    public string locale { get; private set; } = "zh_CN";
-
     private LangueModel()
     {
     }
 
     public void Init()
     {
-        locale = PlayerPrefs.GetString("langue", "zh_CN");
     }
 }

@@ -9,8 +9,6 @@ public static class UIStacker
 {
     private static readonly Dictionary<WindowId, int> _dictPriority = new Dictionary<WindowId, int>();
 
-    public static UI_STATE curState { get; private set; }
-
     public static void InitWinPriority()
     {
         _dictPriority[WindowId.FULL_GUIDE] = 1;
@@ -62,9 +60,11 @@ public static class UIStacker
         }
     }
 
+    /// <summary>
+    /// Nothing in this part of the game reads the state.
+    /// </summary>
     public static void UpdateUIState(UI_STATE state)
     {
-        curState = state;
     }
 
     /// <summary>

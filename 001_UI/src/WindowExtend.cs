@@ -65,21 +65,10 @@ public abstract class WindowExtend : Window
                 SetScale(0.8f, 0.8f);
                 tweener = TweenScale(UnityEngine.Vector2.one, fadeInDuration);
                 break;
-            case FadeInType.UpIn:
-                tweener = SlideFrom(0, GRoot.inst.height);
-                break;
             case FadeInType.DownIn:
-                tweener = SlideFrom(0, -height);
-                break;
-            case FadeInType.LeftIn:
-                tweener = SlideFrom(-width, 0);
-                break;
-            case FadeInType.RightIn:
-                tweener = SlideFrom(GRoot.inst.width, 0);
-                break;
-            case FadeInType.AlphaIn:
-                alpha = 0;
-                tweener = TweenFade(1, fadeInDuration);
+                var to = xy;
+                SetXY(x, -height);
+                tweener = TweenMove(to, fadeInDuration);
                 break;
         }
         if (tweener == null)
@@ -88,13 +77,6 @@ public abstract class WindowExtend : Window
             return;
         }
         tweener.SetEase(fadeInEase).OnComplete(OnShown);
-    }
-
-    private GTweener SlideFrom(float fromX, float fromY)
-    {
-        var to = xy;
-        SetXY(fromX == 0 ? x : fromX, fromY == 0 ? y : fromY);
-        return TweenMove(to, fadeInDuration);
     }
 
     /// <summary>
@@ -129,17 +111,8 @@ public abstract class WindowExtend : Window
                 case FadeOutType.ScaleOut:
                     tweener = TweenScale(new UnityEngine.Vector2(0.8f, 0.8f), fadeOutDuration);
                     break;
-                case FadeOutType.UpOut:
-                    tweener = TweenMove(new UnityEngine.Vector2(x, -height), fadeOutDuration);
-                    break;
                 case FadeOutType.DownOut:
                     tweener = TweenMove(new UnityEngine.Vector2(x, GRoot.inst.height), fadeOutDuration);
-                    break;
-                case FadeOutType.LeftOut:
-                    tweener = TweenMove(new UnityEngine.Vector2(-width, y), fadeOutDuration);
-                    break;
-                case FadeOutType.RightOut:
-                    tweener = TweenMove(new UnityEngine.Vector2(GRoot.inst.width, y), fadeOutDuration);
                     break;
                 case FadeOutType.AlphaOut:
                     tweener = TweenFade(0, fadeOutDuration);

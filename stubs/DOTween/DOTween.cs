@@ -35,9 +35,6 @@ namespace DG.Tweening
         float _position;
         int _doneLoops;
 
-        public bool IsActive() { return !killed; }
-        public bool IsPlaying() { return !killed && playing && !completed; }
-
         /// <summary>Full length: delay plus every loop (infinite loops count once).</summary>
         internal float FullDuration { get { return delay + duration * Math.Max(1, loops); } }
 
@@ -271,12 +268,6 @@ namespace DG.Tweening
             return t;
         }
 
-        public static Sequence Append(this Sequence s, Tween t)
-        {
-            s.Add(s.duration, t, null);
-            return s;
-        }
-
         public static Sequence AppendCallback(this Sequence s, TweenCallback callback)
         {
             s.Add(s.duration, null, callback);
@@ -366,11 +357,9 @@ namespace DG.Tweening.Plugins.Options
 
     public struct FloatOptions
     {
-        public bool snapping;
     }
 
     public struct VectorOptions
     {
-        public bool snapping;
     }
 }

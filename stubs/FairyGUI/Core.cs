@@ -10,10 +10,7 @@ namespace FairyGUI
 {
     public class GObject : EventDispatcher
     {
-        static int _nextId;
-
         public string name = string.Empty;
-        public string id { get; private set; }
         public object data;
         public PackageItem packageItem;
 
@@ -21,12 +18,10 @@ namespace FairyGUI
         float _scaleX = 1, _scaleY = 1, _rotation, _pivotX, _pivotY, _alpha = 1;
         bool _visible = true, _touchable = true, _grayed, _disposed;
         internal bool gearShown = true;
-        IFilter _filter;
-        EventListener _onClick, _onAdded, _onRemoved, _onPosChanged, _onSizeChanged, _onTouchBegin, _onTouchEnd;
+        EventListener _onClick, _onAdded, _onRemoved, _onPosChanged, _onSizeChanged;
 
         public GObject()
         {
-            id = "_n" + (_nextId++);
             CreateDisplayObject();
             if (displayObject != null) displayObject.gOwner = this;
         }
@@ -52,8 +47,6 @@ namespace FairyGUI
         public EventListener onRemovedFromStage { get { return _onRemoved ?? (_onRemoved = new EventListener(this, "onRemovedFromStage")); } }
         public EventListener onPositionChanged { get { return _onPosChanged ?? (_onPosChanged = new EventListener(this, "onPositionChanged")); } }
         public EventListener onSizeChanged { get { return _onSizeChanged ?? (_onSizeChanged = new EventListener(this, "onSizeChanged")); } }
-        public EventListener onTouchBegin { get { return _onTouchBegin ?? (_onTouchBegin = new EventListener(this, "onTouchBegin")); } }
-        public EventListener onTouchEnd { get { return _onTouchEnd ?? (_onTouchEnd = new EventListener(this, "onTouchEnd")); } }
 
         public float x { get { return _x; } set { SetXY(value, _y); } }
         public float y { get { return _y; } set { SetXY(_x, value); } }
@@ -125,8 +118,6 @@ namespace FairyGUI
         }
 
         public virtual string text { get { return null; } set { } }
-        public virtual string icon { get { return null; } set { } }
-        public virtual IFilter filter { get { return _filter; } set { _filter = value; } }
 
         public string resourceURL { get { return packageItem != null ? packageItem.url : null; } }
 
@@ -146,10 +137,6 @@ namespace FairyGUI
         }
 
         public GComponent asCom { get { return this as GComponent; } }
-        public GButton asButton { get { return this as GButton; } }
-        public GList asList { get { return this as GList; } }
-        public GTextField asTextField { get { return this as GTextField; } }
-        public GLoader asLoader { get { return this as GLoader; } }
         public GMovieClip asMovieClip { get { return this as GMovieClip; } }
 
         public Vector2 LocalToGlobal(Vector2 pt)
@@ -206,12 +193,6 @@ namespace FairyGUI
         {
             pt = LocalToGlobal(pt);
             return r != null ? r.GlobalToLocal(pt) : pt;
-        }
-
-        public Vector2 RootToLocal(Vector2 pt, GRoot r)
-        {
-            if (r != null) pt = r.LocalToGlobal(pt);
-            return GlobalToLocal(pt);
         }
 
         public void Center() { Center(false); }
@@ -286,9 +267,9 @@ namespace FairyGUI
         }
 
         /// <summary>
-        /// Stand-in only (the host's tap): bubbles onTouchBegin, onTouchEnd and onClick from this object
-        /// up the parent chain at its global centre. Returns false when the object or an ancestor is
-        /// disposed, invisible or untouchable (disabled).
+        /// Stand-in only (the host's tap): bubbles onClick from this object up the parent chain at its
+        /// global centre. Returns false when the object or an ancestor is disposed, invisible or
+        /// untouchable (disabled).
         /// </summary>
         public bool SimulateClick()
         {
@@ -298,10 +279,7 @@ namespace FairyGUI
             }
             var pos = LocalToGlobal(new Vector2(_width / 2, _height / 2));
             Stage.inst.touchPosition = pos;
-            var evt = new InputEvent(pos, 0);
-            BubbleEvent("onTouchBegin", null, evt);
-            BubbleEvent("onTouchEnd", null, evt);
-            BubbleEvent("onClick", null, evt);
+            BubbleEvent("onClick", null, new InputEvent(pos));
             return true;
         }
 
@@ -320,7 +298,6 @@ namespace FairyGUI
         public bool opaque { get; set; }
         public ScrollPane scrollPane { get; protected set; }
         public List<Controller> controllers { get { return _controllers; } }
-        public List<Transition> transitions { get { return _transitions; } }
         public int numChildren { get { return _children.Count; } }
 
         public GObject AddChild(GObject child)
@@ -353,8 +330,6 @@ namespace FairyGUI
             return child;
         }
 
-        public GObject RemoveChildAt(int index) { return RemoveChildAt(index, false); }
-
         public virtual GObject RemoveChildAt(int index, bool dispose)
         {
             if (index < 0 || index >= _children.Count) throw new ArgumentOutOfRangeException("index", "Invalid child index " + index + " in " + this);
@@ -365,14 +340,6 @@ namespace FairyGUI
             if (staged) child.FireStage(false);
             if (dispose) child.Dispose();
             return child;
-        }
-
-        public void RemoveChildren() { RemoveChildren(0, -1, false); }
-
-        public void RemoveChildren(int beginIndex, int endIndex, bool dispose)
-        {
-            if (endIndex < 0 || endIndex >= _children.Count) endIndex = _children.Count - 1;
-            for (int i = beginIndex; i <= endIndex; i++) RemoveChildAt(beginIndex, dispose);
         }
 
         public GObject GetChild(string name)
@@ -424,9 +391,7 @@ namespace FairyGUI
             return null;
         }
 
-        public void InvalidateBatchingState() { }
         public void InvalidateBatchingState(bool childChanged) { }
-        public void EnsureBoundsCorrect() { }
 
         /// <summary>
         /// Builds the children, controllers and transitions of this object's package item in file order,
@@ -536,8 +501,6 @@ namespace FairyGUI
             }
         }
 
-        public void SetContentScaleFactor(int designResolutionX, int designResolutionY) { }
-
         public void ShowWindow(Window win)
         {
             if (win.parent == this)
@@ -551,8 +514,6 @@ namespace FairyGUI
             AdjustModalLayer();
             win.InvokeShowAnimation();
         }
-
-        public void HideWindow(Window win) { win.Hide(); }
 
         public void HideWindowImmediately(Window win) { HideWindowImmediately(win, false); }
 
@@ -627,7 +588,6 @@ namespace FairyGUI
         }
 
         public EventListener onChanged { get { return _onChanged ?? (_onChanged = new EventListener(this, "onChanged")); } }
-        public int pageCount { get { return _pageCount; } }
 
         /// <summary>Setting a different page fires onChanged.</summary>
         public int selectedIndex
@@ -669,7 +629,6 @@ namespace FairyGUI
 
         public ScrollPane(GComponent owner) { _owner = owner; }
 
-        public GComponent owner { get { return _owner; } }
         public EventListener onScroll { get { return _onScroll ?? (_onScroll = new EventListener(this, "onScroll")); } }
 
         public float viewWidth { get { return _owner.width; } }
@@ -703,7 +662,6 @@ namespace FairyGUI
         float overlapX { get { return Math.Max(0, contentWidth - viewWidth); } }
         float overlapY { get { return Math.Max(0, contentHeight - viewHeight); } }
 
-        public float percX { get { return _percX; } set { SetPercX(value, false); } }
         public float percY { get { return _percY; } set { SetPercY(value, false); } }
 
         public void SetPercX(float value, bool ani)
@@ -727,11 +685,6 @@ namespace FairyGUI
 
         public void SetPosX(float value, bool ani) { float o = overlapX; SetPercX(o > 0 ? value / o : 0, ani); }
         public void SetPosY(float value, bool ani) { float o = overlapY; SetPercY(o > 0 ? value / o : 0, ani); }
-
-        public void ScrollTop() { SetPercY(0, false); }
-        public void ScrollTop(bool ani) { SetPercY(0, ani); }
-        public void ScrollBottom() { SetPercY(1, false); }
-        public void ScrollBottom(bool ani) { SetPercY(1, ani); }
 
         /// <summary>Scrolls so that the child starts at the top of the view when it can.</summary>
         internal void ScrollToView(GObject obj, bool ani)

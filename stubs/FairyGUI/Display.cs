@@ -9,10 +9,6 @@ namespace FairyGUI
 {
     public struct Margin
     {
-        public int left;
-        public int right;
-        public int top;
-        public int bottom;
     }
 
     public interface IFilter
@@ -27,23 +23,12 @@ namespace FairyGUI
     public class NTexture
     {
         public Texture nativeTexture { get; private set; }
-        public Texture alphaTexture { get; private set; }
 
         public NTexture(Texture texture) { nativeTexture = texture; }
-
-        public int width { get { return nativeTexture != null ? nativeTexture.width : 0; } }
-        public int height { get { return nativeTexture != null ? nativeTexture.height : 0; } }
 
         public void Reload(Texture nativeTexture, Texture alphaTexture)
         {
             this.nativeTexture = nativeTexture;
-            this.alphaTexture = alphaTexture;
-        }
-
-        public void Dispose()
-        {
-            nativeTexture = null;
-            alphaTexture = null;
         }
     }
 
@@ -65,7 +50,6 @@ namespace FairyGUI
         public GObject gOwner { get; internal set; }
 
         public NGraphics paintingGraphics { get; protected set; }
-        public bool isDisposed { get { return _disposed; } }
 
         public GameObject gameObject
         {
@@ -136,21 +120,12 @@ namespace FairyGUI
     /// <summary>Holds a GameObject (a 3D model or effect) inside the UI tree.</summary>
     public class GoWrapper : DisplayObject
     {
-        public GameObject wrapTarget { get; private set; }
-
         public GoWrapper() { }
         public GoWrapper(GameObject go) { SetWrapTarget(go, false); }
 
+        /// <summary>Nothing is drawn, so the wrapped GameObject stays its owner's business.</summary>
         public void SetWrapTarget(GameObject target, bool cloneMaterial)
         {
-            wrapTarget = target;
-        }
-
-        /// <summary>Ends the wrapper itself; the wrapped GameObject stays its owner's business.</summary>
-        public override void Dispose()
-        {
-            wrapTarget = null;
-            base.Dispose();
         }
     }
 
@@ -162,9 +137,6 @@ namespace FairyGUI
 
         /// <summary>The last touch position; the host sets it when it taps (stand-in-only setter).</summary>
         public Vector2 touchPosition { get; set; }
-
-        public int stageWidth { get { return Screen.width; } }
-        public int stageHeight { get { return Screen.height; } }
     }
 
     /// <summary>The frame hook: its Update ticks Timers, tweens, transitions, movie clips and painters.</summary>
@@ -251,11 +223,7 @@ namespace FairyGUI
         }
 
         public void CallLater(TimerCallback callback) { Add(0, 1, callback, null); }
-        public void CallLater(TimerCallback callback, object callbackParam) { Add(0, 1, callback, callbackParam); }
         public void AddUpdate(TimerCallback callback) { Add(0, 0, callback, null); }
-        public void AddUpdate(TimerCallback callback, object callbackParam) { Add(0, 0, callback, callbackParam); }
-
-        public bool Exists(TimerCallback callback) { return Find(callback) != null; }
 
         public void Remove(TimerCallback callback)
         {

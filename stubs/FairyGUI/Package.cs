@@ -78,14 +78,6 @@ namespace FairyGUI
             return pkg;
         }
 
-        public static void RemovePackage(string packageIdOrName)
-        {
-            var pkg = GetById(packageIdOrName) ?? GetByName(packageIdOrName);
-            if (pkg == null) throw new ArgumentException("Unknown UI package: " + packageIdOrName);
-            _byId.Remove(pkg.id);
-            _byName.Remove(pkg.name);
-        }
-
         public static void RemoveAllPackages()
         {
             _byId.Clear();
@@ -118,14 +110,6 @@ namespace FairyGUI
             return item.owner.Create(item);
         }
 
-        public static string GetItemURL(string pkgName, string resName)
-        {
-            var pkg = GetByName(pkgName);
-            if (pkg == null) return null;
-            var item = pkg.GetItemByName(resName);
-            return item != null ? item.url : null;
-        }
-
         /// <summary>The item at "ui://" + package id (8 chars) + item id, or null.</summary>
         public static PackageItem GetItemByURL(string url)
         {
@@ -152,8 +136,6 @@ namespace FairyGUI
             PackageItem item;
             return _itemsByName.TryGetValue(resName, out item) ? item : null;
         }
-
-        public List<PackageItem> GetItems() { return new List<PackageItem>(_items); }
 
         GObject Create(PackageItem item)
         {
@@ -310,13 +292,6 @@ namespace FairyGUI.Utils
     {
         public static UBBParser inst = new UBBParser();
 
-        static readonly Regex _tag = new Regex(@"\[/?[a-zA-Z]+(=[^\]]*)?\]");
-
         public UBBParser() { }
-
-        public virtual string Parse(string text)
-        {
-            return text == null ? null : _tag.Replace(text, string.Empty);
-        }
     }
 }

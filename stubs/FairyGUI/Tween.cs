@@ -109,7 +109,6 @@ namespace FairyGUI
         public float w;
 
         public Vector2 vec2 { get { return new Vector2(x, y); } set { x = value.x; y = value.y; } }
-        public Vector3 vec3 { get { return new Vector3(x, y, z); } set { x = value.x; y = value.y; z = value.z; } }
 
         public float this[int index]
         {
@@ -125,7 +124,6 @@ namespace FairyGUI
     }
 
     public delegate void GTweenCallback();
-    public delegate void GTweenCallback1(GTweener tweener);
 
     public class GTweener
     {
@@ -133,7 +131,6 @@ namespace FairyGUI
         float _elapsed;
         Action<GTweener> _apply;
         GTweenCallback _onUpdate, _onComplete;
-        GTweenCallback1 _onUpdate1, _onComplete1;
 
         public TweenValue startValue { get; } = new TweenValue();
         public TweenValue endValue { get; } = new TweenValue();
@@ -143,7 +140,6 @@ namespace FairyGUI
         public EaseType easeType { get; private set; } = EaseType.QuadOut;
         public object target { get; private set; }
         public bool completed { get; private set; }
-        public float normalizedTime { get; private set; }
 
         internal GTweener(float duration) { this.duration = duration; }
 
@@ -151,9 +147,7 @@ namespace FairyGUI
         public GTweener SetDelay(float value) { delay = value; return this; }
         public GTweener SetTarget(object value) { target = value; return this; }
         public GTweener OnUpdate(GTweenCallback callback) { _onUpdate = callback; return this; }
-        public GTweener OnUpdate(GTweenCallback1 callback) { _onUpdate1 = callback; return this; }
         public GTweener OnComplete(GTweenCallback callback) { _onComplete = callback; return this; }
-        public GTweener OnComplete(GTweenCallback1 callback) { _onComplete1 = callback; return this; }
 
         /// <summary>Applies each new value to a target property (GObject.TweenXxx).</summary>
         internal GTweener Apply(Action<GTweener> apply) { _apply = apply; return this; }
@@ -182,21 +176,17 @@ namespace FairyGUI
 
         void Update(float t)
         {
-            normalizedTime = duration > 0 ? Mathf.Clamp01(t / duration) : 1;
             float r = EaseManager.Evaluate(easeType, t, duration);
             for (int i = 0; i < 4; i++) value[i] = startValue[i] + (endValue[i] - startValue[i]) * r;
             if (_apply != null) _apply(this);
             if (_onUpdate != null) _onUpdate();
-            if (_onUpdate1 != null) _onUpdate1(this);
         }
 
         void Finish()
         {
             Update(duration);
-            normalizedTime = 1;
             completed = true;
             if (_onComplete != null) _onComplete();
-            if (_onComplete1 != null) _onComplete1(this);
         }
     }
 
@@ -220,14 +210,6 @@ namespace FairyGUI
             return tw;
         }
 
-        public static GTweener To(Vector3 startValue, Vector3 endValue, float duration)
-        {
-            var tw = New(duration);
-            tw.startValue.vec3 = tw.value.vec3 = startValue;
-            tw.endValue.vec3 = endValue;
-            return tw;
-        }
-
         static GTweener New(float duration)
         {
             var tw = new GTweener(duration);
@@ -235,8 +217,6 @@ namespace FairyGUI
             StageEngine.Ensure();
             return tw;
         }
-
-        public static void Kill(object target) { Kill(target, false); }
 
         public static void Kill(object target, bool complete)
         {
@@ -300,10 +280,6 @@ namespace FairyGUI
         /// <summary>Plays times times (-1 or 0 = forever) after delay seconds, then calls onComplete.</summary>
         public void Play(int times, float delay = 0, PlayCompleteCallback onComplete = null) { Start(times, delay, onComplete, false); }
 
-        public void PlayReverse() { Start(1, 0, null, true); }
-        public void PlayReverse(PlayCompleteCallback onComplete) { Start(1, 0, onComplete, true); }
-        public void PlayReverse(int times, float delay, PlayCompleteCallback onComplete) { Start(times, delay, onComplete, true); }
-
         void Start(int times, float delay, PlayCompleteCallback onComplete, bool reversed)
         {
             Stop(false, false);
@@ -316,15 +292,6 @@ namespace FairyGUI
             playing = true;
             StageEngine.transitions.Add(this);
             StageEngine.Ensure();
-        }
-
-        public void SetAutoPlay(bool value, int times, float delay)
-        {
-            autoPlay = value;
-            autoPlayTimes = times;
-            autoPlayDelay = delay;
-            if (value && owner != null && owner.onStage) Play(times, delay, null);
-            else if (!value) Stop();
         }
 
         /// <summary>Stops without calling the completion callback.</summary>
@@ -352,13 +319,6 @@ namespace FairyGUI
         {
             if (!_labels.ContainsKey(label)) throw new ArgumentException("Label '" + label + "' not found in transition '" + name + "' of " + owner);
             _values[label] = aParams;
-        }
-
-        /// <summary>The values last stored with SetValue, or null.</summary>
-        public object[] GetValue(string label)
-        {
-            object[] v;
-            return _values.TryGetValue(label, out v) ? v : null;
         }
 
         // Advances the loop time, firing the hooks whose label time it passes; at most one loop end a tick.

@@ -16,8 +16,6 @@ namespace FairyGUI
         string _text = string.Empty;
 
         public AlignType align { get; set; }
-        public VertAlignType verticalAlign { get; set; }
-        public int fontSize { get; set; } = 12;
 
         public override string text
         {
@@ -33,8 +31,6 @@ namespace FairyGUI
     public class GTextInput : GTextField
     {
         EventListener _onChanged;
-
-        public string promptText { get; set; }
 
         public EventListener onChanged { get { return _onChanged ?? (_onChanged = new EventListener(this, "onChanged")); } }
 
@@ -68,16 +64,12 @@ namespace FairyGUI
 
     public class GLoader : GObject
     {
-        string _url;
         IFilter _filter;
 
-        public bool autoSize { get; set; }
         public NTexture texture { get; set; }
         public Material material { get; set; }
 
-        public string url { get { return _url; } set { _url = value; } }
-        public override string icon { get { return _url; } set { _url = value; } }
-        public override IFilter filter { get { return _filter; } set { _filter = value; } }
+        public IFilter filter { get { return _filter; } set { _filter = value; } }
     }
 
     /// <summary>A frame animation: frames*interval seconds a play, ticked while on stage.</summary>
@@ -89,8 +81,6 @@ namespace FairyGUI
         EventListener _onPlayEnd;
 
         public bool playing { get; set; } = true;
-        public int frameCount { get { return _frameCount; } }
-        public float interval { get { return _interval; } }
 
         public EventListener onPlayEnd { get { return _onPlayEnd ?? (_onPlayEnd = new EventListener(this, "onPlayEnd")); } }
 
@@ -165,10 +155,10 @@ namespace FairyGUI
         }
     }
 
-    /// <summary>What labels and buttons share: a title shown in a "title" child, and an icon.</summary>
+    /// <summary>What labels and buttons share: a title shown in a "title" child.</summary>
     public abstract class GTitledComponent : GComponent
     {
-        string _title, _icon;
+        string _title;
         GTextField _titleObject;
 
         public string title
@@ -182,17 +172,6 @@ namespace FairyGUI
         }
 
         public override string text { get { return title; } set { title = value; } }
-
-        public override string icon
-        {
-            get { return _icon; }
-            set
-            {
-                _icon = value;
-                var ld = GetChild("icon") as GLoader;
-                if (ld != null) ld.url = value;
-            }
-        }
 
         public override void ConstructFromXML(Utils.XML xml)
         {
@@ -211,7 +190,6 @@ namespace FairyGUI
     public class GButton : GTitledComponent
     {
         bool _selected;
-        EventListener _onChanged;
 
         public ButtonMode mode { get; set; }
         public bool changeStateOnClick { get; set; } = true;
@@ -220,8 +198,6 @@ namespace FairyGUI
         {
             onClick.Add(OnClickSelf);
         }
-
-        public EventListener onChanged { get { return _onChanged ?? (_onChanged = new EventListener(this, "onChanged")); } }
 
         public bool selected
         {
@@ -242,9 +218,6 @@ namespace FairyGUI
 
     public class GProgressBar : GComponent
     {
-        public double min { get; set; }
-        public double max { get; set; } = 100;
-        public double value { get; set; }
     }
 
     public class GScrollBar : GComponent
@@ -254,7 +227,6 @@ namespace FairyGUI
     public class GComboBox : GComponent
     {
         string[] _items = new string[0];
-        string[] _values = new string[0];
         int _selectedIndex = -1;
         EventListener _onChanged;
 
@@ -271,19 +243,11 @@ namespace FairyGUI
             }
         }
 
-        public string[] values { get { return _values; } set { _values = value ?? new string[0]; } }
-
         /// <summary>Setting it does not fire onChanged (only a user's choice does).</summary>
         public int selectedIndex
         {
             get { return _selectedIndex; }
             set { _selectedIndex = value >= 0 && value < _items.Length ? value : -1; }
-        }
-
-        public string value
-        {
-            get { return _selectedIndex >= 0 && _selectedIndex < _values.Length ? _values[_selectedIndex] : null; }
-            set { selectedIndex = Array.IndexOf(_values, value); }
         }
 
         public override string text
@@ -366,17 +330,12 @@ namespace FairyGUI
         }
 
         public GObject AddItemFromPool() { return AddChild(GetFromPool(null)); }
-        public GObject AddItemFromPool(string url) { return AddChild(GetFromPool(url)); }
-
-        public void ReturnToPool(GObject obj) { _pool.Add(obj); }
 
         public void RemoveChildToPool(GObject child)
         {
             RemoveChild(child);
             _pool.Add(child);
         }
-
-        public void RemoveChildrenToPool() { RemoveChildrenToPool(0, -1); }
 
         public void RemoveChildrenToPool(int beginIndex, int endIndex)
         {
@@ -435,24 +394,6 @@ namespace FairyGUI
             }
         }
 
-        public int selectedIndex
-        {
-            get
-            {
-                for (int i = 0; i < _children.Count; i++)
-                {
-                    var b = _children[i] as GButton;
-                    if (b != null && b.selected) return i;
-                }
-                return -1;
-            }
-            set
-            {
-                ClearSelection();
-                if (value >= 0 && value < _children.Count) AddSelection(value, false);
-            }
-        }
-
         public List<int> GetSelection()
         {
             var result = new List<int>();
@@ -464,25 +405,6 @@ namespace FairyGUI
             return result;
         }
 
-        public void AddSelection(int index, bool scrollItToView)
-        {
-            if (selectionMode == ListSelectionMode.None) return;
-            var b = GetChildAt(index) as GButton;
-            if (b == null) return;
-            if (selectionMode == ListSelectionMode.Single) ClearSelectionExcept(b);
-            b.selected = true;
-            if (scrollItToView) ScrollToView(index);
-        }
-
-        public void RemoveSelection(int index)
-        {
-            var b = GetChildAt(index) as GButton;
-            if (b != null) b.selected = false;
-        }
-
-        public void ClearSelection() { ClearSelectionExcept(null); }
-
-        public void ScrollToView(int index) { ScrollToView(index, false); }
         public void ScrollToView(int index, bool ani) { ScrollToView(index, ani, false); }
 
         public void ScrollToView(int index, bool ani, bool setFirst)

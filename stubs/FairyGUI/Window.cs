@@ -35,20 +35,9 @@ namespace FairyGUI
 
         public void Show() { GRoot.inst.ShowWindow(this); }
 
-        public void Hide()
-        {
-            if (isShowing) DoHideAnimation();
-        }
-
         public void HideImmediately() { GRoot.inst.HideWindowImmediately(this); }
 
         public void BringToFront() { GRoot.inst.BringToFront(this); }
-
-        public void ToggleStatus()
-        {
-            if (isTop) Hide();
-            else Show();
-        }
 
         /// <summary>Runs OnInit once.</summary>
         public void Init()
@@ -58,13 +47,10 @@ namespace FairyGUI
             OnInit();
         }
 
-        public bool isInited { get { return _inited; } }
-
         protected virtual void OnInit() { }
         protected virtual void OnShown() { }
         protected virtual void OnHide() { }
         protected virtual void DoShowAnimation() { OnShown(); }
-        protected virtual void DoHideAnimation() { HideImmediately(); }
 
         internal void InvokeShowAnimation() { DoShowAnimation(); }
         internal void InvokeOnHide() { OnHide(); }

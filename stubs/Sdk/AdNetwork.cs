@@ -18,14 +18,11 @@ namespace AdNetwork
         /// <summary>Raised with the placement whenever it becomes ready or stops being ready.</summary>
         public static event Action<string> onReadyChanged;
 
-        public static bool initialized { get; private set; }
-
         /// <summary>Every placement shown so far, in order.</summary>
         public static readonly List<string> shown = new List<string>();
 
         public static void Init()
         {
-            initialized = true;
             Debug.Log("[AdNetwork] init");
         }
 

@@ -16,23 +16,17 @@ namespace Billing
 
     public class ProductPrice
     {
-        public string productId;
         public decimal price;
-        public string currency;
     }
 
     public static class StoreClient
     {
-        // Prices of the game's catalogue (IAPProductId.cs) by the last part of the product id, in
+        // Prices of the game's subscriptions (IAPProductId.cs) by the last part of the product id, in
         // US dollars.
         static readonly Dictionary<string, decimal> _prices = new Dictionary<string, decimal>
         {
             { "weekcard01", 1.99m },
             { "monthcard01", 4.99m },
-            { "coin_400", 0.99m },
-            { "coin_2200", 4.99m },
-            { "coin_5500", 9.99m },
-            { "coin_12000", 19.99m },
         };
 
         static readonly List<SubscriptionRecord> _subscriptions = new List<SubscriptionRecord>();
@@ -55,7 +49,7 @@ namespace Billing
             {
                 return null;
             }
-            return new ProductPrice { productId = productId, price = p, currency = "USD" };
+            return new ProductPrice { price = p };
         }
 
         /// <summary>The account's subscription records (a copy); empty unless a test added one.</summary>

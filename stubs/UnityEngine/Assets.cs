@@ -12,10 +12,7 @@ namespace UnityEngine
     {
         readonly byte[] _bytes;
 
-        public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text ?? "")) { }
         internal TextAsset(byte[] bytes) { _bytes = bytes; }
-
-        public byte[] bytes { get { return _bytes; } }
 
         /// <summary>The bytes as UTF-8, without a byte order mark.</summary>
         public string text
@@ -48,26 +45,20 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        byte[] _image;
-
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
             this.width = width;
             this.height = height;
-            format = textureFormat;
         }
 
-        public TextureFormat format { get; private set; }
-
-        /// <summary>Keeps the encoded image and takes its size from a PNG or JPEG header; false for other data.</summary>
+        /// <summary>Takes the image's size from a PNG or JPEG header; false for other data.</summary>
         public bool LoadImage(byte[] data)
         {
             if (data == null) return false;
             int w, h;
             if (!ReadPngSize(data, out w, out h) && !ReadJpegSize(data, out w, out h)) return false;
-            _image = data;
             width = w;
             height = h;
             return true;
@@ -135,24 +126,12 @@ namespace UnityEngine
 
     public struct Bounds
     {
-        public Vector3 center;
         public Vector3 size;
-
-        public Bounds(Vector3 center, Vector3 size)
-        {
-            this.center = center;
-            this.size = size;
-        }
-
-        public Vector3 extents { get { return size * 0.5f; } }
-        public Vector3 min { get { return center - extents; } }
-        public Vector3 max { get { return center + extents; } }
     }
 
     public class Sprite : Object
     {
         public Bounds bounds { get; set; }
-        public Texture2D texture { get; set; }
     }
 
     public class SpriteRenderer : Component
@@ -163,7 +142,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize { get; set; } = 5f;
-        public bool orthographic { get; set; } = true;
         public float aspect { get { return (float)Screen.width / Screen.height; } }
 
         /// <summary>The first live camera, or null when the scene has none.</summary>
@@ -177,11 +155,6 @@ namespace UnityEngine
         {
             if (!File.Exists(path)) return null;
             return new AssetBundle { name = Path.GetFileName(path) };
-        }
-
-        public void Unload(bool unloadAllLoadedObjects)
-        {
-            Destroy(this);
         }
     }
 
@@ -227,15 +200,6 @@ namespace UnityEngine
 
         public MainModule main { get { return new MainModule(this); } }
         public bool isPlaying { get { return _playing; } }
-        public int particleCount { get { return _count; } }
-
-        public void Play() { _playing = true; }
-        public void Stop() { _playing = false; }
-
-        public void Clear()
-        {
-            _count = 0;
-        }
 
         /// <summary>Copies the live particles into the array; returns how many were copied.</summary>
         public int GetParticles(Particle[] particles)
@@ -276,25 +240,14 @@ namespace UnityEngine
 
         public AnimationCurve(params Keyframe[] keys)
         {
-            this.keys = keys;
+            _keys = (Keyframe[])(keys ?? new Keyframe[0]).Clone();
+            Array.Sort(_keys, (a, b) => a.time.CompareTo(b.time));
         }
 
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
             return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
         }
-
-        public Keyframe[] keys
-        {
-            get { return (Keyframe[])_keys.Clone(); }
-            set
-            {
-                _keys = (Keyframe[])(value ?? new Keyframe[0]).Clone();
-                Array.Sort(_keys, (a, b) => a.time.CompareTo(b.time));
-            }
-        }
-
-        public int length { get { return _keys.Length; } }
 
         public float Evaluate(float time)
         {
@@ -322,12 +275,6 @@ namespace UnityEngine
         {
             if (_bools == null) _bools = new Dictionary<string, bool>();
             _bools[name] = value;
-        }
-
-        public bool GetBool(string name)
-        {
-            bool v;
-            return _bools != null && _bools.TryGetValue(name, out v) && v;
         }
     }
 }

@@ -221,14 +221,6 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (var co in _coroutines)
-            {
-                if (co.owner == owner && co.stack.Contains(routine)) co.done = true;
-            }
-        }
-
         internal static void StopAllCoroutines(MonoBehaviour owner)
         {
             foreach (var co in _coroutines)
@@ -258,7 +250,6 @@ namespace UnityEngine
             if (w is WaitForEndOfFrame) return endOfFrame;
             if (endOfFrame) return false;
             if (w == null) return Time.frameCount > co.yieldFrame;
-            if (w is WaitForSeconds) return Time.time >= co.resumeAt;
             if (w is Coroutine) return ((Coroutine)w).done;
             if (w is CustomYieldInstruction) return !((CustomYieldInstruction)w).keepWaiting;
             if (w is AsyncOperation) return ((AsyncOperation)w).isDone;
@@ -296,7 +287,6 @@ namespace UnityEngine
                 }
                 co.waitFor = y;
                 co.yieldFrame = Time.frameCount;
-                if (y is WaitForSeconds) co.resumeAt = Time.time + ((WaitForSeconds)y).seconds;
                 if (y is WaitForEndOfFrame && _endOfFrame) co.waitFor = null;
                 return;
             }
@@ -309,13 +299,11 @@ namespace UnityEngine
         static float _time;
 
         public static float time { get { return _time; } }
-        public static float unscaledTime { get { return _time; } }
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get { return deltaTime; } }
         public static float smoothDeltaTime { get { return deltaTime; } }
         public static float fixedDeltaTime { get; set; } = Engine.FRAME_STEP;
         public static float realtimeSinceStartup { get { return _time; } }
-        public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
 
         internal static void Advance(float step)
@@ -332,7 +320,6 @@ namespace UnityEngine
         public static System.IO.TextWriter output = Console.Error;
 
         public static void Log(object message) { output.WriteLine(message); }
-        public static void LogFormat(string format, params object[] args) { output.WriteLine(format, args); }
         public static void LogWarning(object message) { output.WriteLine("Warning: " + message); }
         public static void LogError(object message) { output.WriteLine("Error: " + message); }
         public static void LogException(Exception e) { output.WriteLine("Exception: " + e); }
@@ -341,8 +328,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
     }
 }
 
@@ -356,27 +341,16 @@ namespace UnityEngine.SceneManagement
 
     public struct Scene
     {
-        public string name { get; internal set; }
     }
 
     public static class SceneManager
     {
-        /// <summary>The scene is switched at the end of the current frame.</summary>
-        public static void LoadScene(string sceneName)
-        {
-            Engine.RequestScene(sceneName, null);
-        }
 
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             var holder = new AsyncOperationHolder();
             Engine.RequestScene(sceneName, holder);
             return holder.op;
-        }
-
-        public static Scene GetActiveScene()
-        {
-            return new Scene { name = Engine.currentScene };
         }
     }
 }

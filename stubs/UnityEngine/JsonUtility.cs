@@ -42,7 +42,7 @@ namespace UnityEngine
             return obj;
         }
 
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
+        static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
             if (string.IsNullOrWhiteSpace(json)) return;
             JsonNode node;

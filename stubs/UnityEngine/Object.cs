@@ -15,8 +15,6 @@ namespace UnityEngine
 
         public string name { get; set; }
 
-        public int GetInstanceID() { return _id; }
-
         // A destroyed object compares equal to null, as in Unity.
         public static bool operator ==(Object a, Object b)
         {
@@ -36,8 +34,6 @@ namespace UnityEngine
         public override string ToString() { return name; }
 
         public static void Destroy(Object obj) { Engine.Destroy(obj); }
-        public static void Destroy(Object obj, float t) { Engine.Destroy(obj); }
-        public static void DestroyImmediate(Object obj) { Engine.Destroy(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -110,17 +106,7 @@ namespace UnityEngine
             Engine.liveObjects.Add(this);
         }
 
-        public GameObject(string name, params Type[] types) : this(name)
-        {
-            foreach (var type in types)
-            {
-                AddComponent(type);
-            }
-        }
-
         public Transform transform { get { return (Transform)components[0]; } }
-        public GameObject gameObject { get { return this; } }
-        public bool activeSelf { get { return _activeSelf; } }
 
         public bool activeInHierarchy
         {
@@ -190,16 +176,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponents<T>() where T : class
-        {
-            var lst = new List<T>();
-            foreach (var c in components)
-            {
-                if (c is T && !c._destroyed) lst.Add(c as T);
-            }
-            return lst.ToArray();
-        }
-
         // Copies the hierarchy, its components' fields and their active states.
         internal GameObject Clone(Transform parent)
         {
@@ -238,12 +214,8 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return _gameObject; } }
         public Transform transform { get { return _gameObject.transform; } }
-        public string tag { get; set; }
 
         public T GetComponent<T>() where T : class { return _gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
-        public T GetComponentInChildren<T>() where T : class { return _gameObject.GetComponentInChildren<T>(); }
-        public T[] GetComponents<T>() where T : class { return _gameObject.GetComponents<T>(); }
     }
 
     public class Transform : Component, IEnumerable
@@ -261,9 +233,7 @@ namespace UnityEngine
             set { localPosition = _parent == null ? value : value - _parent.position; }
         }
 
-        public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
         public Transform parent { get { return _parent; } set { SetParent(value); } }
-        public int childCount { get { return children.Count; } }
 
         public Transform root
         {
@@ -310,13 +280,11 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta { get; set; }
-        public Vector2 anchoredPosition { get; set; }
     }
 
     public class Behaviour : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isActiveAndEnabled { get { return enabled && gameObject != null && gameObject.activeInHierarchy; } }
     }
 
     public class YieldInstruction
@@ -335,18 +303,11 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal readonly float seconds;
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitFor;
-        internal float resumeAt;
         internal int yieldFrame;
         internal bool done;
 
@@ -371,28 +332,5 @@ namespace UnityEngine
         {
             if (routine != null) routine.done = true;
         }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Engine.StopCoroutine(this, routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Engine.StopAllCoroutines(this);
-        }
-
-        public void Invoke(string methodName, float time)
-        {
-            StartCoroutine(InvokeLater(methodName, time));
-        }
-
-        IEnumerator InvokeLater(string methodName, float time)
-        {
-            yield return new WaitForSeconds(time);
-            Engine.SendMessage(this, methodName);
-        }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

@@ -57,7 +57,6 @@ namespace UnityEngine
             }
         }
 
-        public static string dataPath { get { return AppContext.BaseDirectory; } }
         public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
 
         public static string version
@@ -76,10 +75,6 @@ namespace UnityEngine
         }
 
         public static string identifier { get { return "com.example.idletycoon"; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static SystemLanguage systemLanguage { get { return SystemLanguage.ChineseSimplified; } }
-        public static bool isPlaying { get { return true; } }
-        public static int targetFrameRate { get; set; } = -1;
 
         /// <summary>Stand-in only: the URLs OpenURL was asked to open, in order.</summary>
         public static readonly System.Collections.Generic.List<string> openedURLs = new System.Collections.Generic.List<string>();
@@ -103,38 +98,17 @@ namespace UnityEngine
     {
         public static int width { get; private set; } = 750;
         public static int height { get; private set; } = 1334;
-        public static float dpi { get { return 326f; } }
         public static Rect safeArea { get { return new Rect(0, 0, width, height); } }
-        public static bool fullScreen { get; set; } = true;
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            Screen.width = width;
-            Screen.height = height;
-            fullScreen = fullscreen;
-        }
-    }
-
-    public enum TouchPhase
-    {
-        Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled,
     }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public TouchPhase phase { get; set; }
     }
 
     public static class Input
     {
         static Vector2[] _positions = new Vector2[0];
-        static int _setFrame;
 
         public static bool multiTouchEnabled { get; set; } = true;
 
@@ -145,31 +119,19 @@ namespace UnityEngine
         public static void SetTouches(params Vector2[] positions)
         {
             _positions = positions ?? new Vector2[0];
-            _setFrame = Time.frameCount;
         }
 
         public static int touchCount { get { return multiTouchEnabled ? _positions.Length : Math.Min(1, _positions.Length); } }
-
-        public static Touch GetTouch(int index)
-        {
-            if (index < 0 || index >= touchCount) throw new ArgumentException("Index out of bounds.");
-            // A touch begins in the first frame after it was set, then stays still.
-            var phase = Time.frameCount <= _setFrame + 1 ? TouchPhase.Began : TouchPhase.Stationary;
-            return new Touch { fingerId = index, position = _positions[index], phase = phase };
-        }
 
         public static Touch[] touches
         {
             get
             {
                 var arr = new Touch[touchCount];
-                for (int i = 0; i < arr.Length; i++) arr[i] = GetTouch(i);
+                for (int i = 0; i < arr.Length; i++) arr[i] = new Touch { position = _positions[i] };
                 return arr;
             }
         }
-
-        public static Vector3 mousePosition { get { return _positions.Length > 0 ? (Vector3)_positions[0] : Vector3.zero; } }
-        public static bool GetMouseButton(int button) { return button == 0 && _positions.Length > 0; }
     }
 
     public static class Random

@@ -48,10 +48,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Stand-in only: forgets the values in memory; the next use reads the file again
-        /// (from the data folder as it is then).</summary>
-        public static void Reload() { _data = null; }
-
         // Writes to a temporary file and moves it over the old one, so the file is always whole.
         static void Write()
         {
@@ -92,27 +88,14 @@ namespace UnityEngine
 
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static string GetString(string key) { return Get(key, ""); }
         public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
-        public static int GetInt(string key) { return Get(key, 0); }
         public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
-        public static float GetFloat(string key) { return Get(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
         public static bool HasKey(string key) { return Data.ContainsKey(key); }
 
         public static void DeleteKey(string key)
         {
             if (Data.Remove(key)) Write();
         }
-
-        public static void DeleteAll()
-        {
-            Data.Clear();
-            Write();
-        }
-
-        /// <summary>Every change is already written.</summary>
-        public static void Save() { }
     }
 }

@@ -39,11 +39,6 @@ namespace UnityEngine
             return o;
         }
 
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            return new AsyncOperation { isDone = true };
-        }
-
         // Loaded assets are kept per file, as Unity keeps them until unloaded.
         static Object Find(string path, string[] exts, Func<string, Object> make)
         {

@@ -23,16 +23,12 @@ namespace UnityEngine
 
         public WWW(string url) : this(url, null, null) { }
 
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
-
         /// <summary>A GET when postData is null, else a POST of it; headers go with the request.</summary>
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
-            this.url = url;
             Task.Run(() => Fetch(url, postData, headers));
         }
 
-        public string url { get; private set; }
         public bool isDone { get { return _done; } }
         public override bool keepWaiting { get { return !_done; } }
 

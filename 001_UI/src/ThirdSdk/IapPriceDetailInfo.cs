@@ -3,6 +3,5 @@ namespace ThirdSdk
     public class IapPriceDetailInfo
     {
         public decimal Price { get; set; }
-        public string Currency { get; set; }
     }
 }

@@ -34,7 +34,7 @@ namespace ThirdSdk
         public IapPriceDetailInfo GetIapPriceDetailInfo(string productId)
         {
             ProductPrice p = StoreClient.GetPrice(productId);
-            return p == null ? null : new IapPriceDetailInfo { Price = p.price, Currency = p.currency };
+            return p == null ? null : new IapPriceDetailInfo { Price = p.price };
         }
 
         /// <summary>

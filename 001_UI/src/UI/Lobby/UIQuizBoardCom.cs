@@ -17,11 +17,6 @@ namespace UI.Lobby
 
         public const string URL = "ui://q9n2033equiz02";
 
-        public static UIQuizBoardCom CreateInstance()
-        {
-            return (UIQuizBoardCom)UIPackage.CreateObject("Lobby", "QuizBoardCom");
-        }
-
         public override void ConstructFromXML(XML xml)
         {
             base.ConstructFromXML(xml);

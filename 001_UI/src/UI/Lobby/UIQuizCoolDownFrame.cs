@@ -13,11 +13,6 @@ namespace UI.Lobby
 
         public const string URL = "ui://q9n2033equiz06";
 
-        public static UIQuizCoolDownFrame CreateInstance()
-        {
-            return (UIQuizCoolDownFrame)UIPackage.CreateObject("Lobby", "QuizCoolDownFrame");
-        }
-
         public override void ConstructFromXML(XML xml)
         {
             base.ConstructFromXML(xml);

@@ -14,11 +14,6 @@ namespace UI.Lobby
 
         public const string URL = "ui://q9n2033equiz03";
 
-        public static UIQuizGoingFrame CreateInstance()
-        {
-            return (UIQuizGoingFrame)UIPackage.CreateObject("Lobby", "QuizGoingFrame");
-        }
-
         public override void ConstructFromXML(XML xml)
         {
             base.ConstructFromXML(xml);

@@ -13,11 +13,6 @@ namespace UI.Lobby
 
         public const string URL = "ui://q9n2033equiz01";
 
-        public static UIQuizOptionItem CreateInstance()
-        {
-            return (UIQuizOptionItem)UIPackage.CreateObject("Lobby", "QuizOptionItem");
-        }
-
         public override void ConstructFromXML(XML xml)
         {
             base.ConstructFromXML(xml);

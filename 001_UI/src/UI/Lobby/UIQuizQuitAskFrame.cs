@@ -14,11 +14,6 @@ namespace UI.Lobby
 
         public const string URL = "ui://q9n2033equiz05";
 
-        public static UIQuizQuitAskFrame CreateInstance()
-        {
-            return (UIQuizQuitAskFrame)UIPackage.CreateObject("Lobby", "QuizQuitAskFrame");
-        }
-
         public override void ConstructFromXML(XML xml)
         {
             base.ConstructFromXML(xml);

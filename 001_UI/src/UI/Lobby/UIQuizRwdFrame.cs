@@ -14,11 +14,6 @@ namespace UI.Lobby
 
         public const string URL = "ui://q9n2033equiz04";
 
-        public static UIQuizRwdFrame CreateInstance()
-        {
-            return (UIQuizRwdFrame)UIPackage.CreateObject("Lobby", "QuizRwdFrame");
-        }
-
         public override void ConstructFromXML(XML xml)
         {
             base.ConstructFromXML(xml);

@@ -18,11 +18,6 @@ namespace UI.Lobby
 
         public const string URL = "ui://q9n2033erate01";
 
-        public static UIRateUsFrame CreateInstance()
-        {
-            return (UIRateUsFrame)UIPackage.CreateObject("Lobby", "RateUsFrame");
-        }
-
         public override void ConstructFromXML(XML xml)
         {
             base.ConstructFromXML(xml);

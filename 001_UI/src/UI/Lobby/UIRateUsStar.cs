@@ -12,11 +12,6 @@ namespace UI.Lobby
 
         public const string URL = "ui://q9n2033erate02";
 
-        public static UIRateUsStar CreateInstance()
-        {
-            return (UIRateUsStar)UIPackage.CreateObject("Lobby", "RateUsStar");
-        }
-
         public override void ConstructFromXML(XML xml)
         {
             base.ConstructFromXML(xml);

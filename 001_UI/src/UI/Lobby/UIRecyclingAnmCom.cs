@@ -5,27 +5,20 @@ namespace UI.Lobby
 {
     /// <summary>
     /// Looping scene animation of an unlocked business row. The ctrlState page is the business id
-    /// and picks what imgAnm shows; tlLoop repeats without end.
+    /// and picks the art; tlLoop repeats without end.
     /// </summary>
     public partial class UIRecyclingAnmCom : GComponent
     {
         public Controller ctrlState;
-        public GLoader imgAnm;
         public Transition tlLoop;
 
         public const string URL = "ui://q9n2033erecyc1";
-
-        public static UIRecyclingAnmCom CreateInstance()
-        {
-            return (UIRecyclingAnmCom)UIPackage.CreateObject("Lobby", "RecyclingAnmCom");
-        }
 
         public override void ConstructFromXML(XML xml)
         {
             base.ConstructFromXML(xml);
 
             ctrlState = GetController("ctrlState");
-            imgAnm = (GLoader)GetChild("imgAnm");
             tlLoop = GetTransition("tlLoop");
         }
 

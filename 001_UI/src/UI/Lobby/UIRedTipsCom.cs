@@ -9,21 +9,14 @@ namespace UI.Lobby
     /// </summary>
     public partial class UIRedTipsCom : GComponent
     {
-        public GImage imgTips;
         public Transition tlTips;
 
         public const string URL = "ui://q9n2033eredtp1";
-
-        public static UIRedTipsCom CreateInstance()
-        {
-            return (UIRedTipsCom)UIPackage.CreateObject("Lobby", "RedTipsCom");
-        }
 
         public override void ConstructFromXML(XML xml)
         {
             base.ConstructFromXML(xml);
 
-            imgTips = (GImage)GetChild("imgTips");
             tlTips = GetTransition("tlTips");
         }
     }

@@ -11,7 +11,6 @@ namespace UI.Lobby
     /// </summary>
     public partial class UIRwdWheelCom : GComponent
     {
-        public GImage imgWheel;
         public GGraph gpHitArea;
 
         public const string URL = "ui://q9n2033e11pjkdo30";
@@ -27,16 +26,10 @@ namespace UI.Lobby
         /// </summary>
         public static UIRwdWheelCom inst { get; private set; }
 
-        public static UIRwdWheelCom CreateInstance()
-        {
-            return (UIRwdWheelCom)UIPackage.CreateObject("Lobby", "RwdWheelCom");
-        }
-
         public override void ConstructFromXML(XML xml)
         {
             base.ConstructFromXML(xml);
 
-            imgWheel = (GImage)GetChild("imgWheel");
             gpHitArea = (GGraph)GetChild("gpHitArea");
         }
 

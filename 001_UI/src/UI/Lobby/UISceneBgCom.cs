@@ -5,26 +5,19 @@ namespace UI.Lobby
 {
     /// <summary>
     /// Scene backdrop of a business row and of the supervisor-unlock frame. The ctrlState page is
-    /// the scene (business) id, and imgBg follows it through the package's gear.
+    /// the scene (business) id, and the art follows it through the package's gear.
     /// </summary>
     public partial class UISceneBgCom : GComponent
     {
         public Controller ctrlState;
-        public GLoader imgBg;
 
         public const string URL = "ui://q9n2033escnbg1";
-
-        public static UISceneBgCom CreateInstance()
-        {
-            return (UISceneBgCom)UIPackage.CreateObject("Lobby", "SceneBgCom");
-        }
 
         public override void ConstructFromXML(XML xml)
         {
             base.ConstructFromXML(xml);
 
             ctrlState = GetController("ctrlState");
-            imgBg = (GLoader)GetChild("imgBg");
         }
     }
 }

@@ -10,27 +10,16 @@ namespace UI.Lobby
     /// </summary>
     public partial class UISeaFrame : GComponent
     {
-        public GGraph gpSea;
         public UIFishingLayer layerFishing;
-        public UIShrimpTrapCom comTrap;
-        public UIShrimpItemsNew comShrimps;
         public UIBoatOpFrame comOp;
 
         public const string URL = "ui://q9n2033eqoh5dnz9";
-
-        public static UISeaFrame CreateInstance()
-        {
-            return (UISeaFrame)UIPackage.CreateObject("Lobby", "SeaFrame");
-        }
 
         public override void ConstructFromXML(XML xml)
         {
             base.ConstructFromXML(xml);
 
-            gpSea = (GGraph)GetChild("gpSea");
             layerFishing = (UIFishingLayer)GetChild("layerFishing");
-            comTrap = (UIShrimpTrapCom)GetChild("comTrap");
-            comShrimps = (UIShrimpItemsNew)GetChild("comShrimps");
             comOp = (UIBoatOpFrame)GetChild("comOp");
         }
     }

@@ -15,11 +15,6 @@ namespace UI.Lobby
 
         public const string URL = "ui://q9n2033etzer1f";
 
-        public static UISettingFrame CreateInstance()
-        {
-            return (UISettingFrame)UIPackage.CreateObject("Lobby", "SettingFrame");
-        }
-
         public override void ConstructFromXML(XML xml)
         {
             base.ConstructFromXML(xml);

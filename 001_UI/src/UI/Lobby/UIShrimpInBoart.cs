@@ -47,11 +47,6 @@ namespace UI.Lobby
 
         private UIShrimpItem[] _arrItems;
 
-        public static UIShrimpInBoart CreateInstance()
-        {
-            return (UIShrimpInBoart)UIPackage.CreateObject("Lobby", "ShrimpInBoart");
-        }
-
         public override void ConstructFromXML(XML xml)
         {
             base.ConstructFromXML(xml);

@@ -29,11 +29,6 @@ namespace UI.Lobby
         /// </summary>
         public UIShrimpItem[] arrShrimps { get; private set; }
 
-        public static UIShrimpInTrapCom CreateInstance()
-        {
-            return (UIShrimpInTrapCom)UIPackage.CreateObject("Lobby", "ShrimpInTrapCom");
-        }
-
         public override void ConstructFromXML(XML xml)
         {
             base.ConstructFromXML(xml);
