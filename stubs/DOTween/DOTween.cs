@@ -338,12 +338,11 @@ namespace DG.Tweening.Core
             startValue = (T2)(object)_getter();
         }
 
-        // Yoyo plays odd loops backwards; Incremental adds one whole change per finished loop.
+        // Yoyo plays odd loops backwards.
         internal override void Render(int loop, float f)
         {
             bool back = loopType == LoopType.Yoyo && loop % 2 == 1;
             float e = Easing.Evaluate(ease, back ? 1 - f : f);
-            if (loopType == LoopType.Incremental) e += loop;
             _setter(_lerp(startValue, endValue, e));
         }
     }

@@ -3,7 +3,7 @@ using System;
 
 namespace DG.Tweening
 {
-    /// <summary>The game casts ints to Ease, so the members keep this order.</summary>
+    /// <summary>The tuning panels cast 0..29 to Ease, so the members keep this order.</summary>
     public enum Ease
     {
         Unset,
@@ -36,19 +36,12 @@ namespace DG.Tweening
         OutBack,
         InOutBack,
         InBounce,
-        OutBounce,
-        InOutBounce,
-        Flash,
-        InFlash,
-        OutFlash,
-        InOutFlash,
     }
 
     public enum LoopType
     {
         Restart,
         Yoyo,
-        Incremental,
     }
 
     internal static class Easing
@@ -92,14 +85,6 @@ namespace DG.Tweening
                 case Ease.OutBack: return 1 - Evaluate(Ease.InBack, 1 - time);
                 case Ease.InOutBack: return t < 0.5 ? Evaluate(Ease.InBack, 2 * time) / 2 : (1 + Evaluate(Ease.OutBack, 2 * time - 1)) / 2;
                 case Ease.InBounce: return 1 - OutBounce(1 - t);
-                case Ease.OutBounce: return OutBounce(t);
-                case Ease.InOutBounce: return t < 0.5 ? (1 - OutBounce(1 - 2 * t)) / 2 : (1 + OutBounce(2 * t - 1)) / 2;
-                // The flash eases blink between start and end, ending at the end.
-                case Ease.Flash:
-                case Ease.InFlash:
-                case Ease.OutFlash:
-                case Ease.InOutFlash:
-                    return t >= 1 ? 1 : (float)Math.Abs(Math.Sin(t * Math.PI * 4));
                 default: return (float)(t * (2 - t));
             }
         }

@@ -12,17 +12,10 @@ namespace FairyGUI
     public enum EaseType
     {
         Linear,
-        SineIn, SineOut, SineInOut,
-        QuadIn, QuadOut, QuadInOut,
-        CubicIn, CubicOut, CubicInOut,
-        QuartIn, QuartOut, QuartInOut,
-        QuintIn, QuintOut, QuintInOut,
-        ExpoIn, ExpoOut, ExpoInOut,
-        CircIn, CircOut, CircInOut,
-        ElasticIn, ElasticOut, ElasticInOut,
-        BackIn, BackOut, BackInOut,
-        BounceIn, BounceOut, BounceInOut,
-        Custom
+        SineIn, SineOut,
+        QuadIn, QuadOut,
+        ExpoOut,
+        BackIn, BackOut,
     }
 
     /// <summary>Easing curves: progress 0..1 for a time within a duration.</summary>
@@ -38,66 +31,13 @@ namespace FairyGUI
             {
                 case EaseType.SineIn: return 1 - Mathf.Cos(t * PI / 2);
                 case EaseType.SineOut: return Mathf.Sin(t * PI / 2);
-                case EaseType.SineInOut: return -(Mathf.Cos(PI * t) - 1) / 2;
                 case EaseType.QuadIn: return t * t;
                 case EaseType.QuadOut: return 1 - (1 - t) * (1 - t);
-                case EaseType.QuadInOut: return InOut(t, 2);
-                case EaseType.CubicIn: return t * t * t;
-                case EaseType.CubicOut: return 1 - Mathf.Pow(1 - t, 3);
-                case EaseType.CubicInOut: return InOut(t, 3);
-                case EaseType.QuartIn: return Mathf.Pow(t, 4);
-                case EaseType.QuartOut: return 1 - Mathf.Pow(1 - t, 4);
-                case EaseType.QuartInOut: return InOut(t, 4);
-                case EaseType.QuintIn: return Mathf.Pow(t, 5);
-                case EaseType.QuintOut: return 1 - Mathf.Pow(1 - t, 5);
-                case EaseType.QuintInOut: return InOut(t, 5);
-                case EaseType.ExpoIn: return t == 0 ? 0 : Mathf.Pow(2, 10 * t - 10);
                 case EaseType.ExpoOut: return t == 1 ? 1 : 1 - Mathf.Pow(2, -10 * t);
-                case EaseType.ExpoInOut:
-                    if (t == 0 || t == 1) return t;
-                    return t < 0.5f ? Mathf.Pow(2, 20 * t - 10) / 2 : (2 - Mathf.Pow(2, -20 * t + 10)) / 2;
-                case EaseType.CircIn: return 1 - Mathf.Sqrt(1 - t * t);
-                case EaseType.CircOut: return Mathf.Sqrt(1 - (t - 1) * (t - 1));
-                case EaseType.CircInOut:
-                    return t < 0.5f ? (1 - Mathf.Sqrt(1 - 4 * t * t)) / 2 : (Mathf.Sqrt(1 - Mathf.Pow(-2 * t + 2, 2)) + 1) / 2;
-                case EaseType.ElasticIn:
-                    if (t == 0 || t == 1) return t;
-                    return -Mathf.Pow(2, 10 * t - 10) * Mathf.Sin((t * 10 - 10.75f) * (2 * PI / 3));
-                case EaseType.ElasticOut:
-                    if (t == 0 || t == 1) return t;
-                    return Mathf.Pow(2, -10 * t) * Mathf.Sin((t * 10 - 0.75f) * (2 * PI / 3)) + 1;
-                case EaseType.ElasticInOut:
-                    if (t == 0 || t == 1) return t;
-                    float k = 2 * PI / 4.5f;
-                    return t < 0.5f
-                        ? -(Mathf.Pow(2, 20 * t - 10) * Mathf.Sin((20 * t - 11.125f) * k)) / 2
-                        : Mathf.Pow(2, -20 * t + 10) * Mathf.Sin((20 * t - 11.125f) * k) / 2 + 1;
                 case EaseType.BackIn: return (BACK + 1) * t * t * t - BACK * t * t;
                 case EaseType.BackOut: return 1 + (BACK + 1) * Mathf.Pow(t - 1, 3) + BACK * Mathf.Pow(t - 1, 2);
-                case EaseType.BackInOut:
-                    float c = BACK * 1.525f;
-                    return t < 0.5f
-                        ? Mathf.Pow(2 * t, 2) * ((c + 1) * 2 * t - c) / 2
-                        : (Mathf.Pow(2 * t - 2, 2) * ((c + 1) * (t * 2 - 2) + c) + 2) / 2;
-                case EaseType.BounceIn: return 1 - BounceOut(1 - t);
-                case EaseType.BounceOut: return BounceOut(t);
-                case EaseType.BounceInOut: return t < 0.5f ? (1 - BounceOut(1 - 2 * t)) / 2 : (1 + BounceOut(2 * t - 1)) / 2;
                 default: return t;
             }
-        }
-
-        static float InOut(float t, int p)
-        {
-            return t < 0.5f ? Mathf.Pow(2, p - 1) * Mathf.Pow(t, p) : 1 - Mathf.Pow(-2 * t + 2, p) / 2;
-        }
-
-        static float BounceOut(float t)
-        {
-            const float n = 7.5625f, d = 2.75f;
-            if (t < 1 / d) return n * t * t;
-            if (t < 2 / d) return n * (t -= 1.5f / d) * t + 0.75f;
-            if (t < 2.5f / d) return n * (t -= 2.25f / d) * t + 0.9375f;
-            return n * (t -= 2.625f / d) * t + 0.984375f;
         }
     }
 

@@ -6,10 +6,9 @@ using UnityEngine;
 
 namespace FairyGUI
 {
-    public enum AlignType { Left, Center, Right }
-    public enum VertAlignType { Top, Middle, Bottom }
-    public enum ButtonMode { Common, Check, Radio }
-    public enum ListSelectionMode { Single, Multiple, Multiple_SingleClick, None }
+    public enum AlignType { Left, Center }
+    public enum ButtonMode { Common, Check }
+    public enum ListSelectionMode { Single, Multiple, None }
 
     public class GTextField : GObject
     {

@@ -29,12 +29,8 @@ namespace UnityEngine
 
     public enum TextureFormat
     {
-        Alpha8 = 1,
-        RGB24 = 3,
         RGBA32 = 4,
-        ARGB32 = 5,
         ETC_RGB4 = 34,
-        ETC2_RGBA8 = 47,
     }
 
     public class Texture : Object
@@ -165,9 +161,7 @@ namespace UnityEngine
 
     public enum ParticleSystemSimulationSpace
     {
-        Local,
         World,
-        Custom,
     }
 
     public class ParticleSystem : Component
@@ -292,9 +286,5 @@ namespace UnityEngine.Rendering
     /// <summary>Only imported by the game; this keeps the namespace.</summary>
     public enum ShadowCastingMode
     {
-        Off,
-        On,
-        TwoSided,
-        ShadowsOnly,
     }
 }

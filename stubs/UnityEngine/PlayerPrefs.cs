@@ -1,7 +1,6 @@
-// Stand-in for UnityEngine.PlayerPrefs: a key/value store of strings, ints and floats kept in
+// Stand-in for UnityEngine.PlayerPrefs: a key/value store of strings and ints kept in
 // <persistentDataPath>/playerprefs.json, rewritten on every change since the process may end at any time.
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Text.Encodings.Web;
 using System.Text.Json;
@@ -12,8 +11,7 @@ namespace UnityEngine
     {
         const string FILE_NAME = "playerprefs.json";
 
-        // Values are string, int or float. In the file, strings are JSON strings, ints are integers and
-        // floats are numbers that always carry a '.' or an exponent.
+        // Values are string or int: JSON strings and integers in the file.
         static Dictionary<string, object> _data;
         static string _path;
 
@@ -41,8 +39,7 @@ namespace UnityEngine
                     }
                     else if (p.Value.ValueKind == JsonValueKind.Number)
                     {
-                        var raw = p.Value.GetRawText();
-                        _data[p.Name] = raw.IndexOfAny(new[] { '.', 'e', 'E' }) >= 0 ? (object)p.Value.GetSingle() : p.Value.GetInt32();
+                        _data[p.Name] = p.Value.GetInt32();
                     }
                 }
             }
@@ -60,12 +57,7 @@ namespace UnityEngine
                 {
                     w.WritePropertyName(kv.Key);
                     if (kv.Value is string) w.WriteStringValue((string)kv.Value);
-                    else if (kv.Value is int) w.WriteNumberValue((int)kv.Value);
-                    else
-                    {
-                        var s = ((float)kv.Value).ToString("R", CultureInfo.InvariantCulture);
-                        w.WriteRawValue(s.IndexOfAny(new[] { '.', 'E' }) >= 0 ? s : s + ".0");
-                    }
+                    else w.WriteNumberValue((int)kv.Value);
                 }
                 w.WriteEndObject();
             }
