@@ -8,9 +8,9 @@ using UnityEngine;
 
 /// <summary>
 /// The touch screen and the display: screen, tap, type, swipe, touch and wait; open plays the
-/// callers outside this code that open windows by id. A path is a chain
-/// of child names (or list item indexes) from a window's content, the top-most window first; it
-/// may start with a WindowId to pick the window.
+/// callers outside this code that open windows by id. A path is a chain of child names (or list
+/// item indexes) from a window's content, the top-most window first; it may start with a WindowId
+/// to pick the window.
 /// </summary>
 public class Shell
 {

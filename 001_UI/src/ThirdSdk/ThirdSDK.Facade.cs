@@ -4,8 +4,8 @@ using Billing;
 namespace ThirdSdk
 {
     /// <summary>
-    /// Facade over the native store SDK: store country, product prices and subscriptions. (The file is not named
-    /// ThirdSDK.cs: the compiler takes ThirdSdk.cs beside it for the same file.)
+    /// Facade over the native store SDK: store country, product prices and subscriptions. (The file
+    /// is not named ThirdSDK.cs: the compiler takes ThirdSdk.cs beside it for the same file.)
     /// </summary>
     public class ThirdSDK
     {
