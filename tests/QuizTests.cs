@@ -152,8 +152,10 @@ public class QuizTests
         _game.Cmd("tap MAIN.btnQuiz");
         Assert.True(GameBoot.RunUntil(() => !WindowManager.IsOpened(WindowId.QUIZ_GOING), 1));
         var lbl = ((UIQuizCoolDownFrame)WindowManager.GetWindows<QuizCoolDownWindow>(WindowId.QUIZ_CD)[0].contentPane).lblTimeLeft;
+        // The wall clock may pass a second after the window read it; the window's own second may
+        // tick in the tap's frame.
         var left = GameBoot.model.quizEndUtc - TimeUtils.UtcSecond;
-        Assert.Contains(lbl.text, new[] { left, left + 1, left + 2 }.Select(s => TimeTool.FormatSecondToBestFit(s, GameText.TIPS_72)));
+        Assert.Contains(lbl.text, new[] { left - 1, left, left + 1, left + 2 }.Select(s => TimeTool.FormatSecondToBestFit(s, GameText.TIPS_72)));
         var shown = lbl.text;
         Engine.Run(1.1f);
         Assert.NotEqual(shown, lbl.text);
