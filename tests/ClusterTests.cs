@@ -196,6 +196,10 @@ public class ClusterTests
         man.Break();
         man.CheckHit(new List<UnityEngine.Vector2> { new UnityEngine.Vector2(175, 275) });
         Assert.Equal(hit ? 1 : 0, hits.Count);
+        // Sent off again, it shows fully: the fade of its break is over.
+        man.Attack(man.xy, FLY_DIRECTION.DOWN, (h, m) => { }, 100, 0, Ease.Linear);
+        UnityEngine.Engine.Run(0.5f);
+        Assert.Equal(1f, man.alpha);
         man.Dispose();
     }
 
@@ -223,6 +227,13 @@ public class ClusterTests
             _game.Cmd("tap btnFromCache");
             Assert.Equal("120", frame.lblTotalCnt.text);
             Assert.Equal("LEFT,DOWN,", frame.lblDir.text);
+            // With every entry deselected, the swarm keeps the default direction and ease.
+            _game.Cmd("tap lstSltDir.0");
+            _game.Cmd("tap lstSltDir.2");
+            _game.Cmd("tap lstSltEase.3");
+            Assert.Empty(FlyClusterCfg.lstDirection);
+            Assert.Equal(FLY_DIRECTION.DOWN, FlyClusterCfg.RandomDir());
+            Assert.Equal(Ease.Linear, FlyClusterCfg.RandomEase());
         }
         finally
         {

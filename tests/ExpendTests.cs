@@ -174,6 +174,36 @@ public class ExpendTests
     }
 
     [Fact]
+    public void ClosingDuringTheSpinStillGivesTheDrawnFirm()
+    {
+        OpenCity(CITY_TYPE.BEI_JING);
+        E.AddDiamond(E.FetchNextExpendCost());
+        int drawn = 0;
+        System.Action<object> onDrawn = o => drawn = (int)o;
+        Message.AddListener(MsgType.EXPEND_FIRM_EXTRECT, onDrawn);
+        var log = new StringWriter();
+        var output = Debug.output;
+        Debug.output = log;
+        try
+        {
+            _game.Cmd("tap EXPEND_CITY.btnExpend");
+            // The approach takes 0.8 s, then the icons spin for about 4 s.
+            _game.Cmd("wait 1.5");
+            _game.Cmd("tap EXTRACT_FIRM.btnClose");
+            Assert.True(GameBoot.RunUntil(() => !WindowManager.IsOpened(WindowId.EXTRACT_FIRM), 3));
+            _game.Cmd("wait 4");
+        }
+        finally
+        {
+            Debug.output = output;
+            Message.RemoveListener(MsgType.EXPEND_FIRM_EXTRECT, onDrawn);
+        }
+        Assert.True(drawn > 0);
+        Assert.DoesNotContain("Exception", log.ToString());
+        CloseAll();
+    }
+
+    [Fact]
     public void PlacingAFirmMultipliesItsBusinessIncomeUntilRemoved()
     {
         IdleFirm(1);

@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using UnityEngine;
@@ -134,6 +136,30 @@ public class GameBoot
             Assert.True(p.ExitCode == 0, err.Result);
             return output;
         }
+    }
+
+    /// <summary>
+    /// Whether a timer, a static ticker of GrowthManager or a message listener still calls into
+    /// the target.
+    /// </summary>
+    public static bool Hooked(object target)
+    {
+        const BindingFlags ALL = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+        var lst = new List<Delegate>();
+        foreach (var e in (System.Collections.IEnumerable)typeof(FairyGUI.Timers).GetField("_items", ALL).GetValue(FairyGUI.Timers.inst))
+        {
+            lst.Add((Delegate)e.GetType().GetField("callback").GetValue(e));
+        }
+        foreach (var name in new[] { "calleeSecTicker", "calleeRenderTicker" })
+        {
+            var d = (Delegate)typeof(GrowthManager).GetField(name, ALL).GetValue(null);
+            lst.AddRange(d == null ? new Delegate[0] : d.GetInvocationList());
+        }
+        foreach (System.Collections.IEnumerable handlers in ((System.Collections.IDictionary)typeof(Message).GetField("_dictListener", ALL).GetValue(null)).Values)
+        {
+            lst.AddRange(handlers.Cast<Delegate>());
+        }
+        return lst.Exists(d => d.Target == target);
     }
 
     public static string NewDataDir()

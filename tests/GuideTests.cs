@@ -269,4 +269,26 @@ public class GuideTests
         }
         CloseGuides();
     }
+
+    [Fact]
+    public void AllGuidesCountAsFinishedOnceEveryGuideIs()
+    {
+        var saved = PlayerPrefs.GetString("guide_mark", "");
+        PlayerPrefs.SetString("guide_mark", "1" + new string('0', 55));
+        GuideUtil.InitGuideMark();
+        try
+        {
+            foreach (var id in Enum.GetValues<GUIDE_ID>())
+            {
+                Assert.False(GuideUtil.HasAllGuideFinished());
+                GuideUtil.FinishGuide(id, false, true);
+            }
+            Assert.True(GuideUtil.HasAllGuideFinished());
+        }
+        finally
+        {
+            PlayerPrefs.SetString("guide_mark", saved);
+            GuideUtil.InitGuideMark();
+        }
+    }
 }

@@ -75,6 +75,8 @@ public class IpoTests
         Assert.NotEmpty(board.lblSec.text);
         _game.Cmd("tap IPO.btnClose");
         Assert.True(GameBoot.RunUntil(() => !WindowManager.IsOpened(WindowId.IPO), 2));
+        // The closed board's tips timer and render ticker went with it.
+        Assert.False(GameBoot.Hooked(board));
     }
 
     [Theory]

@@ -218,6 +218,8 @@ public class MiniGameTests
         Engine.Run(2);
         Assert.False(WindowManager.IsOpened(WindowId.FEED_CHALLENGE));
         Assert.NotEqual("吨位：0t", Content<UIFeedChallengeRwdFrame>(WindowId.FEED_CHALLENGE_RWD).lblCnt.text);
+        // The screen capture behind the round went with its window.
+        Assert.True(ui.imgLobbyBack.texture.nativeTexture == null);
         Close(WindowId.FEED_CHALLENGE_RWD);
     }
 
@@ -290,7 +292,10 @@ public class MiniGameTests
         _game.Cmd("tap btnAd4Dragger");
         Assert.Equal(4, UIDraggerItemCom.inst.cntBomb);
         Assert.False(ui.btnAd4Dragger.visible);
+        var capture = ui.imgLobbyBack.texture.nativeTexture;
+        Assert.True(capture != null);
         Close(WindowId.DRAGGER_CHALLENGE);
+        Assert.True(capture == null);
     }
 
     [Theory]

@@ -50,6 +50,7 @@ public class StartTests
 
     [Theory]
     [InlineData("1.0.0", "1.0.1", true)]
+    [InlineData("1.0.10", "1.1.0", true)]
     [InlineData("1.2.0", "1.1.9", false)]
     [InlineData("1.0.0", "1.0.0", false)]
     [InlineData("1.0.0", "", false)]

@@ -94,7 +94,8 @@ public class UtilityTests
         _game.Cmd("tap AUTO_UPDATE.btnConfirm");
         Assert.True(GameBoot.RunUntil(() => WindowManager.IsOpened(WindowId.CONFIRM) && !WindowManager.IsOpened(WindowId.AUTO_UPDATE), 10, true));
         Assert.Contains(GameText.TIPS_22, _game.Cmd("screen"));
-        Assert.Equal(1, Count("/apk/taptap/none.apk"));
+        // The first try and three retries.
+        Assert.Equal(4, Count("/apk/taptap/none.apk"));
         CloseAll(WindowId.CONFIRM);
     }
 
@@ -284,8 +285,7 @@ public class UtilityTests
         Assert.True(File.Exists(Path.Combine(root, "ut-io/full.txt")));
         Assert.Equal("", JigsawAssetUtil.ReadFromLocal("ut-io/none.txt"));
         Assert.Throws<FileNotFoundException>(() => JigsawAssetUtil.ReadFromLocal(Path.Combine(root, "ut-io/none.txt"), true));
-        // md5("") is d41d8cd98f00b204e9800998ecf8427e; each byte drops its leading zero.
-        Assert.Equal("d41d8cd98f0b24e980998ecf8427e", JigsawAssetUtil.FetchMd5(new byte[0]));
+        Assert.Equal("d41d8cd98f00b204e9800998ecf8427e", JigsawAssetUtil.FetchMd5(new byte[0]));
     }
 
     [Fact]
@@ -310,6 +310,7 @@ public class UtilityTests
         var initLoader = typeof(PreloadInit).GetMethod("InitLoader", BindingFlags.NonPublic | BindingFlags.Instance);
         var preload = UnityEngine.Object.FindObjectOfType<PreloadInit>();
         Environment.SetEnvironmentVariable("GAME_COUNTRY", "CN");
+        Environment.SetEnvironmentVariable("GAME_APP_SECRET", "ut-secret");
         try
         {
             initLoader.Invoke(preload, null);
@@ -322,10 +323,11 @@ public class UtilityTests
         finally
         {
             Environment.SetEnvironmentVariable("GAME_COUNTRY", null);
+            Environment.SetEnvironmentVariable("GAME_APP_SECRET", null);
             initLoader.Invoke(preload, null);
         }
         var toSign = "GET\napplication/json\n\napplication/x-www-form-urlencoded\n\n/v1/rank?page=2&uid=7";
-        var sign = Convert.ToBase64String(new HMACSHA256(Encoding.UTF8.GetBytes("YOUR_APP_SECRET")).ComputeHash(Encoding.UTF8.GetBytes(toSign)));
+        var sign = Convert.ToBase64String(new HMACSHA256(Encoding.UTF8.GetBytes("ut-secret")).ComputeHash(Encoding.UTF8.GetBytes(toSign)));
         var sent = S.headers["/api/v1/rank"];
         Assert.Equal(sign, sent["X-Ca-Signature"]);
         Assert.Equal("YOUR_APP_KEY", sent["X-Ca-Key"]);

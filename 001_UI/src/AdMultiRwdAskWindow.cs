@@ -42,6 +42,7 @@ public class AdMultiRwdAskWindow : WindowExtend
     {
         _uiPanel.btnWatchAd.text = BigNumberUtil.Int2Str(_bRwdCoin * 5,true);
         _uiPanel.lblCoin.text = BigNumberUtil.Int2Str(_bRwdCoin,true);
+        UpdateAdState();
     }
 
     void InitControl()
@@ -68,7 +69,7 @@ public class AdMultiRwdAskWindow : WindowExtend
 
     void OnVideoClose(bool canRwd)
     {
-        ADTrader.inst.Load("scn_video_multiple");
+        ADTrader.inst.Load("scn_video_drone");
 
         if (canRwd)
         {

@@ -69,6 +69,8 @@ public class AdProfitAskWIndow : WindowExtend
         }
 
         UpdateState();
+        // The button text follows the state, so it is refreshed when the time runs out.
+        UpdateAdState();
     }
 
     void OnWatchAdClick(EventContext context)

@@ -36,7 +36,8 @@ public class AliyunUtil
         string path = FetchApiUrlPath(url);
 
         string method = "GET";
-        string appSecret = "YOUR_APP_SECRET";
+        // The secret comes from the setting GAME_APP_SECRET; the placeholder stands when it is unset.
+        string appSecret = Environment.GetEnvironmentVariable("GAME_APP_SECRET") ?? "YOUR_APP_SECRET";
 
         //add request header
         Dictionary<string, string> headers = GenHaderDict(true);

@@ -154,9 +154,16 @@ public class AutoUpdater
 
         try
         {
-            var local = int.Parse(localVersion.Replace(".", ""));
-            var rmt = int.Parse(rmtVersion.Replace(".", ""));
-            return rmt > local;
+            // Compared part by part, so 1.0.10 is older than 1.1.0; a missing part counts as 0.
+            var local = localVersion.Split('.');
+            var rmt = rmtVersion.Split('.');
+            for (int i = 0; i < local.Length || i < rmt.Length; i++)
+            {
+                int l = i < local.Length ? int.Parse(local[i]) : 0;
+                int r = i < rmt.Length ? int.Parse(rmt[i]) : 0;
+                if (r != l) return r > l;
+            }
+            return false;
         }
         catch
         {

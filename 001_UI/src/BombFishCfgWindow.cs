@@ -114,46 +114,50 @@ public class BombFishCfgWindow : WindowExtend
 
     private void OnBombSpeedChanged(EventContext context)
     {
-        // Empty text is ignored so a cleared input leaves the speed unchanged. Any other text goes
-        // to float.Parse, which throws if it isn't a number.
-        if (string.IsNullOrEmpty(_uiPanel.lblBombSpeed.text))
+        // Text that is not a number, empty or a lone "-" or ".", is ignored and leaves the speed
+        // unchanged.
+        float value;
+        if (!float.TryParse(_uiPanel.lblBombSpeed.text, out value))
         {
             return;
         }
-        UIFishBomb.speed = float.Parse(_uiPanel.lblBombSpeed.text);
+        UIFishBomb.speed = value;
     }
 
     private void OnBombCntChanged(EventContext context)
     {
-        if (string.IsNullOrEmpty(_uiPanel.lblBombCnt.text))
+        int value;
+        if (!int.TryParse(_uiPanel.lblBombCnt.text, out value))
         {
             return;
         }
         // Each change event adds the entered count through AppendBomb rather than setting a total.
-        UITntItemCom.inst.AppendBomb(int.Parse(_uiPanel.lblBombCnt.text));
+        UITntItemCom.inst.AppendBomb(value);
     }
 
     private void OnFishIvtChanged(EventContext context)
     {
-        if (string.IsNullOrEmpty((context.sender as GObject).text))
+        float value;
+        if (!float.TryParse((context.sender as GObject).text, out value))
         {
             return;
         }
         // data is turned into a string first so it parses the same whether it holds an int or a
         // string.
         int index = int.Parse(((context.sender as GObject).data) + "");
-        UIFishLuncher.arrLuncherIvt[index] = float.Parse((context.sender as GObject).text);
+        UIFishLuncher.arrLuncherIvt[index] = value;
         (UIPirateSeaWorld.inst.GetChild("posFish" + index) as UIFishLuncher).UpdateIvt();
     }
 
     private void OnFishSpeedChanged(EventContext context)
     {
-        if (string.IsNullOrEmpty((context.sender as GObject).text))
+        float value;
+        if (!float.TryParse((context.sender as GObject).text, out value))
         {
             return;
         }
         int index = int.Parse(((context.sender as GObject).data) + "");
-        UIFishLuncher.arrSpeed[index] = float.Parse((context.sender as GObject).text);
+        UIFishLuncher.arrSpeed[index] = value;
     }
 
     /// <summary>

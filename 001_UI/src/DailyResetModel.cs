@@ -92,6 +92,7 @@ public class DailyResetModel
         {
             _dataCache = new DailyData();
             _dataCache.Reset();
+            DailyData.Save(_dataCache);
         }
         else
         {

@@ -27,6 +27,7 @@ public class DraggerChallengeWindow : WindowExtend, IOcclusionFullWin
 
     private BlurFilter _filterShadow;
     private Coroutine _crtDrawBg;
+    private Texture2D _texBg;
     private float _durMoveInSec;
 
     private int _faceLeft;
@@ -120,6 +121,7 @@ public class DraggerChallengeWindow : WindowExtend, IOcclusionFullWin
     void ReleaseView()
     {
         UIBagDropCom.CleanUp();
+        Object.Destroy(_texBg);
 
         foreach (var item in _lstDragger)
         {
@@ -166,22 +168,26 @@ public class DraggerChallengeWindow : WindowExtend, IOcclusionFullWin
 
     void OnSpeedChanged(EventContext context)
     {
-        if (string.IsNullOrEmpty((context.sender as GObject).text))
+        float value;
+        // Text that is not a number yet, such as a lone "-" or ".", is ignored.
+        if (!float.TryParse((context.sender as GObject).text, out value))
         {
             return;
         }
 
-        UIDraggerCom.speed = float.Parse((context.sender as GObject).text);
+        UIDraggerCom.speed = value;
     }
 
     void OnRotChanged(EventContext context)
     {
-        if (string.IsNullOrEmpty((context.sender as GObject).text))
+        float value;
+        // Text that is not a number yet, such as a lone "-" or ".", is ignored.
+        if (!float.TryParse((context.sender as GObject).text, out value))
         {
             return;
         }
 
-        UIRwdWheelCom.inst.UpdateRotSpeed(float.Parse((context.sender as GObject).text));
+        UIRwdWheelCom.inst.UpdateRotSpeed(value);
     }
 
     void OnLuncherClick(EventContext context)
@@ -233,8 +239,10 @@ public class DraggerChallengeWindow : WindowExtend, IOcclusionFullWin
         // this hidden window.
         yield return new WaitForEndOfFrame();
 
-        var screenTex = ScreenCapture.CaptureScreenshotAsTexture();
-        _uiPanel.imgLobbyBack.texture = new NTexture(screenTex);
+        // The capture of an earlier showing is destroyed before the new one takes its place.
+        Object.Destroy(_texBg);
+        _texBg = ScreenCapture.CaptureScreenshotAsTexture();
+        _uiPanel.imgLobbyBack.texture = new NTexture(_texBg);
 
         // The window reappears and the ticking starts only after the backdrop is in place.
         visible = true;
@@ -290,13 +298,13 @@ public class DraggerChallengeWindow : WindowExtend, IOcclusionFullWin
             }
         }
 
-        // Hidden bags sort to the front and visible bags sort by ascending y, so lower bags are
-        // drawn over higher ones.
+        // Hidden bags sort to the front, equal among themselves, and visible bags sort by ascending
+        // y, so lower bags are drawn over higher ones.
         System.Array.Sort(_lstBagSort, (bag1, bag2) =>
         {
             if (!bag1.visible)
             {
-                return -1;
+                return bag2.visible ? -1 : 0;
             }
             if (!bag2.visible)
             {

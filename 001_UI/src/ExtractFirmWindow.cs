@@ -175,7 +175,12 @@ public class ExtractFirmWindow : WindowExtend
 
     void ReleaseControl()
     {
-        
+        // A draw still spinning when the window closes is completed, so the paid draw is applied
+        // before the panel goes.
+        if (_tEnd != null)
+        {
+            _tEnd.Kill(true);
+        }
     }
 
     void InitBackGround()

@@ -16,6 +16,7 @@ public class FeedChallengeWindow : WindowExtend, IOcclusionFullWin
     private Tweener _tlAtk;
     private BlurFilter _filterShadow;
     private Coroutine _crtDrawBg;
+    private Texture2D _texBg;
 
     private int _timeLeft;
     private int _cntHit;
@@ -94,6 +95,8 @@ public class FeedChallengeWindow : WindowExtend, IOcclusionFullWin
 
     private void ReleaseView()
     {
+        Object.Destroy(_texBg);
+
         // Each food item sits in exactly one of the two lists, so disposing both covers in-flight
         // and pooled items.
         foreach (var luncher in _lstCached)
@@ -141,8 +144,10 @@ public class FeedChallengeWindow : WindowExtend, IOcclusionFullWin
         // ScreenCapture.CaptureScreenshotAsTexture has to run after the frame has finished
         // rendering, hence the wait.
         yield return new WaitForEndOfFrame();
-        Texture2D tex = ScreenCapture.CaptureScreenshotAsTexture();
-        _uiPanel.imgLobbyBack.texture = new NTexture(tex);
+        // The capture of an earlier showing is destroyed before the new one takes its place.
+        Object.Destroy(_texBg);
+        _texBg = ScreenCapture.CaptureScreenshotAsTexture();
+        _uiPanel.imgLobbyBack.texture = new NTexture(_texBg);
         _uiPanel.tlBgFadeIn.Play(1, 0, new PlayCompleteCallback(AttackCountDown));
     }
 

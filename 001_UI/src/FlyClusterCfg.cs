@@ -22,9 +22,10 @@ public class FlyClusterCfg
 
     public static FLY_DIRECTION RandomDir()
     {
+        // An empty list, with every direction deselected, falls back to the default DOWN.
         if (lstDirection.Count < 2)
         {
-            return lstDirection[0];
+            return lstDirection.Count == 0 ? FLY_DIRECTION.DOWN : lstDirection[0];
         }
 
         return lstDirection[Random.Range(0, lstDirection.Count)];
@@ -32,9 +33,10 @@ public class FlyClusterCfg
 
     public static Ease RandomEase()
     {
+        // An empty list, with every ease deselected, falls back to the default Linear.
         if (lstRandomEase.Count < 2)
         {
-            return lstRandomEase[0];
+            return lstRandomEase.Count == 0 ? Ease.Linear : lstRandomEase[0];
         }
 
         return lstRandomEase[Random.Range(0, lstRandomEase.Count)];
@@ -53,6 +55,15 @@ public class FlyClusterCfg
         {
             case FLY_DIRECTION.LEFT:
                 pos.x = size.x;
+                if (borderOffset > 1)
+                {
+                    pos.y = Random.Range(borderOffset, size.y - borderOffset);
+                }
+                else
+                {
+                    pos.y = Random.Range(borderOffset * size.y, size.y * (1 - borderOffset));
+                }
+
                 break;
 
             case FLY_DIRECTION.RIGHT:

@@ -94,22 +94,25 @@ public class FlyClusterCfgWindow : WindowExtend
 
     private void OnBorderChanged(EventContext context)
     {
-        // Empty text is ignored, so clearing a field keeps the last value.
-        if (string.IsNullOrEmpty(_uiPanel.lblBorderOffset.text))
+        // Text that is not a number, empty or a lone "-" or ".", is ignored, so the last value
+        // stays.
+        float value;
+        if (!float.TryParse(_uiPanel.lblBorderOffset.text, out value))
         {
             return;
         }
-        FlyClusterCfg.borderOffset = float.Parse(_uiPanel.lblBorderOffset.text);
+        FlyClusterCfg.borderOffset = value;
     }
 
     private void OnTimeDurChanged(EventContext context)
     {
-        if (string.IsNullOrEmpty(_uiPanel.lblTimeDur.text))
+        int value;
+        if (!int.TryParse(_uiPanel.lblTimeDur.text, out value))
         {
             return;
         }
         // lblTimeDur holds whole seconds and is parsed as int.
-        FlyClusterCfg.secTotalActive = int.Parse(_uiPanel.lblTimeDur.text);
+        FlyClusterCfg.secTotalActive = value;
     }
 
     private void OnTypeChange(EventContext context)
@@ -149,47 +152,52 @@ public class FlyClusterCfgWindow : WindowExtend
 
     private void OnMaxDurChanged(EventContext context)
     {
-        if (string.IsNullOrEmpty(_uiPanel.lblMaxDur.text))
+        float value;
+        if (!float.TryParse(_uiPanel.lblMaxDur.text, out value))
         {
             return;
         }
-        FlyClusterCfg.durMax = float.Parse(_uiPanel.lblMaxDur.text);
+        FlyClusterCfg.durMax = value;
     }
 
     private void OnMinDurChanged(EventContext context)
     {
-        if (string.IsNullOrEmpty(_uiPanel.lblMinDur.text))
+        float value;
+        if (!float.TryParse(_uiPanel.lblMinDur.text, out value))
         {
             return;
         }
-        FlyClusterCfg.durMin = float.Parse(_uiPanel.lblMinDur.text);
+        FlyClusterCfg.durMin = value;
     }
 
     private void OnRamdonOffsetChanged(EventContext context)
     {
-        if (string.IsNullOrEmpty(_uiPanel.lblRamdonOffset.text))
+        float value;
+        if (!float.TryParse(_uiPanel.lblRamdonOffset.text, out value))
         {
             return;
         }
-        FlyClusterCfg.randomOffset = float.Parse(_uiPanel.lblRamdonOffset.text);
+        FlyClusterCfg.randomOffset = value;
     }
 
     private void OnTotalDurChanged(EventContext context)
     {
-        if (string.IsNullOrEmpty(_uiPanel.lblTotalDur.text))
+        float value;
+        if (!float.TryParse(_uiPanel.lblTotalDur.text, out value))
         {
             return;
         }
-        UIShrimpTrapCom.durSec = float.Parse(_uiPanel.lblTotalDur.text);
+        UIShrimpTrapCom.durSec = value;
     }
 
     private void OnTotalCntChanged(EventContext context)
     {
-        if (string.IsNullOrEmpty(_uiPanel.lblTotalCnt.text))
+        int value;
+        if (!int.TryParse(_uiPanel.lblTotalCnt.text, out value))
         {
             return;
         }
-        FlyClusterCfg.totalCnt = int.Parse(_uiPanel.lblTotalCnt.text);
+        FlyClusterCfg.totalCnt = value;
     }
 
     private void OnTotalEaseChange(EventContext context)

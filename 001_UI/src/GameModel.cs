@@ -134,7 +134,8 @@ public class GameModel
 
     /// <summary>
     /// Spending leaves the round total untouched. Only a result at or above zero is saved and
-    /// broadcast, with the negated amount as the message value.
+    /// broadcast, with the negated amount as the message value; a larger amount leaves the balance
+    /// as it was.
     /// </summary>
     public void ConsumeCoin(BigInteger value)
     {
@@ -142,6 +143,7 @@ public class GameModel
         if(_coin < BigInteger.Zero)
         {
             Debug.LogError("Consume Coin Error!!!");
+            _coin += value;
             return;
         }
         PlayerPrefs.SetString("coin_cnt", _coin.ToString());

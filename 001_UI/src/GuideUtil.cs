@@ -38,7 +38,7 @@ public class GuideUtil
         "click_open",
         "",
         "click_staff",
-        "guide_achive1",
+        "click_achive",
         "","","","","",""
     };
 
@@ -124,7 +124,8 @@ public class GuideUtil
 
     public static bool HasAllGuideFinished()
     {
-        return _strGuideMarks.ToString().IndexOf('0') == -1;
+        // Only the marks of the guide ids count; the saved string is longer than the id list.
+        return _strGuideMarks.ToString(0, System.Enum.GetValues(typeof(GUIDE_ID)).Length).IndexOf('0') == -1;
     }
 
     public static void TryShowDialogGuide(GUIDE_ID id)

@@ -124,6 +124,11 @@ public class IpoWindow : WindowExtend
             uint uLeftSec = GameModel.instHack.ipoNextUtc - TimeUtils.UtcSecond;
             _uiPanel.lblNextCd.text = TimeTool.FormatSecondToHMS(uLeftSec);
         }
+        else if (_uiPanel.ctrlState.selectedIndex == 1)
+        {
+            // The cooldown has just run out, so the view leaves the cooldown page.
+            UpdateState();
+        }
     }
 
     private void OnIpoClick(FairyGUI.EventContext context)

@@ -266,9 +266,8 @@ public class JigsawAssetUtil
         string hashStr = "";
         for (int i = 0; i < result.Length; i++)
         {
-            // Format "x" drops leading zeros per byte, so 0x0A becomes "a" rather than "0a" and
-            // the result can be shorter than 32 characters.
-            hashStr += result[i].ToString("x");
+            // Two digits per byte, so 0x0A becomes "0a" and the result is always 32 characters.
+            hashStr += result[i].ToString("x2");
         }
         return hashStr;
     }

@@ -219,19 +219,16 @@ public class LoaderCluster
             {
                 return;
             }
-            // The first callback's type decides how the whole list is called, so all callbacks for
-            // one URL must share that delegate type.
-            if (_dictCallee[key][0] is DelegateDef.calleeStrBytes2Void)
+            // Each callback is called in its own delegate type, so one URL may mix both. The list
+            // is copied first, as a callback may ask for the same URL again.
+            foreach (var obj in _dictCallee[key].ToArray())
             {
-                foreach (var obj in _dictCallee[key])
+                if (obj is DelegateDef.calleeStrBytes2Void)
                 {
                     DelegateDef.calleeStrBytes2Void callee = obj as DelegateDef.calleeStrBytes2Void;
                     callee(holder.text, holder.bytes);
                 }
-            }
-            else
-            {
-                foreach (var obj in _dictCallee[key])
+                else
                 {
                     DelegateDef.calleeBytes2Void callee = obj as DelegateDef.calleeBytes2Void;
                     callee(holder.bytes);
@@ -329,14 +326,14 @@ internal class ClusterLoader
     private IEnumerator LoadProcess()
     {
         yield return _loader;
-        if (_loader.isDone)
+        if (string.IsNullOrEmpty(_loader.error))
         {
-            // A finished load with an error text is reported as failed.
             _loadFail = !string.IsNullOrEmpty(_loader.error);
             LoaderCluster.inst.OnLoad(this);
         }
-        else if (string.IsNullOrEmpty(_loader.error))
+        else
         {
+            // A load with an error text is tried again, and reported as failed after the last try.
             // With MAX_ERROR 3, there are at most four attempts before failure is reported.
             if (_errorCnt < LoaderCluster.MAX_ERROR)
             {

@@ -22,6 +22,9 @@ public class MainWindow : WindowExtend, IOcclusionFullWin
     public override void Dispose()
     {
         Timers.inst.Remove(DelayInit);
+        // The fade-in and its 10 s fallback may still be pending.
+        Timers.inst.Remove(OnGrowthItemFadeIn);
+        Timers.inst.Remove(OnInitTimeOut);
         ReleaseControl();
         _uiPanel = null;
         base.Dispose();
@@ -144,8 +147,21 @@ public class MainWindow : WindowExtend, IOcclusionFullWin
     {
     }
 
+    /// <summary>
+    /// Mirrors InitControl, so the static ticker and the messages stop calling a disposed window.
+    /// </summary>
     private void ReleaseControl()
     {
+        GrowthManager.calleeSecTicker -= OnCheckTraining;
+        Message.RemoveListener(MsgType.GUIDE_REQ_CLK_TRAINING, OnReqClkTrainingGuide);
+        Message.RemoveListener(MsgType.LOBBY_DEVOURER_UNLOCK, OnSceneUnlock);
+        Message.RemoveListener(MsgType.LOBBY_FINISH_ADVICE, OnAdviceUpdate);
+        Message.RemoveListener(MsgType.LOBBY_IPO_RESET, OnIpoReset);
+        Message.RemoveListener(MsgType.LOBBY_SHOW_BOTTOM_UI, OnShowBottomUI);
+        Message.RemoveListener(MsgType.GUIDE_REQ_CLK_IPO, OnReqClkIpo);
+        Message.RemoveListener(MsgType.LOBBY_VIDEO_4_CLUSTER_CHANGE, OnVideoCntChange);
+        Message.RemoveListener(MsgType.LOBBY_ACHIEVE_LV_UP, OnAchieveLvUp);
+        Message.RemoveListener(MsgType.LOBBY_INSTALL_STORY_END, OnInstallStoryEnd);
     }
 
     private void OnAdded2Stage(EventContext context)

@@ -34,10 +34,11 @@ namespace UI.Common
         {
             get
             {
-                // The Vector2 cast drops z, so only x and y of the two markers shape the rect.
+                // The Vector2 cast drops z, so only x and y of the two markers shape the rect. World
+                // y runs up while the screen's runs down, so the y bounds are taken as min and max.
                 var pLT = (Vector2)this.gpLT.displayObject.cachedTransform.position;
                 var pRB = (Vector2)this.gpRB.displayObject.cachedTransform.position;
-                return Rect.MinMaxRect(pLT.x, pLT.y, pRB.x, pRB.y);
+                return Rect.MinMaxRect(pLT.x, Mathf.Min(pLT.y, pRB.y), pRB.x, Mathf.Max(pLT.y, pRB.y));
             }
         }
     }

@@ -58,11 +58,13 @@ namespace UI.Lobby
 		}
 
 		/// <summary>
-		/// The pending fade-out timer is removed first, so it cannot fire on a disposed object.
+		/// The pending fade-out timer and the guide listener are removed first, so neither can fire
+		/// on a disposed object.
 		/// </summary>
 		public override void Dispose()
 		{
 			Timers.inst.Remove(OnPlayFadeOut);
+			Message.RemoveListener(MsgType.LOBBY_GUIDE_FINISHED, OnGuideFinished);
 			base.Dispose();
 		}
 

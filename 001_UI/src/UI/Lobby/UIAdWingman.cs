@@ -216,6 +216,9 @@ namespace UI.Lobby
             }
 			InitFly();
 
+			// A fade left by Disband or Break is stopped, and the wingman shows fully again.
+			GTween.Kill(this, false);
+			alpha = 1;
 			visible = true;
 			touchable = true;
 			xy = posFrom;

@@ -121,6 +121,10 @@ namespace UI.Lobby
 		public override void Dispose()
 		{
 			GrowthManager.calleeRenderTicker -= OnProcessMove;
+			// Pending move, dialog-hide and birth timers must not run on a disposed avatar.
+			Timers.inst.Remove(OnRandomMove);
+			Timers.inst.Remove(OnDelayHide);
+			Timers.inst.Remove(OnDelayBrith);
 			_lstAvt.Remove(this);
 			
 			base.Dispose();

@@ -66,6 +66,8 @@ namespace UI.Lobby
         public override void Dispose()
         {
             inst = null;
+            // The layer's own material copy goes with it; the shared template stays.
+            Object.Destroy(_matWaterEffect);
             base.Dispose();
         }
 

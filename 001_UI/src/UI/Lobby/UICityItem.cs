@@ -43,6 +43,8 @@ namespace UI.Lobby
 		{
 			base.ConstructFromResource();
             ctrlType.onChanged.Add(OnStateChange);
+            onClick.Add(OnCityClick);
+            Message.AddListener(MsgType.EXPEND_MULTI_CHANGE, OnFirmChange);
             InitInfo();
 		}
 
@@ -59,13 +61,12 @@ namespace UI.Lobby
         }
 
         /// <summary>
-        /// Click and message handlers are attached only when ctrlType changes, not at construction.
+        /// A ctrlType change picks another city. The click and message handlers are attached once,
+        /// at construction.
         /// </summary>
         private void OnStateChange(EventContext context)
         {
             InitInfo();
-            onClick.Add(OnCityClick);
-            Message.AddListener(MsgType.EXPEND_MULTI_CHANGE, OnFirmChange);
         }
 
         public override void Dispose()

@@ -102,6 +102,8 @@ namespace UI.Lobby {
                 _objAnm = Resources.Load<GameObject>("NPC/" + UIAvtCom.ARR_ANM_PREFAB[2]);
             }
 
+            // A model from an earlier call is destroyed, and the wrapper takes the new one.
+            Object.Destroy(_instAnm);
             _instAnm = GameObject.Instantiate<GameObject>(_objAnm);
             // Base scale of 100 that OnHit grows from.
             _instAnm.transform.localScale = new Vector3(100, 100, 100);
@@ -109,6 +111,10 @@ namespace UI.Lobby {
             {
                 _wrapper = new AnmGoWrapper(_instAnm);
                 gpAnmWrapper.SetNativeObject(_wrapper);
+            }
+            else
+            {
+                _wrapper.SetWrapTarget(_instAnm, false);
             }
             
             _instAnm.GetComponent<Animator>().SetBool("isMoving",false);

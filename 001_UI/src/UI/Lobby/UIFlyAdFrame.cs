@@ -61,6 +61,11 @@ namespace UI.Lobby
 		public override void Dispose()
 		{
 			Timers.inst.Remove(OnNextTicker);
+			// A flight still running would reset the ticker on completion.
+			if (_tweenPos != null)
+			{
+				_tweenPos.Kill();
+			}
 			inst = null;
 			base.Dispose();
 		}
@@ -112,7 +117,7 @@ namespace UI.Lobby
 			holderFlyAd.x = x0;
 			// SetUpdate(true) runs the tween on unscaled time, so the 6 s flight ignores
 			// Time.timeScale.
-			var tweenPos = DOTween.To(() => { return holderFlyAd.x; }, (upPos) => { holderFlyAd.x = upPos; }, x1, FLY_DUR).SetEase(Ease.Linear).OnComplete(OnFlyEnd).SetUpdate(true);
+			_tweenPos = DOTween.To(() => { return holderFlyAd.x; }, (upPos) => { holderFlyAd.x = upPos; }, x1, FLY_DUR).SetEase(Ease.Linear).OnComplete(OnFlyEnd).SetUpdate(true);
 
 			// The reward is 30 seconds of current output, fixed when the flight starts.
 			_bRwd = DevourerUtil.CalCurOutputsInSec(true) * 30;
@@ -128,6 +133,8 @@ namespace UI.Lobby
 			visible = false;
 			ResetTicker();
 		}
+
+		private Tweener _tweenPos;
 
 		public static UnityEngine.Vector2 posFlyClick { get; private set; }
         private void OnFlyAdClick(EventContext context)

@@ -95,6 +95,8 @@ namespace UI.Lobby{
 
         public override void Dispose(){
             ReleaseControl();
+            // A pending effect removal must not run on a disposed item.
+            Timers.inst.Remove(OnDelayRemoveLvUpEft);
             _model = null;
             base.Dispose();
         }
@@ -300,6 +302,7 @@ namespace UI.Lobby{
         }
 
         private void OnCoinChange(object obj){
+            if(_info == null){ return;}
             // The fixed-step modes keep their target and cost here. FIT and NEXT recompute both.
             // The button state is refreshed in every mode.
             if(GlobalDef.typeInvest == INVEST_TYPE.FIT || GlobalDef.typeInvest == INVEST_TYPE.NEXT){
@@ -345,6 +348,7 @@ namespace UI.Lobby{
         }
 
         private void OnInvestChange(object obj){
+            if(_info == null){ return;}
             RefreshFitCntInfo();
             UpdateCurCost();
             UpdateLvUpOpState();

@@ -54,6 +54,7 @@ namespace UI.Lobby
         // Api -------------------------------------------------------
         public override void Dispose()
         {
+            ReleaseControl();
             base.Dispose();
         }
 
@@ -122,10 +123,28 @@ namespace UI.Lobby
             }
         }
 
+        /// <summary>
+        /// Mirrors InitControl; Dispose calls it so the listeners and the dialog timer don't outlive
+        /// the list.
+        /// </summary>
         private void ReleaseControl()
         {
             _finger.Dispose();
             _finger = null;
+
+            Message.RemoveListener(MsgType.LOBBY_DEVOURER_UNLOCK, OnGrowthUnlock);
+            Message.RemoveListener(MsgType.LOBBY_DEVOURER_LV_UP, OnLobbyLvUp);
+            Message.RemoveListener(MsgType.LOBBY_SUPERVISOR_LV_UP, OnSupervisorLvUp);
+
+            Message.RemoveListener(MsgType.GUIDE_REQ_INCOME_GUIDE, OnReqIncomeGuide);
+            Message.RemoveListener(MsgType.GUIDE_REQ_LV_UP_GUIDE, OnReqLvUpGuide);
+            Message.RemoveListener(MsgType.GUIDE_REQ_UNLOCK_GUIDE, OnReqUnlockGuide);
+
+            Message.RemoveListener(MsgType.LOBBY_SUPERVISOR_PLAY_BRITH, OnPlayBrith);
+            Message.RemoveListener(MsgType.LOBBY_SUPERVISOR_PLAY_LV_UP, OnPlayLvUp);
+            Message.RemoveListener(MsgType.LOBBY_AD_PLAY_LV_UP, OnAdPlayLvUp);
+
+            Timers.inst.Remove(OnRandomDialog);
         }
         // control----------------------------------------------------
         private void OnGrowthItemClick(EventContext context)
@@ -133,6 +152,8 @@ namespace UI.Lobby
             var wrapper = context.data as UIItemWrapper;
             if (wrapper.index == _idxPrestige) return;
             var item = wrapper.GetItem<UIGrowthItem>();
+            // A row tapped during the fade-in may not have its item yet.
+            if (item == null) return;
             item.TryCollectCoin();
         }
 

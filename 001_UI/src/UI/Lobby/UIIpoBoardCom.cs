@@ -51,6 +51,16 @@ namespace UI.Lobby
 			Timers.inst.Add(3, -1, OnRandomTips);
 		}
 
+		/// <summary>
+		/// Removes the tip timer and the render ticker, so neither calls into a disposed board.
+		/// </summary>
+		public override void Dispose()
+		{
+			Timers.inst.Remove(OnRandomTips);
+			GrowthManager.calleeRenderTicker -= OnUpdateCur;
+			base.Dispose();
+		}
+
 		private void OnRandomTips(object param)
 		{
 			// Flipping this decides which of lblCur and lblCurSec the next OnUpdateCur shows.

@@ -100,6 +100,8 @@ namespace UI.Lobby
             Stop();
 
             _strPath = strPrefabPath;
+            // Cleared so that Show loads the prefab of this path, not one kept from an earlier Play.
+            _objPrefab = null;
             _durSec = durSec;
             _sizeStand = standSize;
             calleeComplete = calleEnd;
