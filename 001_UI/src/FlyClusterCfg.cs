@@ -54,20 +54,10 @@ public class FlyClusterCfg
         switch (dir)
         {
             case FLY_DIRECTION.LEFT:
-                pos.x = size.x;
-                if (borderOffset > 1)
-                {
-                    pos.y = Random.Range(borderOffset, size.y - borderOffset);
-                }
-                else
-                {
-                    pos.y = Random.Range(borderOffset * size.y, size.y * (1 - borderOffset));
-                }
-
-                break;
-
             case FLY_DIRECTION.RIGHT:
-                pos.x = 0;
+                // Left-flying items start at the right edge, right-flying ones at the left; both
+                // along the edge at a random y.
+                pos.x = dir == FLY_DIRECTION.LEFT ? size.x : 0;
                 if (borderOffset > 1)
                 {
                     pos.y = Random.Range(borderOffset, size.y - borderOffset);

@@ -328,7 +328,7 @@ internal class ClusterLoader
         yield return _loader;
         if (string.IsNullOrEmpty(_loader.error))
         {
-            _loadFail = !string.IsNullOrEmpty(_loader.error);
+            _loadFail = false;
             LoaderCluster.inst.OnLoad(this);
         }
         else
