@@ -23,7 +23,7 @@ public class AchieveBriefWindow : WindowExtend
     {
         _id = id;
 
-        if (_id == 0)
+        if (_id == AchieveInfoSet.GLOBAL_ACHIEVE_ID)
         {
             // The level is read once at construction and not refreshed while the window is open.
             _curALv = GameModel.instHack.globalAchieveLv;
@@ -118,7 +118,7 @@ public class AchieveBriefWindow : WindowExtend
 
         _uiPanel.lblTitleName.text = _lstAchieve[idx].name;
 
-        if (_id == 0)
+        if (_id == AchieveInfoSet.GLOBAL_ACHIEVE_ID)
         {
             _uiPanel.lblSltEft.text = string.Format(GameText.TIPS_68, AchieveUtil.FetchEftDec(_lstAchieve[idx], false));
         }

@@ -77,7 +77,7 @@ public class AchieveWindow : WindowExtend {
 
   void OnGlobalClick (EventContext context) {
     // Passes 0 instead of a devourer id for the global entry.
-    WindowManager.Open(WindowId.ACHIEVE_BRIEF, 0);
+    WindowManager.Open(WindowId.ACHIEVE_BRIEF, AchieveInfoSet.GLOBAL_ACHIEVE_ID);
   }
 
 }

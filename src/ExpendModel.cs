@@ -331,7 +331,7 @@ public class ExpendModel
         {
             return false;
         }
-        for (int i = 1; i < 6; i++)
+        for (int i = 1; i < (int)CITY_TYPE.MAX; i++)
         {
             if (_strbCityImpression[i] == '1')
             {
@@ -347,7 +347,7 @@ public class ExpendModel
     /// </summary>
     public void AllCityImpressioned()
     {
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < (int)CITY_TYPE.MAX; i++)
         {
             if (HasUnlockCity(i))
             {
@@ -442,7 +442,7 @@ public class ExpendInfo
             return new ExpendInfo()
             {
                 cntExpend = 0,
-                citys = new CityInst[6],
+                citys = new CityInst[(int)CITY_TYPE.MAX],
                 firms = new FirmItem[DevourerInfoSet.FetchIdLst().Count+1]
             };
         }

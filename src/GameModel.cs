@@ -169,8 +169,8 @@ public class GameModel
 	private void InitGlobalAchieve() {
         globalAchieveLv = PlayerPrefs.GetInt("global_achieve_lv", 0);
         // Id 0 selects the global achievement rates. CheckGlobalAchieveChange uses the same id.
-        GlobalDef.rateAchieveProfit = AchieveUtil.CalAchieveProfitRate(0, globalAchieveLv);
-        GlobalDef.rateAchieveCD = AchieveUtil.CalAchieveCDRate(0, globalAchieveLv);
+        GlobalDef.rateAchieveProfit = AchieveUtil.CalAchieveProfitRate(AchieveInfoSet.GLOBAL_ACHIEVE_ID, globalAchieveLv);
+        GlobalDef.rateAchieveCD = AchieveUtil.CalAchieveCDRate(AchieveInfoSet.GLOBAL_ACHIEVE_ID, globalAchieveLv);
     }
 
 	private void InitIpoRounds() {
@@ -202,7 +202,7 @@ public class GameModel
         bCoinThisRounds = 0;
         PlayerPrefs.SetString("coin_rounds",bCoinThisRounds.ToString());
         // Next prestige is allowed 10800 s (3 h) from now.
-        ipoNextUtc = TimeUtils.UtcSecond + 10800;
+        ipoNextUtc = TimeUtils.UtcSecond + GlobalDef.IPO_CD;
         PlayerPrefs.SetString("ipo_next_utc", ipoNextUtc.ToString());
 
         ExpendModel.instHack.AddDiamond(ExpendUtil.CalDiamondRwdOnIpo(ipoRounds));
@@ -233,7 +233,7 @@ public class GameModel
     //已签到，点击进行签到
     public void SignIn() {
         signDay += 1;
-        if (signDay > 7) {
+        if (signDay > GlobalDef.SIGN_MAX_DAY) {
             signDay = 1;
         }
         PlayerPrefs.SetInt("sign_day", signDay);
@@ -294,10 +294,10 @@ public class GameModel
     /// </summary>
     public void OnAdMultiEftNow() {
         if (adMultiEndUtc < TimeUtils.UtcSecond) {
-            adMultiEndUtc = TimeUtils.UtcSecond + 7200; //2h
+            adMultiEndUtc = TimeUtils.UtcSecond + GlobalDef.AD_PROFET_SEC; //2h
         }
         else {
-            adMultiEndUtc += 7200;
+            adMultiEndUtc += GlobalDef.AD_PROFET_SEC;
         }
         PlayerPrefs.SetString("ad_multi_utc", adMultiEndUtc.ToString());
     }
@@ -468,7 +468,7 @@ public class GameModel
     /// Add throw.
     /// </summary>
     public void OnDevourerUnlock(int id) {
-        if(id == 10) {
+        if(id == GlobalDef.UNLOCK_CITY_SECNE_ID) {
             PlayerPrefs.SetInt("has_top_scene_unlocked", 1);
         }
 
@@ -642,8 +642,8 @@ public class GameModel
         }
         globalAchieveLv = allAchieveLv;
         PlayerPrefs.SetInt("global_achieve_lv", allAchieveLv);
-        GlobalDef.rateAchieveProfit = AchieveUtil.CalAchieveProfitRate(0,globalAchieveLv);
-        GlobalDef.rateAchieveCD = AchieveUtil.CalAchieveCDRate(0, globalAchieveLv);
+        GlobalDef.rateAchieveProfit = AchieveUtil.CalAchieveProfitRate(AchieveInfoSet.GLOBAL_ACHIEVE_ID,globalAchieveLv);
+        GlobalDef.rateAchieveCD = AchieveUtil.CalAchieveCDRate(AchieveInfoSet.GLOBAL_ACHIEVE_ID, globalAchieveLv);
         
         foreach(var item in _dictDevourerInst) {
             item.Value.aCdRate = AchieveUtil.CalAchieveCDRate(item.Key, item.Value.aLv) * GlobalDef.rateAchieveCD;

@@ -323,7 +323,7 @@ public class MainWindow : WindowExtend, IOcclusionFullWin
     private void OnAchieveLvUp(object obj)
     {
         int id = (int)obj;
-        int aLv = id == 0 ? GameModel.instHack.globalAchieveLv : GameModel.instHack.FetchDevourer(id).aLv;
+        int aLv = id == AchieveInfoSet.GLOBAL_ACHIEVE_ID ? GameModel.instHack.globalAchieveLv : GameModel.instHack.FetchDevourer(id).aLv;
         _uiPanel.comAchievePop.PopTips(AchieveInfoSet.FetchAchieveInfo(id, aLv));
     }
 
@@ -399,7 +399,7 @@ public class MainWindow : WindowExtend, IOcclusionFullWin
 
         // The payload is unboxed directly, so the message must carry an int. Only the value 10
         // triggers the city tips.
-        if ((int)obj == 10)
+        if ((int)obj == GlobalDef.UNLOCK_CITY_SECNE_ID)
         {
             ExpendUtil.CheckingUnlockCityTips();
         }

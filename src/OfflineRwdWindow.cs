@@ -50,7 +50,7 @@ public class OfflineRwdWindow : WindowExtend
     private void InitView()
     {
         // The button shows the video reward, which is five times the base amount.
-        this._uiPanel.btnWatchAd.text = BigNumberUtil.Int2Str(_bRwdCoin * 5);
+        this._uiPanel.btnWatchAd.text = BigNumberUtil.Int2Str(_bRwdCoin * GlobalDef.MULTI_OFFLINE_AD);
         this._uiPanel.lblOfflineCoin.text = BigNumberUtil.Int2Str(_bRwdCoin);
         this._uiPanel.lblOfflineSec.text = string.Format(GameText.TIPS_85, TimeTool.FormatSecondToBestFit(_deltaSec, GameText.TIPS_71));
     }
@@ -84,8 +84,8 @@ public class OfflineRwdWindow : WindowExtend
         {
             UIFlyAdFrame.OnAdRewardOnce();
             UIAdCoinOutEftCom.FetchInst().Play(_uiPanel.LocalToGlobal(_uiPanel.gpPosFlyMoney.xy)
-                , string.Format(GameText.TIPS_65, BigNumberUtil.Int2Str(_bRwdCoin * 5)));
-            GameModel.inst.AddCoin(_bRwdCoin * 5);
+                , string.Format(GameText.TIPS_65, BigNumberUtil.Int2Str(_bRwdCoin * GlobalDef.MULTI_OFFLINE_AD)));
+            GameModel.inst.AddCoin(_bRwdCoin * GlobalDef.MULTI_OFFLINE_AD);
 
             // Closing here pays only the multiplied reward. The base amount from the close button
             // is not added as well.

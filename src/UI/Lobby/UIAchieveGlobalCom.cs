@@ -62,7 +62,7 @@ namespace UI.Lobby
             lblPg.text = StringUtil.Format("{0}/{1}", GameModel.instHack.FetchAllAchieveLv(), AchieveInfoSet.TOTAL_CNT);
             // Category 0, one above the current level, e.g. level 3 looks up level 4. Null means
             // no further level, and both labels are cleared.
-            AchieveInfo info = AchieveInfoSet.FetchAchieveInfo(0, lv + 1);
+            AchieveInfo info = AchieveInfoSet.FetchAchieveInfo(AchieveInfoSet.GLOBAL_ACHIEVE_ID, lv + 1);
             if (info == null)
             {
                 lblTgt.text = "";

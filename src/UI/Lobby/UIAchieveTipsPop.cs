@@ -117,7 +117,7 @@ namespace UI.Lobby
 		{
 			comAvt.ctrlType.selectedIndex = info.sID;
 
-			if(info.sID == 0)
+			if(info.sID == AchieveInfoSet.GLOBAL_ACHIEVE_ID)
 			{
 				lblSName.text = GameText.TIPS_86;
 			}

@@ -127,7 +127,7 @@ namespace UI.Lobby
         {
 			_lastDialogTick = 0;
 			// When 21 minus curCnt is 7 or less, the countdown lines replace the catch comment.
-			if((21 - UIShrimpInBoart.inst.curCnt) <= 7)
+			if((UIFishBoat.MAX_LOAD - UIShrimpInBoart.inst.curCnt) <= 7)
             {
 				RandomDialog();
 				return;
@@ -155,7 +155,7 @@ namespace UI.Lobby
 
 		private void RandomDialog()
         {
-			var leftCnt = 21 - UIShrimpInBoart.inst.curCnt;
+			var leftCnt = UIFishBoat.MAX_LOAD - UIShrimpInBoart.inst.curCnt;
 			if (leftCnt <= 7)
 			{
 				// leftCnt fills {0}. For example, curCnt 16 shows 5.

@@ -74,7 +74,7 @@ namespace UI.Lobby
         {
 			// Active once ipoRounds is above 0 or there are at least 4 devourers. The value only
 			// changes when CheckActive runs, and the ticker runs either way.
-			_isActive = GameModel.instHack.ipoRounds > 0 || GameModel.instHack.FetchAllDevourer().Count >= 4;
+			_isActive = GameModel.instHack.ipoRounds > 0 || GameModel.instHack.FetchAllDevourer().Count >= GlobalDef.AD_FLY_OPEN_SCENE;
 			ResetTicker();
 		}
 
