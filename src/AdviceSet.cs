@@ -58,8 +58,7 @@ public class AdviceUtil
 
     public static string Info2Dec(AdviceInfo info)
     {
-        ADVICE_TYPE type = info.type;
-        switch (type)
+        switch (info.type)
         {
             case ADVICE_TYPE.IVT_SCE:
                 if (info.value == 1)
@@ -78,8 +77,7 @@ public class AdviceUtil
 
     public static bool HasFinished(AdviceInfo info)
     {
-        ADVICE_TYPE type = info.type;
-        switch (type)
+        switch (info.type)
         {
             case ADVICE_TYPE.IVT_SCE:
                 Devourer inst = GameModel.instHack.FetchDevourer(info.item);

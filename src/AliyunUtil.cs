@@ -46,8 +46,7 @@ public class AliyunUtil
         Dictionary<string, string> querys = FetchParamsInUrl(url);
 
         //build sign str
-        string sign = SignUtil.Sign(path, method, appSecret, headers, querys, null, null);
-        return sign;
+        return SignUtil.Sign(path, method, appSecret, headers, querys, null, null);
     }
 
     private static string FetchApiUrlPath(string url)

@@ -96,7 +96,7 @@ public class AutoUpdater
     {
         if (needUpdate)
         {
-            WindowManager.Open(WindowId.AUTO_UPDATE, (object)_internalCheck);
+            WindowManager.Open(WindowId.AUTO_UPDATE, _internalCheck);
         }
         else if (!_checked)
         {
@@ -137,7 +137,7 @@ public class AutoUpdater
             _checked = true;
             if (_internalCheck && needUpdate)
             {
-                WindowManager.Open(WindowId.AUTO_UPDATE, (object)_internalCheck);
+                WindowManager.Open(WindowId.AUTO_UPDATE, _internalCheck);
             }
         }
         catch

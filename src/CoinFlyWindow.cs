@@ -71,7 +71,7 @@ public class CoinFlyWindow : WindowExtend
 
 		UICoinCom top = UICoinCom.topCom;
 		// The target is taken once, in root coordinates, from the top coin icon.
-		Vector3 destPos = (Vector3) top.LocalToRoot(top.imgCoin.position, GRoot.inst);
+		Vector3 destPos = top.LocalToRoot(top.imgCoin.position, GRoot.inst);
 
 		_uiPanel.effectBom.position = destPos;
 

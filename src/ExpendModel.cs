@@ -573,7 +573,6 @@ public class ExpendUtil
 
     public static CITY_TYPE Fetch1stLocked()
     {
-        var type = CITY_TYPE.NONE;
         for (int i = 0; i < CityInfoSet.totalCnt; i++)
         {
             var info = CityInfoSet.infos[i];
@@ -582,7 +581,7 @@ public class ExpendUtil
                 return info.id;
             }
         }
-        return type;
+        return CITY_TYPE.NONE;
     }
 
 }

@@ -46,7 +46,7 @@ public class ParticleEndPosFixer : MonoBehaviour
 
 			//修改粒子位置
 			this.arrCount = this.par.GetParticles(this.arrPar);
-			Vector3 t = (targetObj == null) ? target : targetObj.transform.position;
+			Vector3 targetPos = (targetObj == null) ? target : targetObj.transform.position;
 			for (int i = 0; i < this.arrCount; i++)
 			{
 				// f is the share of (startLifetime - timeDelay) used up, one fixed step ahead. For
@@ -57,14 +57,13 @@ public class ParticleEndPosFixer : MonoBehaviour
 				if (f > 0)
 				{
 					float curvef = ani.Evaluate(f);
-					Vector3 t1 = arrPar[i].position;
-					Vector3 t2 = t;
+					Vector3 particlePos = arrPar[i].position;
 					// This undoes last step's blend: position = base*(1-curvef) + target*curvef,
 					// solved for base.
-					Vector3 forceVec = (t1 - curvef * t2) / (1f - curvef);
+					Vector3 basePos = (particlePos - curvef * targetPos) / (1f - curvef);
 					// The particle is re-blended from that base toward the current target at this
 					// step's curve value.
-					this.arrPar[i].position = Vector3.Lerp(forceVec, t, ani.Evaluate(1 - this.arrPar[i].remainingLifetime / (this.arrPar[i].startLifetime - timeDelay)));
+					this.arrPar[i].position = Vector3.Lerp(basePos, targetPos, ani.Evaluate(1 - this.arrPar[i].remainingLifetime / (this.arrPar[i].startLifetime - timeDelay)));
 					this.arrPar[i].angularVelocity = 0;
 					// Velocity is cleared so the simulation does not move the particle off the
 					// blended path.

@@ -38,7 +38,7 @@ namespace UI.Lobby
 
 			// Both subscriptions are undone in Dispose. Keep the two lists paired, or the handlers
 			// keep running on a disposed component.
-			Message.AddListener((MsgType)MsgType.LOBBY_FINISH_ADVICE, OnAdviceUpdate);
+			Message.AddListener(MsgType.LOBBY_FINISH_ADVICE, OnAdviceUpdate);
 			GrowthManager.calleeSecTicker += CheckFinished;
 
             // Runs once at construction, so the pop shows the current stage before any finish
@@ -49,7 +49,7 @@ namespace UI.Lobby
 		public override void Dispose()
         {
 			GrowthManager.calleeSecTicker -= CheckFinished;
-			Message.RemoveListener((MsgType)MsgType.LOBBY_FINISH_ADVICE, OnAdviceUpdate);
+			Message.RemoveListener(MsgType.LOBBY_FINISH_ADVICE, OnAdviceUpdate);
 			
 			base.Dispose();
 		}

@@ -171,7 +171,7 @@ namespace UI.Lobby
 
             // Same example: 20 / 30 ≈ 0.67 remaining gives a fill of 0.33. An overdue payout shows
             // a full bar.
-            float percentRemain = (_inst.secLastOutput + _inst.ivtOutput - Time.realtimeSinceStartup) / (float)_inst.ivtOutput;
+            float percentRemain = (_inst.secLastOutput + _inst.ivtOutput - Time.realtimeSinceStartup) / _inst.ivtOutput;
             if (percentRemain < 0f)
             {
                 imgCd.fillAmount = 1f;
