@@ -90,7 +90,7 @@ public class Ad4SupervisorUpWindow : WindowExtend {
     }
   }
 
-  void OnRwd4Unlock () {
+  void OnRwd4Up () {
     // The target level is exactly one above the current level.
     GameModel.instHack.OnSupervisorLvUp(_inst.id, _inst.lv + 1);
     UICustomCoinEftCom.FetchInst().Play();
@@ -104,7 +104,7 @@ public class Ad4SupervisorUpWindow : WindowExtend {
 
     ADTrader.inst.Load("scn_video_promotion");
     if (canRwd) {
-      OnRwd4Unlock();
+      OnRwd4Up();
 
       Close();
     } else {

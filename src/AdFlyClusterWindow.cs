@@ -254,9 +254,9 @@ public class AdFlyClusterWindow : WindowExtend, IOcclusionFullWin
         _lstOnAttack.Add(atk);
     }
 
-    void OnWingManEnd(bool param, UIAdWingman atk)
+    void OnWingManEnd(bool isHit, UIAdWingman atk)
     {
-        if (param)
+        if (isHit)
         {
             _cntHit++;
         }

@@ -116,22 +116,22 @@ public class AutoUpdateWindow : WindowExtend
         _uiPanel.lblPg.text = string.Format("{0}%", (int)(LoaderCluster.inst.CurProgress * 100));
     }
 
-    void OnApkLoaded(string param)
+    void OnApkLoaded(string pathApk)
     {
         Timers.inst.Remove(OnPgUpdate);
-        if (string.IsNullOrEmpty(param))
+        if (string.IsNullOrEmpty(pathApk))
         {
             WinTool.ShowConfirm(GameText.TIPS_22, "");
             Close();
             return;
         }
 
-        _strLocalPath = param;
+        _strLocalPath = pathApk;
         _uiPanel.ctrlState.selectedIndex = 2;
 
         if (AutoUpdater.inst.CheckInstallPermission())
         {
-            AutoUpdater.inst.InstallApk(param);
+            AutoUpdater.inst.InstallApk(pathApk);
         }
     }
 

@@ -4,23 +4,24 @@ using System.Numerics;
 /// <summary>
 /// Short texts for big numbers. Int2Str uses K, M, B, T, then aa, ab ... zz, each 1000 times the
 /// last; Int2CNStr uses 万, 亿, 万亿, then 亿亿, 万亿亿 ... as Chinese composes them, each 10000
-/// times the last. n is the longest digit count shown in full (-1: 3, CN 4);
-/// longer values take the largest unit that fits, truncated to two decimals. flag keeps both
-/// decimals ("1.50K"), without it trailing zeros drop ("1.5K", "2K"). Negatives get a leading "-".
+/// times the last. fullDigits is the longest digit count shown in full (-1: 3, CN 4);
+/// longer values take the largest unit that fits, truncated to two decimals. keepDecimals keeps
+/// both decimals ("1.50K"), without it trailing zeros drop ("1.5K", "2K"). Negatives get a leading
+/// "-".
 /// </summary>
 public static class BigNumberUtil
 {
     private static readonly string[] UNITS = BuildUnits();
     private static readonly string[] CN_UNITS = BuildCNUnits();
 
-    public static string Int2Str(BigInteger v, bool flag = false, int n = -1)
+    public static string Int2Str(BigInteger v, bool keepDecimals = false, int fullDigits = -1)
     {
-        return Format(v, flag, n < 0 ? 3 : n, 3, UNITS);
+        return Format(v, keepDecimals, fullDigits < 0 ? 3 : fullDigits, 3, UNITS);
     }
 
-    public static string Int2CNStr(BigInteger v, bool flag, int n)
+    public static string Int2CNStr(BigInteger v, bool keepDecimals, int fullDigits)
     {
-        return Format(v, flag, n < 0 ? 4 : n, 4, CN_UNITS);
+        return Format(v, keepDecimals, fullDigits < 0 ? 4 : fullDigits, 4, CN_UNITS);
     }
 
     /// <summary>

@@ -214,9 +214,8 @@ public class DevourerUtil {
                 }
                 return CalLevelUpCustom(info, curSLv, tgtLv);
             case INVEST_TYPE.NEXT:
-                int delta = CalNextLv(info.id, curSLv, curALv);
-                // CalNextLv returns a target level, not a delta, despite the local name.
-                return CalLevelUpCustom(info, curSLv, delta);
+                int nextLv = CalNextLv(info.id, curSLv, curALv);
+                return CalLevelUpCustom(info, curSLv, nextLv);
             default:
                 return CalDeltaLvCustom(info, curSLv);
         }

@@ -345,17 +345,17 @@ public class DraggerChallengeWindow : WindowExtend, IOcclusionFullWin
 
     void OnLuncherReqloadBullet()
     {
-        var _dragger = UIDraggerCom.CreateInstance();
+        var dragger = UIDraggerCom.CreateInstance();
         var v = _uiPanel.comLuncher.FetchLuncherPos();
         // The drop end line moves to the launcher's y on every throw.
         UIBagDropCom.yEnd = v.y;
-        _dragger.xy = v;
+        dragger.xy = v;
 
-        _uiPanel.AddChild(_dragger);
+        _uiPanel.AddChild(dragger);
 
-        _lstDragger.Add(_dragger);
+        _lstDragger.Add(dragger);
 
-        _dragger.OnFire();
+        dragger.OnFire();
         _uiPanel.comLuncher.tlFire.Play();
 
         UIDraggerItemCom.inst.UseBombOnce();

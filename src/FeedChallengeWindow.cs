@@ -99,14 +99,14 @@ public class FeedChallengeWindow : WindowExtend, IOcclusionFullWin
 
         // Each food item sits in exactly one of the two lists, so disposing both covers in-flight
         // and pooled items.
-        foreach (var luncher in _lstCached)
+        foreach (var item in _lstCached)
         {
-            luncher.Dispose();
+            item.Dispose();
         }
 
-        foreach (var luncher in _lstOnAttack)
+        foreach (var item in _lstOnAttack)
         {
-            luncher.Dispose();
+            item.Dispose();
         }
     }
 
@@ -247,11 +247,11 @@ public class FeedChallengeWindow : WindowExtend, IOcclusionFullWin
     }
 
     /// <summary>
-    /// param is true on a hit. Hit or miss, the item is hidden and returned to the pool.
+    /// isHit is true on a hit. Hit or miss, the item is hidden and returned to the pool.
     /// </summary>
-    private void OnFoodEnd(bool param, UIFoodItem bullet)
+    private void OnFoodEnd(bool isHit, UIFoodItem bullet)
     {
-        if (param)
+        if (isHit)
         {
             _cntHit += bullet.cntOnHit;
             _uiPanel.comDiner.OnHit(bullet.cntOnHit);

@@ -147,9 +147,9 @@ public class GuideManager
         if ((int) obj != 1)
             return;
 
-        var coin = GameModel.instHack.FetchDevourer((int) obj);
+        var devourer = GameModel.instHack.FetchDevourer((int) obj);
         
-        if(coin == null || coin.lv != 10)
+        if(devourer == null || devourer.lv != 10)
             return;
         
         GuideUtil.TryShowDialogGuide(GUIDE_ID.DLG_UP_8);

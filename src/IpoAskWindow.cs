@@ -52,11 +52,11 @@ public class IpoAskWindow : WindowExtend
         // the next round. TIPS_120 is used only when that reward is positive.
         var count = IPOUtil.FetchIpoReputation(GameModel.instHack.ipoRounds, false);
 
-        var rwdLvl = ExpendUtil.CalDiamondRwdOnIpo(GameModel.instHack.ipoRounds + 1);
+        var diamondRwd = ExpendUtil.CalDiamondRwdOnIpo(GameModel.instHack.ipoRounds + 1);
 
-        if (rwdLvl > 0)
+        if (diamondRwd > 0)
         {
-            _uiPanel.lblTips.text = string.Format(GameText.TIPS_120, BigNumberUtil.Int2Str(count), rwdLvl);
+            _uiPanel.lblTips.text = string.Format(GameText.TIPS_120, BigNumberUtil.Int2Str(count), diamondRwd);
         }
         else
         {

@@ -172,18 +172,18 @@ public class IpoWindow : WindowExtend
 
     private void UpdateNewCity()
     {
-        CITY_TYPE unlockK = ExpendUtil.Fetch1stLocked();
+        CITY_TYPE lockedCity = ExpendUtil.Fetch1stLocked();
         // 当旧的开发区没开放完时不显示
         // NONE: every city is already unlocked, so no threshold is left to show.
-        if (unlockK == CITY_TYPE.OLD_CITY || unlockK == CITY_TYPE.NONE)
+        if (lockedCity == CITY_TYPE.OLD_CITY || lockedCity == CITY_TYPE.NONE)
         {
             _uiPanel.comUnlock.lblNeed.text = GameText.TIPS_124;
-            _uiPanel.comUnlock.iconCity.ctrlCity.selectedIndex = (int)unlockK;
+            _uiPanel.comUnlock.iconCity.ctrlCity.selectedIndex = (int)lockedCity;
             return;
         }
 
-        _uiPanel.comUnlock.lblNeed.text = StringUtil.Format(GameText.TIPS_123, BigNumberUtil.Int2Str(CityInfoSet.FetchUnlockValue(unlockK), false, 5));
-        _uiPanel.comUnlock.iconCity.ctrlCity.selectedIndex = (int)unlockK;
+        _uiPanel.comUnlock.lblNeed.text = StringUtil.Format(GameText.TIPS_123, BigNumberUtil.Int2Str(CityInfoSet.FetchUnlockValue(lockedCity), false, 5));
+        _uiPanel.comUnlock.iconCity.ctrlCity.selectedIndex = (int)lockedCity;
     }
 
     private void UpdateItem(UIIpoUnlockItem item, int sceneId)

@@ -99,7 +99,7 @@ public class MainWindow : WindowExtend, IOcclusionFullWin
         _uiPanel.barBottom.btnTeach.onClick.Add(OnTrainingClick);
         _uiPanel.barBottom.btnAchieve.onClick.Add(OnAchieveClick);
         _uiPanel.barBottom.btnSetting.onClick.Add(OnSettingClick);
-        _uiPanel.barBottom.btnExtend.onClick.Add(OnCfgClk);
+        _uiPanel.barBottom.btnExtend.onClick.Add(OnExtendClick);
         _uiPanel.onAddedToStage.Add(OnAdded2Stage);
         _uiPanel.onSizeChanged.Add(OnSizeChange);
         _uiPanel.btnAd.onClick.Add(OnAdClick);
@@ -261,7 +261,7 @@ public class MainWindow : WindowExtend, IOcclusionFullWin
         WindowManager.Open(WindowId.AD_FLY_CLUSTER_ASK);
     }
 
-    private void OnCfgClk(EventContext context)
+    private void OnExtendClick(EventContext context)
     {
         if (!ExpendUtil.CanUseExpend())
         {

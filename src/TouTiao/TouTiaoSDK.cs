@@ -10,16 +10,16 @@ namespace TouTiao
         public static void InitSDK(int appId, string appName, string appChanael)
         {
             AndroidJavaObject activity = GetActivity();
-            AndroidJavaClass TeaConfig = new AndroidJavaClass("com.ss.android.common.applog.TeaConfigBuilder");
+            AndroidJavaClass builderClass = new AndroidJavaClass("com.ss.android.common.applog.TeaConfigBuilder");
             // Each setter returns the builder, so the chain ends with createTeaConfig producing
             // the config passed to init.
-            AndroidJavaObject teaConfigBuilder = TeaConfig.CallStatic<AndroidJavaObject>("create", activity)
+            AndroidJavaObject teaConfig = builderClass.CallStatic<AndroidJavaObject>("create", activity)
                                                 .Call<AndroidJavaObject>("setAppName", appName)
                                                 .Call<AndroidJavaObject>("setChannel", appChanael)
                                                 .Call<AndroidJavaObject>("setAid", appId)
                                                 .Call<AndroidJavaObject>("createTeaConfig");
             _teaAgent = new AndroidJavaObject("com.ss.android.common.applog.TeaAgent");
-            _teaAgent.CallStatic("init", teaConfigBuilder);
+            _teaAgent.CallStatic("init", teaConfig);
         }
 
         /// <summary>

@@ -23,9 +23,9 @@ namespace UI.Common
         /// </summary>
         public static void OnCheckTimeTicker()
         {
-            foreach (var obj in lstTickerCallees)
+            foreach (var callee in lstTickerCallees)
             {
-                obj();
+                callee();
             }
         }
 

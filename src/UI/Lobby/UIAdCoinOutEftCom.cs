@@ -90,16 +90,16 @@ namespace UI.Lobby
 				break;
 
 			case COIN_OUT_EFT_TYPE.NORMAL:
-				if(objLessMoney == null)
+				if(objMoney == null)
 				{
-					objLessMoney = (GameObject)Resources.Load("Prefabs/Money_FX3");
+					objMoney = (GameObject)Resources.Load("Prefabs/Money_FX3");
 				}
 				break;
 
 			case COIN_OUT_EFT_TYPE.LESS:
-				if(objMoney == null)
+				if(objLessMoney == null)
 				{
-					objMoney = (GameObject)Resources.Load("Prefabs/Money_FX4");
+					objLessMoney = (GameObject)Resources.Load("Prefabs/Money_FX4");
 				}
 				break;
 			}
@@ -149,11 +149,11 @@ namespace UI.Lobby
 				SoundCache.Play(SoundCache.glod);
 				break;
 			case COIN_OUT_EFT_TYPE.NORMAL:
-				prefab = objLessMoney;
+				prefab = objMoney;
 				SoundCache.Play(SoundCache.glod2);
 				break;
 			case COIN_OUT_EFT_TYPE.LESS:
-				prefab = objMoney;
+				prefab = objLessMoney;
 				SoundCache.Play(SoundCache.glod3);
 				break;
 			case COIN_OUT_EFT_TYPE.DIAMOND:

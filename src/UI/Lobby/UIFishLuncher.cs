@@ -50,9 +50,9 @@ namespace UI.Lobby
 			base.Dispose();
         }
 
-        public void InitLuncher(FISH_TYPE idx)
+        public void InitLuncher(FISH_TYPE type)
 		{
-			_type = idx;
+			_type = type;
 			UpdateIvt();
 		}
 

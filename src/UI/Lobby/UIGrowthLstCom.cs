@@ -175,8 +175,8 @@ namespace UI.Lobby
         private void OnSupervisorLvUp(object obj)
         {
             var id = (int)obj;
-            var uid = _lstDevourerId.IndexOf(id);
-            var wrapper = lstGrowth.GetChildAt(uid) as UIItemWrapper;
+            var idx = _lstDevourerId.IndexOf(id);
+            var wrapper = lstGrowth.GetChildAt(idx) as UIItemWrapper;
             if (wrapper == null) return;
             if (wrapper.index == _idxPrestige) return;
             var item = wrapper.GetItem<UIGrowthItem>();
@@ -189,8 +189,8 @@ namespace UI.Lobby
         /// </summary>
         private void LobbyLvUp(int id, bool unlock)
         {
-            var uid = _lstDevourerId.IndexOf(id);
-            var wrapper = lstGrowth.GetChildAt(uid) as UIItemWrapper;
+            var idx = _lstDevourerId.IndexOf(id);
+            var wrapper = lstGrowth.GetChildAt(idx) as UIItemWrapper;
             if (wrapper == null) return;
             if (wrapper.index == _idxPrestige) return;
             var item = wrapper.GetItem<UIGrowthItem>();
@@ -208,8 +208,8 @@ namespace UI.Lobby
         private void OnReqIncomeGuide(object obj)
         {
             const int kDevourerId = 1;
-            var uid = _lstDevourerId.IndexOf(kDevourerId);
-            var wrapper = lstGrowth.GetChildAt(uid) as UIItemWrapper;
+            var idx = _lstDevourerId.IndexOf(kDevourerId);
+            var wrapper = lstGrowth.GetChildAt(idx) as UIItemWrapper;
             var item = wrapper.GetItem<UIGrowthItem>();
             GuideUtil.TryShowClkGuide(item.comCollectTips);
         }
@@ -217,8 +217,8 @@ namespace UI.Lobby
         private void OnReqLvUpGuide(object obj)
         {
             const int kDevourerId = 1;
-            var uid = _lstDevourerId.IndexOf(kDevourerId);
-            var wrapper = lstGrowth.GetChildAt(uid) as UIItemWrapper;
+            var idx = _lstDevourerId.IndexOf(kDevourerId);
+            var wrapper = lstGrowth.GetChildAt(idx) as UIItemWrapper;
             var item = wrapper.GetItem<UIGrowthItem>();
             GuideUtil.TryShowClkGuide(item.btnLevelUp);
         }
@@ -256,8 +256,8 @@ namespace UI.Lobby
         private void OnAdPlayLvUp(object obj)
         {
             var id = (int)obj;
-            var uid = _lstDevourerId.IndexOf(id);
-            var wrapper = lstGrowth.GetChildAt(uid) as UIItemWrapper;
+            var idx = _lstDevourerId.IndexOf(id);
+            var wrapper = lstGrowth.GetChildAt(idx) as UIItemWrapper;
             if (wrapper == null) return;
             if (wrapper.index == _idxPrestige) return;
             var item = wrapper.GetItem<UIGrowthItem>();
@@ -270,8 +270,8 @@ namespace UI.Lobby
         private void OnReqUnlockGuide(object obj)
         {
             const int kDevourerId = 2;
-            var uid = _lstDevourerId.IndexOf(kDevourerId);
-            var wrapper = lstGrowth.GetChildAt(uid) as UIItemWrapper;
+            var idx = _lstDevourerId.IndexOf(kDevourerId);
+            var wrapper = lstGrowth.GetChildAt(idx) as UIItemWrapper;
             var item = wrapper.GetItem<UIGrowthItem>();
             GuideUtil.TryShowClkGuide(item);
         }

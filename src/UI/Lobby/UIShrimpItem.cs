@@ -65,11 +65,11 @@ namespace UI.Lobby
         /// Takes the look of another item and replays the fade-in. A null source leaves this item
         /// untouched.
         /// </summary>
-        public void Copy(UIShrimpItem tgt)
+        public void Copy(UIShrimpItem src)
         {
-            if (tgt == null) return;
+            if (src == null) return;
 
-            this.ctrlState.selectedIndex = tgt.ctrlState.selectedIndex;
+            this.ctrlState.selectedIndex = src.ctrlState.selectedIndex;
             PlayIdle();
             tlFadeIn.Play();
         }
