@@ -1,6 +1,6 @@
 /// <summary>
-/// The interface language. The texts are Chinese only, so nothing in this part of the game reads
-/// the locale saved under "langue".
+/// The interface language. The texts are Chinese only, so nothing in the game reads the locale
+/// saved under "langue".
 /// </summary>
 public class LangueModel
 {

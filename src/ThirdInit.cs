@@ -1,5 +1,5 @@
 /// <summary>
-/// Starts the third-party SDKs once the lobby is up; the stand-in SDKs are ready at once.
+/// Starts the third-party SDKs once the lobby is up.
 /// </summary>
 public class ThirdInit
 {

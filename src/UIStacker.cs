@@ -61,7 +61,7 @@ public static class UIStacker
     }
 
     /// <summary>
-    /// Nothing in this part of the game reads the state.
+    /// Nothing in the game reads the state.
     /// </summary>
     public static void UpdateUIState(UI_STATE state)
     {

@@ -4,7 +4,7 @@ namespace GameLogic
 {
     /// <summary>
     /// Base of the models that raise their own events (StoreModel raises StoreEvent values).
-    /// Nothing in this part of the game listens to them.
+    /// Nothing in the game listens to them.
     /// </summary>
     public abstract class ModelBase
     {
