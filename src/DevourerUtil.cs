@@ -302,7 +302,7 @@ public class DevourerUtil {
             }
             else
             {
-                float deltaSec = (float)(TimeUtils.UtcSecond - instInfo.utcLastOutput);
+                float deltaSec = TimeUtils.UtcSecond - instInfo.utcLastOutput;
                 instInfo.secLastOutput = UnityEngine.Time.realtimeSinceStartup - deltaSec;
             }
 
